@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Keeps lifetime ("overview") and per-bike statistics in PlayerPrefs as "key#value" pairs joined
+/// by commas. Both are updated once per finished race.
+/// </summary>
+public class GameStats : MonoBehaviour
+{
+    private bool register;
+    private string bikeStat;
+
+    public System.Collections.Generic.Dictionary<string, float> overviewstat = new System.Collections.Generic.Dictionary<string, float>();
+    public System.Collections.Generic.Dictionary<string, float> bikestat = new System.Collections.Generic.Dictionary<string, float>();
+
+    private void bikestatupdate()
+    {
+        // Level is overwritten, not accumulated.
+        this.bikestat["tLevel"] = JohnPlayer.johnPlayer.jp._bikeLevel;
+        if (this.bikestat["tSpeed"] < JohnPlayer.johnPlayer._maxSpeed)
+        {
+            this.bikestat["tSpeed"] = JohnPlayer.johnPlayer._maxSpeed;
+        }
+        switch (IGameManager.igameManager._tracks)
+        {
+            case IGameManager.TRACKS.HALFMILE:
+                if (this.bikestat["fHalf"] < JohnPlayer.johnPlayer._timer)
+                {
+                    this.bikestat["fHalf"] = JohnPlayer.johnPlayer._timer;
+                }
+                break;
+
+            case IGameManager.TRACKS.QUADMILE:
+                if (this.bikestat["fQuad"] < JohnPlayer.johnPlayer._timer)
+                {
+                    this.bikestat["fQuad"] = JohnPlayer.johnPlayer._timer;
+                }
+                break;
+
+            case IGameManager.TRACKS.MILE:
+                if (this.bikestat["fOct"] < JohnPlayer.johnPlayer._timer)
+                {
+                    this.bikestat["fOct"] = JohnPlayer.johnPlayer._timer;
+                }
+                break;
+        }
+        // Distance adds the track length of every recorded race, won or lost.
+        this.bikestat["tDist"] += IGameManager.igameManager._trackLength;
+        if (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.WIN)
+        {
+            this.bikestat["tVict"]++;
+        }
+    }
+
+    private void bikestatswriter()
+    {
+        // Floats are joined in the current culture's format, the same culture float.Parse uses
+        // when reading them back.
+        string str = "tLevel#" + this.bikestat["tLevel"] + ",tSpeed#" + this.bikestat["tSpeed"] + ",fHalf#" + this.bikestat["fHalf"] + ",fQuad#" + this.bikestat["fQuad"] + ",fOct#" + this.bikestat["fOct"] + ",tDist#" + this.bikestat["tDist"] + ",tVict#" + this.bikestat["tVict"];
+        string key = PlayerPrefs.GetString("currBike") + "Stats";
+        PlayerPrefs.SetString(key, str);
+        PlayerPrefs.Save();
+        Debug.Log(str);
+    }
+
+    /// <summary>
+    /// The per-bike record is keyed by the currBike preference plus "Stats" and must already exist,
+    /// because an absent entry has no '#' part and strArray2[1] throws. Add throws on a repeated
+    /// key, so this runs once per instance.
+    /// </summary>
+    private void bikestatsreader()
+    {
+        this.bikeStat = PlayerPrefs.GetString(PlayerPrefs.GetString("currBike") + "Stats");
+        foreach (string str in this.bikeStat.Split(new char[] { ',' }))
+        {
+            string[] strArray2 = str.Split(new char[] { '#' });
+            this.bikestat.Add(strArray2[0], float.Parse(strArray2[1]));
+        }
+    }
+
+    /// <summary>
+    /// Same format and rules as the bike reader. Every key used by overviewupdate and
+    /// overviewwriter must be in the stored string, or the indexer throws KeyNotFoundException.
+    /// </summary>
+    private void overviewreader()
+    {
+        string str = PlayerPrefs.GetString("overview");
+        foreach (string str2 in str.Split(new char[] { ',' }))
+        {
+            string[] strArray2 = str2.Split(new char[] { '#' });
+            this.overviewstat.Add(strArray2[0], float.Parse(strArray2[1]));
+        }
+    }
+
+    private void overviewupdate()
+    {
+        if (this.overviewstat["tSpeed"] < JohnPlayer.johnPlayer._maxSpeed)
+        {
+            this.overviewstat["tSpeed"] = JohnPlayer.johnPlayer._maxSpeed;
+        }
+        this.overviewstat["tDist"] += IGameManager.igameManager._trackLength;
+        switch (IGameManager.igameManager._tracks)
+        {
+            case IGameManager.TRACKS.HALFMILE:
+                if (this.overviewstat["fHalf"] < JohnPlayer.johnPlayer._timer)
+                {
+                    this.overviewstat["fHalf"] = JohnPlayer.johnPlayer._timer;
+                }
+                break;
+
+            case IGameManager.TRACKS.QUADMILE:
+                if (this.overviewstat["fQuad"] < JohnPlayer.johnPlayer._timer)
+                {
+                    this.overviewstat["fQuad"] = JohnPlayer.johnPlayer._timer;
+                }
+                break;
+
+            case IGameManager.TRACKS.MILE:
+                if (this.overviewstat["fOct"] < JohnPlayer.johnPlayer._timer)
+                {
+                    this.overviewstat["fOct"] = JohnPlayer.johnPlayer._timer;
+                }
+                break;
+        }
+        // Any race with a result counts here, and wins are also counted separately below.
+        if (IGameManager.igameManager._raceResult != IGameManager.RACERESULT.NONE)
+        {
+            this.overviewstat["tRaces"]++;
+        }
+        if (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.WIN)
+        {
+            this.overviewstat["tVict"]++;
+        }
+    }
+
+    private void overviewwriter()
+    {
+        // tBikes and tCash are written back unchanged from what was read.
+        string str = "tSpeed#" + this.overviewstat["tSpeed"] + ",tBikes#" + this.overviewstat["tBikes"] + ",tDist#" + this.overviewstat["tDist"] + ",tCash#" + this.overviewstat["tCash"] + ",fHalf#" + this.overviewstat["fHalf"] + ",fQuad#" + this.overviewstat["fQuad"] + ",fOct#" + this.overviewstat["fOct"] + ",tRaces#" + this.overviewstat["tRaces"] + ",tVict#" + this.overviewstat["tVict"];
+        PlayerPrefs.SetString("overview", str);
+        PlayerPrefs.Save();
+        Debug.Log(str);
+    }
+
+    private void Start()
+    {
+        this.overviewreader();
+        this.bikestatsreader();
+        this.register = false;
+    }
+
+    /// <summary>
+    /// Records stats once, after a result exists and the player is in the WINLINE state. The
+    /// register flag stops repeats on later frames, and overview is written before bike stats.
+    /// </summary>
+    private void Update()
+    {
+        if ((IGameManager.igameManager._raceResult != IGameManager.RACERESULT.NONE) && ((JohnPlayer.johnPlayer._gameState == JohnPlayer.GAMESTATES.WINLINE) && !this.register))
+        {
+            this.overviewupdate();
+            this.overviewwriter();
+            this.bikestatupdate();
+            this.bikestatswriter();
+            this.register = true;
+        }
+    }
+}

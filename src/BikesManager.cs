@@ -432,6 +432,9 @@ public class BikesManager : MonoBehaviour {
                 // stay selected.
                 PlayerPrefs.SetString("currBike", nextBike);
                 PlayerPrefs.Save();
+                GameInfo.currBike = nextBike;
+                GameInfo.readAvailUpgrade(GameInfo.currBike);
+                GameInfo.readBikeUpgradedData(GameInfo.currBike);
 
                 getShowroomBikeStat(name); // we need to show stats for unbought bike
             }

@@ -37,7 +37,7 @@ public class FacebookLogin : MonoBehaviour {
 		
 		token = FacebookAndroid.getAccessToken();
 		Dictionary<string,string> para = new Dictionary<string,string>();
-		FacebookAndroid.graphRequest("GET", "me", para);
+		FacebookAndroid.graphRequest("me", "GET", para);
 	}
 	private void getName(object val)
 	{

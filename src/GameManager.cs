@@ -72,7 +72,7 @@ public class GameManager : MonoBehaviour
 				
 				if(activeStage == currentStage && activeRace == currentRace)
 				{
-					if(activeRace < 10 && activeStage < 10)
+					if(activeRace < 10)
 					{
 						activeRace++;
 					}

@@ -32,7 +32,7 @@ public class GameOverStat : MonoBehaviour
     {
         // Quick race (game mode 0) uses a random prize by bike level, and other modes use the AI's
         // _winprize. A loss pays a fifth by integer division, so 750 becomes 150.
-        int num = ((int) IGameInfo.igameInfo._gamemode) == 0 ? this.Quick_race_winprize() : AiPlayer.aiPlayer._winprize;
+        int num = ((int) IGameInfo.igameInfo._gamemode) == 0 ? this.Quick_race_winprize() : (int) AiPlayer.aiPlayer._winprize;
         num = (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.WIN) ? num : (num / 5);
         // The bonus is 20 per second of time gap, rounded. For example, a 1.23 s gap gives 24.6,
         // shown as 25.
@@ -169,7 +169,7 @@ public class GameOverStat : MonoBehaviour
             this.Replay_plane.renderer.material.mainTexture = this.Replay_button[0];
         }
         // The prize is computed only after a result exists, and only once.
-        if (IGameManager.igameManager._raceResult != IGameManager.RACERESULT.NONE)
+        if (IGameManager.igameManager._raceResult != IGameManager.RACERESULT.EVALUATION)
         {
             if (!this.prize_calculate)
             {

@@ -125,7 +125,7 @@ public class GameStats : MonoBehaviour
                 break;
         }
         // Any race with a result counts here, and wins are also counted separately below.
-        if (IGameManager.igameManager._raceResult != IGameManager.RACERESULT.NONE)
+        if (IGameManager.igameManager._raceResult != IGameManager.RACERESULT.EVALUATION)
         {
             this.overviewstat["tRaces"]++;
         }
@@ -157,7 +157,7 @@ public class GameStats : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if ((IGameManager.igameManager._raceResult != IGameManager.RACERESULT.NONE) && ((JohnPlayer.johnPlayer._gameState == JohnPlayer.GAMESTATES.WINLINE) && !this.register))
+        if ((IGameManager.igameManager._raceResult != IGameManager.RACERESULT.EVALUATION) && ((JohnPlayer.johnPlayer._gameState == JohnPlayer.GAMESTATES.WINLINE) && !this.register))
         {
             this.overviewupdate();
             this.overviewwriter();

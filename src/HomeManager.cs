@@ -26,7 +26,7 @@ public class HomeManager : MonoBehaviour
 		_leaderButt = GameInfo.GetElement("leaderCommonButton");
 		_statsButt = GameInfo.GetElement("statsCommonButton");
 
-		commonPageManager = GameObject.Find(GameInfo.GetElement("manager",0,"common").name);
+		commonPageManager = GameObject.Find(GameInfo.GetElement("manager",0,"common",string.Empty).name);
 		
 		_powerBar = GameObject.Find("powerBarHome");
 		_weightBar = GameObject.Find("weightBarHome");

@@ -24,13 +24,13 @@ public class HorizontalChildAdjuster : MonoBehaviour
 		// Tabs are numbered from 1 to _hCount. If the scroll count is 5, the tabs are 1 to 4.
 		_hCount = GameInfo.GetScrollCount(_elem.type,_elem.page,_elem.subPart) - 1;
 		
-		adjusterObj = GameObject.Find(GameInfo.GetElement("hMeasure",0,0,_elem.page).name);
+		adjusterObj = GameObject.Find(GameInfo.GetElement("hMeasure",0,0,_elem.page,string.Empty).name);
 		
 		adjusterScript = adjusterObj.GetComponent(typeof(ScrollAdjuster)) as ScrollAdjuster;
 		
 		_hChildFirst = GameObject.Find(GameInfo.GetElement(_elem.type, 1, _elem.page, _elem.subPart).name);
 		_hChildLast = GameObject.Find(GameInfo.GetElement(_elem.type, _hCount, _elem.page, _elem.subPart).name);
-		_pageManager = GameObject.Find(GameInfo.GetElement("manager",0, _elem.page).name);
+		_pageManager = GameObject.Find(GameInfo.GetElement("manager",0, _elem.page,string.Empty).name);
 	
 		_currentCount = 1;
 	}

@@ -135,7 +135,7 @@ void Awake () {
 		}
 		//=========================
 		if(IGameInfo.igameInfo._vibration == IGameInfo.VIBRATION.OFF)
-			return;
+			vibrate_once = false;
 		//=============================================
 		if(vibrate_once)
 		{

@@ -864,6 +864,7 @@ public class JohnPlayer : MonoBehaviour
 			// against the green zone of the gear just left.
 			_RPM.RPM_Drop(_gearRatio[_Gear-1],_gearRatio[_Gear], _sprocketRatio, _RPM.Auto_RPM);
 			_autoAcceleration = _shiftChecker.Checker(_RPM.Auto_RPM,_greenZone[_Gear -1 ], _autoAcceleration, _greenZoneLength);
+			_shiftChecker.count_shift();
 			
 			_rpmDrop = true;
 			
@@ -968,6 +969,7 @@ public class JohnPlayer : MonoBehaviour
 			
 			_RPM.RPM_Drop(_gearRatio[_Gear-1],_gearRatio[_Gear], _sprocketRatio, _RPM.Auto_RPM);
 			_autoAcceleration = _shiftChecker.Checker(_RPM.Auto_RPM,_greenZone[_Gear -1 ], _autoAcceleration, _greenZoneLength);
+			_shiftChecker.count_shift();
 			
 			_rpmDrop = true;	
 			

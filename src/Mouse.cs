@@ -28,6 +28,7 @@ public class Mouse : MonoBehaviour {
     void Start () {
     
     }
+    void setTarget(Transform t) { target = t; }
     
     void FixedUpdate(){
 

@@ -134,18 +134,18 @@ public class VerticalTabAdjuster : MonoBehaviour {
 	/// </summary>
 	private void moving(InputData inputD)
 	{
-		if (inputD.GetDiffWorldPoint(_vScrollFirst.transform.position.z) < 0)
+		if (inputD.GetDiffWorldPoint(_vScrollFirst.transform.position.z, 1) < 0)
 		{
 			if (_vScrollFirst.transform.position.y > adjusterObj.transform.position.y)
 			{
-				transform.Translate(0f, inputD.GetDiffWorldPoint(_vScrollFirst.transform.localPosition.z), 0f,Space.Self);
+				transform.Translate(0f, inputD.GetDiffWorldPoint(_vScrollFirst.transform.localPosition.z, 1), 0f,Space.Self);
 			}
 		}
-		else if (inputD.GetDiffWorldPoint(_vScrollFirst.transform.position.z) > 0)
+		else if (inputD.GetDiffWorldPoint(_vScrollFirst.transform.position.z, 1) > 0)
 		{
 			if (_vScrollLast.transform.position.y < adjusterObj.transform.position.y)
 			{
-				transform.Translate(0f, inputD.GetDiffWorldPoint(_vScrollFirst.transform.localPosition.z), 0,Space.Self);
+				transform.Translate(0f, inputD.GetDiffWorldPoint(_vScrollFirst.transform.localPosition.z, 1), 0,Space.Self);
 			}
 		}
 		// Any vertical travel marks the drag as a real move, so release snaps to the nearest entry
@@ -159,7 +159,7 @@ public class VerticalTabAdjuster : MonoBehaviour {
 				signVal = 1;
 			else 
 				signVal = 1;
-			_distCovered = inputD.GetDistanceCoveredWorld(_vScrollFirst.transform.position.z) * signVal;
+			_distCovered = inputD.GetDistanceCoveredWorld(_vScrollFirst.transform.position.z, 1) * signVal;
 		}
 	}
 	

@@ -1,0 +1,216 @@
+// Stands in for Unity's engine: the plain component records the scripts touch (TextMesh, renderers and
+// materials, AudioSource, Animation, ParticleEmitter) and the Android/handheld calls, which only log.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class TextMesh : Component
+	{
+		public string text = "";
+	}
+
+	public class Material : Object
+	{
+		readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
+		public Texture mainTexture;
+
+		public Material() { name = "Default-Material"; }
+		public Material(Material source)
+		{
+			name = source.name;
+			mainTexture = source.mainTexture;
+			foreach (KeyValuePair<string, Color> c in source._colors) _colors[c.Key] = c.Value;
+		}
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public void SetColor(string propertyName, Color color) { _colors[propertyName] = color; }
+		public Color GetColor(string propertyName)
+		{
+			Color c;
+			return _colors.TryGetValue(propertyName, out c) ? c : Color.white;
+		}
+		public bool HasProperty(string propertyName) { return propertyName == "_MainTex" || _colors.ContainsKey(propertyName); }
+
+		// the copy a renderer of an instantiated object gets
+		public Material Clone()
+		{
+			Material m = new Material(this);
+			m.name = name.EndsWith(" (Instance)") ? name : name + " (Instance)";
+			return m;
+		}
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material _material;
+		bool _own;
+
+		// Unity gives each renderer its own copy of the shared material on first use of `material`
+		public Material material
+		{
+			get
+			{
+				if (_material == null) _material = new Material();
+				else if (!_own) _material = _material.Clone();
+				_own = true;
+				return _material;
+			}
+			set { _material = value; _own = true; }
+		}
+		public Material sharedMaterial { get { return _material; } set { _material = value; _own = false; } }
+	}
+
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { }
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public string clipName;
+		public float pitch = 1f, volume = 1f;
+		public bool loop, mute;
+		bool _playing;
+		float _played;
+
+		public bool isPlaying { get { return _playing; } }
+
+		// a clip sounds for 1 s here, unless it loops
+		public void Play()
+		{
+			Engine.Log.Add("sound: " + (string.IsNullOrEmpty(clipName) ? name : clipName));
+			_playing = true;
+			_played = 0f;
+		}
+		public void Stop() { _playing = false; }
+
+		internal override void EngineFrame(float deltaTime)
+		{
+			if (!_playing || loop) return;
+			_played += deltaTime;
+			if (_played >= 1f) _playing = false;
+		}
+	}
+
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public class AnimationState
+	{
+		public string name;
+		public float length = 1f, speed = 1f, time, weight = 1f;
+		public WrapMode wrapMode = WrapMode.Default;
+		public bool enabled;
+		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
+	}
+
+	public class Animation : Behaviour
+	{
+		readonly List<AnimationState> _states = new List<AnimationState>();
+		WrapMode _wrapMode = WrapMode.Default;
+
+		// builders give an object its clips: a name and how long it plays
+		public void AddClip(string name, float length) { AddClip(name, length, WrapMode.Default); }
+		public void AddClip(string name, float length, WrapMode wrapMode)
+		{
+			AnimationState s = Find(name);
+			if (s == null) { s = new AnimationState(); s.name = name; _states.Add(s); }
+			s.length = length;
+			s.wrapMode = wrapMode;
+		}
+		public int GetClipCount() { return _states.Count; }
+
+		// setting it sets every state's, as Unity does
+		public WrapMode wrapMode
+		{
+			get { return _wrapMode; }
+			set { _wrapMode = value; foreach (AnimationState s in _states) s.wrapMode = value; }
+		}
+
+		// an unknown name gets a 1 s state, so scripts asking for clips the host did not build go on
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s = Find(name);
+				if (s == null) { AddClip(name, 1f, _wrapMode); s = Find(name); }
+				return s;
+			}
+		}
+
+		public bool isPlaying { get { foreach (AnimationState s in _states) if (s.enabled) return true; return false; } }
+		public bool IsPlaying(string name) { AnimationState s = Find(name); return s != null && s.enabled; }
+
+		public bool Play() { return _states.Count > 0 && Play(_states[0].name); }
+		// stops the others; a clip that is still playing goes on from where it is
+		public bool Play(string animation)
+		{
+			AnimationState s = Find(animation);
+			if (s == null)
+			{
+				Engine.Log.Add("log: The animation state " + animation + " could not be played because it couldn't be found!");
+				return false;
+			}
+			foreach (AnimationState o in _states) if (o != s) { o.enabled = false; o.time = 0f; }
+			if (!s.enabled) s.time = s.speed < 0f ? s.length : 0f;
+			s.enabled = true;
+			return true;
+		}
+		public void CrossFade(string animation) { Play(animation); }
+		public void Stop() { foreach (AnimationState s in _states) { s.enabled = false; s.time = 0f; } }
+		public void Stop(string name) { AnimationState s = Find(name); if (s != null) { s.enabled = false; s.time = 0f; } }
+
+		AnimationState Find(string name)
+		{
+			foreach (AnimationState s in _states) if (s.name == name) return s;
+			return null;
+		}
+
+		internal override void EngineFrame(float deltaTime)
+		{
+			if (!enabled) return;
+			foreach (AnimationState s in _states)
+			{
+				if (!s.enabled) continue;
+				s.time += deltaTime * s.speed;
+				WrapMode mode = s.wrapMode == WrapMode.Default ? _wrapMode : s.wrapMode;
+				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) continue;
+				if (s.time >= s.length || s.time < 0f) { s.enabled = false; s.time = 0f; }
+			}
+		}
+	}
+
+	public static class Handheld
+	{
+		public static void Vibrate() { Engine.Log.Add("vibrate"); }
+	}
+
+	public class AndroidJavaObject : System.IDisposable
+	{
+		protected readonly string _className;
+		public AndroidJavaObject(string className, params object[] args) { _className = className; }
+
+		public FieldType GetStatic<FieldType>(string fieldName)
+		{
+			if (typeof(FieldType) == typeof(AndroidJavaObject)) return (FieldType)(object)new AndroidJavaObject(fieldName);
+			return default(FieldType);
+		}
+
+		public void Call(string methodName, params object[] args)
+		{
+			List<string> a = new List<string>();
+			if (args != null) foreach (object o in args) a.Add(o == null ? "null" : o is AndroidJavaObject ? ((AndroidJavaObject)o)._className : o.ToString());
+			Engine.Log.Add("android: " + _className + "." + methodName + "(" + string.Join(", ", a) + ")");
+		}
+
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}

@@ -38,9 +38,17 @@ namespace Host
 			Build.Obj("CrossPromotionalAd").AddComponent<CrossPromotionalAd>();
 
 			Dictionary<string, GameObject> ui = Build.Layout("interface");
-			foreach (KeyValuePair<string, GameObject> e in ui)
-				if (e.Value.GetComponent<ScrollAdjuster>() != null)
-					e.Value.layer = 2; // the measures: triggers that rays pass through (Ignore Raycast)
+			foreach (GameObject go in ui.Values)
+			{
+				if (go.GetComponent<ScrollAdjuster>() != null)
+					go.layer = 2; // the measures: triggers that rays pass through (Ignore Raycast)
+				// Nothing touches the managers, the strips (they sit at the camera and move with their
+				// tabs, so their box would catch the rays once moved) or the loop borders: no collider.
+				if (go.GetComponent<HorizontalTabAdjuster>() != null || go.GetComponent<HorizontalLoopTabAdjuster>() != null
+					|| go.GetComponent<VerticalTabAdjuster>() != null || go.GetComponent<HorizontalChildAdjuster>() != null
+					|| go.name.EndsWith("Manager") || go.name.EndsWith("LeftB") || go.name.EndsWith("RightB"))
+					go.GetComponent<BoxCollider>().enabled = false;
+			}
 
 			// the popup: GameManager.showPopUp fills popUpBox/txt and the buttons' txt
 			GameObject popUP = Build.Obj("popUP");
@@ -151,6 +159,10 @@ namespace Host
 
 			// paint
 			Money(ui, "BCustom");
+
+			// career: the race buttons (the stage is the tab at the strip's measure)
+			for (int i = 1; i <= 10; i++)
+				Label(ui, "race" + i, "RACE " + i);
 		}
 
 		static void Label(Dictionary<string, GameObject> ui, string name, string text)

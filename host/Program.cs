@@ -16,9 +16,14 @@ namespace Host
 		static string _latestDrawn = "";
 		static Vector2 _pressed;
 		static bool _quit;
+		static readonly System.Globalization.CultureInfo Inv = System.Globalization.CultureInfo.InvariantCulture;
 
 		public static int Main(string[] args)
 		{
+			_scene = null;
+			_texts.Clear();
+			_drawn = "";
+			_quit = false;
 			Engine.ServerPort = Stubs.GameServer.Start();
 			Engine.PrefsFile = Environment.GetEnvironmentVariable("GAME_PREFS_FILE");
 			Scenes.RegisterAll();
@@ -63,7 +68,7 @@ namespace Host
 					Engine.SendMouse(EventType.MouseUp, p);
 					break;
 				case "drag":
-					Vector2 from = Point(c[1]), by = new Vector2(float.Parse(c[2]), float.Parse(c[3]));
+					Vector2 from = Point(c[1]), by = new Vector2(float.Parse(c[2], Inv), float.Parse(c[3], Inv));
 					Engine.SendMouse(EventType.MouseDown, from);
 					for (int i = 1; i <= 10; i++)
 					{
@@ -82,7 +87,7 @@ namespace Host
 				case "shake": Engine.Shake(); break;
 				case "offline": Engine.InternetReachable = false; break;
 				case "online": Engine.InternetReachable = true; break;
-				case "wait": Engine.Run(float.Parse(c[1], System.Globalization.CultureInfo.InvariantCulture)); return;
+				case "wait": Engine.Run(float.Parse(c[1], Inv)); return;
 				case "show": Show(); return;
 				default: Console.WriteLine("unknown command"); return;
 			}
@@ -90,23 +95,30 @@ namespace Host
 		}
 
 		// the screen point of the named active object, seen by the camera whose ray from there hits it
+		// (else by a camera that has it on screen)
 		static Vector2 Point(string name)
 		{
 			GameObject go = Engine.Objects.FirstOrDefault(o => o.active && o.name == name);
 			if (go == null)
 				throw new Exception("no active object " + name);
-			Vector3 fallback = Camera.main.WorldToScreenPoint(go.transform.position);
+			Vector3? seen = null;
 			foreach (GameObject o in Engine.Objects.Where(o => o.active).ToList())
 			{
 				Camera cam = o.GetComponent<Camera>();
-				if (cam == null)
+				if (cam == null || !cam.enabled)
 					continue;
 				Vector3 s = cam.WorldToScreenPoint(go.transform.position);
+				if (s.z <= 0 || s.x < 0 || s.y < 0 || s.x > Screen.width || s.y > Screen.height)
+					continue;
 				RaycastHit hit;
-				if (s.z > 0 && Physics.Raycast(cam.ScreenPointToRay(s), out hit, 1000f) && hit.transform == go.transform)
+				if (Physics.Raycast(cam.ScreenPointToRay(s), out hit, 1000f) && hit.transform == go.transform)
 					return new Vector2(s.x, s.y);
+				seen = seen ?? s;
 			}
-			return new Vector2(fallback.x, fallback.y);
+			if (seen == null)
+				Console.WriteLine("  (" + name + " is on no camera's screen)");
+			Vector3 p = seen ?? Camera.main.WorldToScreenPoint(go.transform.position);
+			return new Vector2(p.x, p.y);
 		}
 
 		static string Path(Transform t)

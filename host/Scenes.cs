@@ -9,8 +9,8 @@ namespace Host
 			LoginScene.Register();
 			LoadingScene.Register();
 			InterfaceScene.Register();
-			// GameplayScene.Register();
-			// MainPreviewScene.Register();
+			GameplayScene.Register();
+			MainPreviewScene.Register();
 		}
 	}
 }

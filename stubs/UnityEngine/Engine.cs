@@ -294,9 +294,8 @@ namespace UnityEngine
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				t = a.GetType(name);
-				if (t == null)
-					try { t = a.GetTypes().FirstOrDefault(x => x.Name == name); } catch (ReflectionTypeLoadException) { }
-				if (t != null) break;
+				if (t != null && typeof(ScriptableObject).IsAssignableFrom(t)) break;
+				t = null;
 			}
 			if (t != null) types[name] = t;
 			return t;

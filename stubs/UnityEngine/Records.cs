@@ -79,9 +79,10 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return _playing; } }
 
-		// a clip sounds for 1 s here, unless it loops
+		// a clip sounds for 1 s here, unless it loops; a disabled source stays silent
 		public void Play()
 		{
+			if (!enabled) return;
 			Engine.Log.Add("sound: " + (string.IsNullOrEmpty(clipName) ? name : clipName));
 			_playing = true;
 			_played = 0f;

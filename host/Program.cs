@@ -25,7 +25,7 @@ namespace Host
 			_drawn = "";
 			_quit = false;
 			Engine.ServerPort = Stubs.GameServer.Start();
-			Engine.PrefsFile = Environment.GetEnvironmentVariable("GAME_PREFS_FILE");
+			Engine.PrefsFile = Environment.GetEnvironmentVariable("GAME_PREFS_FILE") ?? Engine.PrefsFile;
 			Scenes.RegisterAll();
 			GameObject watch = new GameObject("host watch");
 			watch.AddComponent<Watch>();

@@ -7,15 +7,42 @@ static class Play
 {
 	public static string Run(params string[] commands)
 	{
-		Engine.Reset();
-		FacebookAndroid.Reset();
-		Stubs.GameServer.Clear();
+		return Run(null, commands);
+	}
+
+	// setup runs on the fresh world before the game starts (prefs a saved game would hold, a signed-in user)
+	public static string Run(Action setup, params string[] commands)
+	{
+		Engine.PrefsFile = null;
+		Fresh();
+		setup?.Invoke();
 		StringWriter output = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(output);
 		try { Host.Program.Main(commands); }
 		finally { Console.SetOut(console); }
 		return output.ToString();
+	}
+
+	static void Fresh()
+	{
+		Engine.Reset();
+		FacebookAndroid.Reset();
+		Stubs.GameServer.Clear();
+	}
+
+	// a saved game: a new player's first session to the menus, then `change` to its prefs, saved as the
+	// game saves them, and the game closed; the next session starts from there
+	public static Action SavedGame(Action change)
+	{
+		return () =>
+		{
+			Run(ToMenus);
+			change();
+			Engine.PrefsFile = Path.GetTempFileName();
+			PlayerPrefs.Save();
+			Fresh();
+		};
 	}
 
 	// the commands that bring a new player from the logo to the menus as a guest

@@ -48,6 +48,18 @@ static class Play
 	// the commands that bring a new player from the logo to the menus as a guest
 	public static readonly string[] ToMenus = { "wait 6", "tap guestButton", "wait 3" };
 
+	// what the n-th (from 1) playing of `command` printed
+	public static string After(this string shown, string command, int n = 1)
+	{
+		int at = -1;
+		for (int i = 0; i < n; i++)
+			at = shown.IndexOf("== " + command + "\n", at + 1, StringComparison.Ordinal);
+		if (at < 0)
+			return null;
+		int end = shown.IndexOf("\n== ", at, StringComparison.Ordinal);
+		return end < 0 ? shown.Substring(at) : shown.Substring(at, end - at);
+	}
+
 	public static string[] Then(this string[] first, params string[] more)
 	{
 		string[] all = new string[first.Length + more.Length];

@@ -32,3 +32,49 @@ public class StartTests
 		Assert.True(shown.IndexOf("quit\n", System.StringComparison.Ordinal) > shown.IndexOf("== tap yesButton"));
 	}
 }
+
+public class MenuStartTests
+{
+	[Fact]
+	public void TheFirstRunDefaultsAreWrittenOnce()
+	{
+		string shown = Play.Run(Play.SavedGame(() => PlayerPrefs.SetString("playerMoney", "750")), Play.ToMenus);
+		Assert.DoesNotContain("firstTimeUse", shown);
+		Assert.Contains("playerMoneyHome/money: \"750\"", shown);
+		Assert.Contains("powerBarHome: \"power 27%\"", shown);
+		Assert.Contains("gripBarHome: \"grip 60%\"", shown);
+	}
+
+	[Fact]
+	public void EachCommonButtonOpensItsPageOnce()
+	{
+		string shown = Play.Run(Play.ToMenus.Then("tap BikesButton", "tap BikesButton", "tap HomeButton"));
+		string bikes = shown.After("tap BikesButton");
+		Assert.Contains("bike1Image/txt: \"BIKE1\"", bikes);
+		Assert.Contains("powerBarHome: (hidden)", bikes);
+		Assert.DoesNotContain(":", shown.After("tap BikesButton", 2).Replace("== tap BikesButton", ""));
+		Assert.Contains("bike1Image/txt: (hidden)", shown.After("tap HomeButton"));
+	}
+
+	[Fact]
+	public void EscapeInTheMenusAsksBeforeQuitting()
+	{
+		string shown = Play.Run(Play.ToMenus.Then("key Escape", "tap noButton", "key Backspace", "tap yesButton"));
+		Assert.Contains("Do you really want to quit this game?", shown.After("key Escape"));
+		Assert.DoesNotContain("quit\n", shown.After("tap noButton"));
+		Assert.Contains("  quit", shown.After("tap yesButton"));
+	}
+
+	[Fact]
+	public void DraggingTheHomeModelSpinsItUnlessTheDragBeganOnAButton()
+	{
+		float Turned(string drag)
+		{
+			Play.Run(Play.ToMenus.Then(drag));
+			return GameObject.Find("Home(Clone)").transform.eulerAngles.y;
+		}
+		float still = Turned("drag Home(Clone) 0 0");
+		Assert.Equal(still, Turned("drag quickRaceButton 200 0"), 1);
+		Assert.NotEqual(still, Turned("drag Home(Clone) 200 0"), 1);
+	}
+}

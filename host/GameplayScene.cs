@@ -3,10 +3,11 @@ using UnityEngine;
 namespace Host
 {
 	// "GAMEPLAY": the race. Objects are made in Unity's script execution order for this scene: IGameInfo
-	// first (IGameManager's Awake reads it), the riders before IGameManager (a career race's track
-	// length comes from AiPlayer's Start), then the rest. The HUD hangs in front of its own camera far
-	// from the track; the fade and the game-over screen ride in front of the main camera, whose rays
-	// GameOverStat casts.
+	// first (IGameManager's Awake reads it), the riders before GAMEWORLD's Tutorial and before
+	// IGameManager (a career race's track length comes from AiPlayer's Start), then the rest. The HUD
+	// hangs in front of its own camera, far from the track so the main camera's rays never reach it;
+	// the fade and the game-over screen ride in front of the main camera, whose rays GameOverStat casts.
+	// Touch targets: accelerator, shift, nitro (HUD), continue, replay (game-over screen).
 	public static class GameplayScene
 	{
 		public static void Register()
@@ -55,13 +56,6 @@ namespace Host
 			fadeout.AddComponent<FadeIn>();
 			fadeout.AddComponent<Fadeout>().enabled = false;
 
-			// the track: GAMEWORLD holds the scenery picked at the start, and the tutorial
-			GameObject world = Build.Obj("GAMEWORLD");
-			world.AddComponent<Tutorial>().enabled = false;
-			Build.Obj("START_LINE", world);
-			Build.Obj("WIN_LINE", world, 0, 0, 1200);
-			Build.Obj("Stone_01", world, 0, 0, 5).AddComponent<ParticleEmitter>().emit = false;
-
 			GameObject tm = Build.Obj("JohnTextureManager");
 			tm.AddComponent<JohnTextureManager>();
 			tm.AddComponent<Helmet>();
@@ -82,20 +76,30 @@ namespace Host
 			GameObject ai = Build.Obj("AiPlayer", null, 2.5f, 0, 0);
 			ai.AddComponent<AiPlayer>()._prefabPlayer = Resources.Load("Gameplay/AiRider") as GameObject;
 
+			// the track: GAMEWORLD holds the scenery picked at the start, and the tutorial; made after the riders,
+			// so that the AI rider's Update sees John reach IDLE before the tutorial pauses there
+			GameObject world = Build.Obj("GAMEWORLD");
+			world.AddComponent<Tutorial>().enabled = false;
+			Build.Obj("START_LINE", world);
+			Build.Obj("WIN_LINE", world, 0, 0, 1200);
+			Build.Obj("Stone_01", world, 0, 0, 5).AddComponent<ParticleEmitter>().emit = false;
+
 			GameObject manager = Build.Obj("IGameManager");
 			IGameManager gm = manager.AddComponent<IGameManager>();
 			gm._environment[0] = Resources.Load("Gameplay/Scenery1") as GameObject;
 			gm._environment[1] = Resources.Load("Gameplay/Scenery2") as GameObject;
 			gm._fadeout = fadeout;
 
-			// the HUD camera and the HUD in front of it: accelerator (layer 8), shift (9), nitro (10)
+			// the HUD camera and the HUD in front of it: accelerator (layer 8), shift (9), nitro (10); the HUD
+			// starts in view (hud_pos1), so a paused tutorial's accelerator can be reached, and drops out of
+			// view to hud_pos2 past the win line
 			GameObject hudCam = Build.Obj("HUD Camera", null, 0, 5000f, 0);
 			hudCam.AddComponent<Camera>();
 			Build.Obj("IInputManager").AddComponent<IInputManager>().hudcamera = hudCam.GetComponent<Camera>();
 
 			GameObject hudPos1 = Build.Obj("hud_pos1", null, 0, 5000f, 3f);
 			GameObject hudPos2 = Build.Obj("hud_pos2", null, 0, 5000f - 4f, 3f);
-			GameObject hudRoot = Build.Obj("HUD", null, 0, 5000f - 4f, 3f);
+			GameObject hudRoot = Build.Obj("HUD", null, 0, 5000f, 3f);
 			Hud hud = hudRoot.AddComponent<Hud>();
 			hud.hud_pos1 = hudPos1.transform;
 			hud.hud_pos2 = hudPos2.transform;

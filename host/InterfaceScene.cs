@@ -35,7 +35,7 @@ namespace Host
 			sound.menuBG.loop = true;
 			sound.buttonSound = Build.Obj("buttonSound", cam).AddComponent<AudioSource>();
 			Build.Obj("InputManager").AddComponent<InputManager>();
-			Build.Obj("CrossPromotionalAd").AddComponent<CrossPromotionalAd>();
+			LoginScene.PromoAd();
 
 			Dictionary<string, GameObject> ui = Build.Layout("interface");
 			foreach (GameObject go in ui.Values)
@@ -122,9 +122,10 @@ namespace Host
 			for (int i = 1; i <= 4; i++)
 				Label(ui, "coinPack" + i, "COIN PACK " + i);
 
-			// credits: the scrolling text
-			ui["creditsText"].AddComponent<TextMesh>().text = "CREDITS\nGame design, code and art by the studio team\nThanks for playing!";
-			ui["creditsText"].AddComponent<Credits>();
+			// credits: the page's manager is the scrolling text
+			ui["CreditsManager"].AddComponent<TextMesh>().text = "CREDITS\nGame design, code and art by the studio team\nThanks for playing!";
+			ui["CreditsManager"].AddComponent<Credits>();
+			Build.Text("scroll", ui["CreditsManager"]).AddComponent<ScrollText>();
 
 			// leaderboard: ten rows and the player's rank
 			for (int i = 1; i <= 10; i++)
@@ -160,9 +161,18 @@ namespace Host
 			// paint
 			Money(ui, "BCustom");
 
-			// career: the race buttons (the stage is the tab at the strip's measure)
+			// career: the race buttons (the stage is the tab at the strip's measure); the stage tabs are
+			// grouped "city": AdjustToScreen places them (after PlaceAccordingToResolution, which the strip
+			// turns off before cloning) and parents them, and each clone, to hScrollCity
 			for (int i = 1; i <= 10; i++)
+			{
 				Label(ui, "race" + i, "RACE " + i);
+				Label(ui, "stage" + i, "STAGE " + i);
+				ui["stage" + i].transform.parent = null;
+				AdjustToScreen place = ui["stage" + i].AddComponent<AdjustToScreen>();
+				place.alignXY = true;
+				place.alignWH = true;
+			}
 		}
 
 		static void Label(Dictionary<string, GameObject> ui, string name, string text)
@@ -198,6 +208,15 @@ namespace Host
 				string[] su = s.Split('#');
 				Build.Text("value", Build.Obj(su[0], panel), "0 " + su[1]);
 			}
+		}
+	}
+
+	// The screen's picture of the credits' scroll, as text: the height the text has reached.
+	public class ScrollText : MonoBehaviour
+	{
+		void LateUpdate()
+		{
+			GetComponent<TextMesh>().text = "at y " + Mathf.RoundToInt(transform.parent.position.y);
 		}
 	}
 

@@ -26,6 +26,9 @@ namespace Host
 			_quit = false;
 			Engine.ServerPort = Stubs.GameServer.Start();
 			Engine.PrefsFile = Environment.GetEnvironmentVariable("GAME_PREFS_FILE") ?? Engine.PrefsFile;
+			// the Facebook user signed in on the device (none: Facebook login does nothing)
+			FacebookAndroid.UserId = Environment.GetEnvironmentVariable("FB_USER_ID") ?? FacebookAndroid.UserId;
+			FacebookAndroid.UserName = Environment.GetEnvironmentVariable("FB_USER_NAME") ?? FacebookAndroid.UserName;
 			Scenes.RegisterAll();
 			GameObject watch = new GameObject("host watch");
 			watch.AddComponent<Watch>();

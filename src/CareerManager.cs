@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Career page: the looping strip picks a stage (tab grouped "1" to "10"), the race buttons
+/// Career page: the looping strip picks a stage (tab order 1 to 10), the race buttons
 /// (grouped "1" to "10") start that race of the stage, unless it is past the active stage and
 /// race, the first one not yet won.
 /// </summary>
@@ -63,7 +63,7 @@ public class CareerManager : MonoBehaviour {
 	}
 
 	void handleButton(Element currEL) {
-		int stage = int.Parse(_selectedStage.grouped);
+		int stage = _selectedStage.order;
 		int race = int.Parse(currEL.grouped);
 		int activeStage = PlayerPrefs.GetInt("activeStage");
 		int activeRace = PlayerPrefs.GetInt("activeRace");

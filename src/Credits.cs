@@ -23,7 +23,7 @@ public class Credits : MonoBehaviour {
 		}
 	}
 
-	void resetCr() {
+	void Reset() {
 		gameObject.transform.position = _initialPosition;
 	}
 }

@@ -17,6 +17,7 @@ namespace UnityEngine
 		string _error;
 		byte[] _bytes;
 		Texture2D _texture;
+		Task _task;
 
 		public WWW(string url)
 		{
@@ -28,7 +29,7 @@ namespace UnityEngine
 				return;
 			}
 			string target = Redirect(url);
-			Task.Run(async () =>
+			_task = Task.Run(async () =>
 			{
 				try
 				{
@@ -56,7 +57,8 @@ namespace UnityEngine
 		}
 
 		public string url { get { return _url; } }
-		public bool isDone { get { return _done; } }
+		// the game's frames run faster than real time: a poll waits for the answer (the local server's is quick)
+		public bool isDone { get { if (!_done) _task.Wait(10000); return _done; } }
 		public string error { get { return _done ? _error : null; } }
 		public byte[] bytes { get { return _done && _bytes != null ? _bytes : new byte[0]; } }
 		public string text { get { return _done && _bytes != null ? System.Text.Encoding.UTF8.GetString(_bytes) : ""; } }

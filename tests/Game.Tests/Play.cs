@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // Plays a session through the start command's own code and returns what it printed.
@@ -24,8 +25,23 @@ static class Play
 		return output.ToString();
 	}
 
+	// the game's statics as a new process has them, taken before any session ran
+	static readonly System.Collections.Generic.List<(FieldInfo, object)> FirstStatics = new System.Collections.Generic.List<(FieldInfo, object)>();
+
+	static Play()
+	{
+		foreach (Type type in typeof(GameInfo).Assembly.GetTypes())
+			if (!type.ContainsGenericParameters)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!field.IsLiteral && !field.IsInitOnly)
+						FirstStatics.Add((field, field.GetValue(null)));
+	}
+
+	// a new process: the game's statics back to their first values (collections empty), a fresh world
 	static void Fresh()
 	{
+		foreach ((FieldInfo field, object first) in FirstStatics)
+			field.SetValue(null, first is System.Collections.ICollection && !(first is Array) ? Activator.CreateInstance(first.GetType()) : first);
 		Engine.Reset();
 		FacebookAndroid.Reset();
 		Stubs.GameServer.Clear();

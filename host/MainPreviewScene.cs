@@ -30,6 +30,24 @@ namespace Host
 				box.AddComponent<BoxCollider>();
 			}
 			rider.AddComponent<Main>();
+			rider.AddComponent<TextMesh>();
+			rider.AddComponent<PartsText>();
+		}
+	}
+
+	// The screen's picture of the preview, as text: the texture of each part that shows.
+	public class PartsText : MonoBehaviour
+	{
+		void Update()
+		{
+			string text = "showing:";
+			for (int i = 0; i < transform.GetChildCount(); i++)
+			{
+				GameObject part = transform.GetChild(i).gameObject;
+				if (part.active && part.renderer != null)
+					text += " " + part.renderer.material.mainTexture.name;
+			}
+			GetComponent<TextMesh>().text = text;
 		}
 	}
 }

@@ -88,6 +88,7 @@ namespace Host
 				case "release": Engine.SendMouse(EventType.MouseUp, _pressed); break;
 				case "key": Engine.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), c[1])); break;
 				case "shake": Engine.Shake(); break;
+				case "scene": Engine.LoadScene(c[1]); break;
 				case "offline": Engine.InternetReachable = false; break;
 				case "online": Engine.InternetReachable = true; break;
 				case "wait": Engine.Run(float.Parse(c[1], Inv)); return;

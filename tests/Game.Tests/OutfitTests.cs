@@ -98,18 +98,14 @@ public class OutfitTests
 	[Fact]
 	public void PressingABodyPartShowsItsSecondVariantUntilRelease()
 	{
-		Engine.Reset();
-		Host.Scenes.RegisterAll();
-		Engine.LoadScene("preview");
-		Engine.Frame();
+		string shown = Play.Run("scene preview", "press top", "release", "press face", "release", "press pants", "release",
+			"press hair", "release", "press shoes", "release");
 		foreach (string part in new[] { "top", "face", "pants", "hair", "shoes" })
 		{
-			Vector3 at = Camera.main.WorldToScreenPoint(Live(part).transform.position);
-			Engine.SendMouse(EventType.MouseDown, new Vector2(at.x, at.y));
-			Assert.True(Live(part + "-2").active && !Live(part + "-1").active, part);
-			Assert.Equal(1, new[] { "top", "face", "pants", "hair", "shoes" }.Count(p => Live(p + "-2").active));
-			Engine.SendMouse(EventType.MouseUp, new Vector2(at.x, at.y));
-			Assert.True(Live(part + "-1").active && !Live(part + "-2").active, part);
+			string pressed = shown.After("press " + part);
+			Assert.Matches("male_" + part + "-2", pressed);
+			Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(pressed, "male_[a-z]+-1").Count);
 		}
+		Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(shown.After("release", 5), "male_[a-z]+-1").Count);
 	}
 }

@@ -76,27 +76,10 @@ namespace Host
 			GameObject ai = Build.Obj("AiPlayer", null, 2.5f, 0, 0);
 			ai.AddComponent<AiPlayer>()._prefabPlayer = Resources.Load("Gameplay/AiRider") as GameObject;
 
-			// the track: GAMEWORLD holds the scenery picked at the start, and the tutorial; made after the riders,
-			// so that the AI rider's Update sees John reach IDLE before the tutorial pauses there
-			GameObject world = Build.Obj("GAMEWORLD");
-			world.AddComponent<Tutorial>().enabled = false;
-			Build.Obj("START_LINE", world);
-			Build.Obj("WIN_LINE", world, 0, 0, 1200);
-			Build.Obj("Stone_01", world, 0, 0, 5).AddComponent<ParticleEmitter>().emit = false;
-
-			GameObject manager = Build.Obj("IGameManager");
-			IGameManager gm = manager.AddComponent<IGameManager>();
-			gm._environment[0] = Resources.Load("Gameplay/Scenery1") as GameObject;
-			gm._environment[1] = Resources.Load("Gameplay/Scenery2") as GameObject;
-			gm._fadeout = fadeout;
-
-			// the HUD camera and the HUD in front of it: accelerator (layer 8), shift (9), nitro (10); the HUD
-			// starts in view (hud_pos1), so a paused tutorial's accelerator can be reached, and drops out of
-			// view to hud_pos2 past the win line
-			GameObject hudCam = Build.Obj("HUD Camera", null, 0, 5000f, 0);
-			hudCam.AddComponent<Camera>();
-			Build.Obj("IInputManager").AddComponent<IInputManager>().hudcamera = hudCam.GetComponent<Camera>();
-
+			// the HUD in front of the HUD camera: accelerator (layer 8), shift (9), nitro (10); the HUD starts in
+			// view (hud_pos1), so a paused tutorial's accelerator can be reached, and drops out of view to hud_pos2
+			// past the win line; made before GAMEWORLD, so that its lights show the frame the tutorial pauses at a
+			// green zone
 			GameObject hudPos1 = Build.Obj("hud_pos1", null, 0, 5000f, 3f);
 			GameObject hudPos2 = Build.Obj("hud_pos2", null, 0, 5000f - 4f, 3f);
 			GameObject hudRoot = Build.Obj("HUD", null, 0, 5000f, 3f);
@@ -134,6 +117,25 @@ namespace Host
 			hud.meter_14 = Tex("meter_14");
 			hud.meter_16 = Tex("meter_16");
 			hud.meter_18 = Tex("meter_18");
+
+			// the track: GAMEWORLD holds the scenery picked at the start, and the tutorial; made after the riders,
+			// so that the AI rider's Update sees John reach IDLE before the tutorial pauses there
+			GameObject world = Build.Obj("GAMEWORLD");
+			world.AddComponent<Tutorial>().enabled = false;
+			Build.Obj("START_LINE", world);
+			Build.Obj("WIN_LINE", world, 0, 0, 1200);
+			Build.Obj("Stone_01", world, 0, 0, 5).AddComponent<ParticleEmitter>().emit = false;
+
+			GameObject manager = Build.Obj("IGameManager");
+			IGameManager gm = manager.AddComponent<IGameManager>();
+			gm._environment[0] = Resources.Load("Gameplay/Scenery1") as GameObject;
+			gm._environment[1] = Resources.Load("Gameplay/Scenery2") as GameObject;
+			gm._fadeout = fadeout;
+
+			// the HUD camera, whose rays IInputManager casts at the HUD
+			GameObject hudCam = Build.Obj("HUD Camera", null, 0, 5000f, 0);
+			hudCam.AddComponent<Camera>();
+			Build.Obj("IInputManager").AddComponent<IInputManager>().hudcamera = hudCam.GetComponent<Camera>();
 
 			// the start lights beside the start line
 			GameObject treeObj = Build.Obj("RaceTree", null, -3f, 0, 8f);

@@ -16,6 +16,8 @@ namespace Host
 		static string _latestDrawn = "";
 		static Vector2 _pressed;
 		static bool _quit;
+		static string _held;
+		static int _times;
 		static readonly System.Globalization.CultureInfo Inv = System.Globalization.CultureInfo.InvariantCulture;
 
 		public static int Main(string[] args)
@@ -24,6 +26,7 @@ namespace Host
 			_texts.Clear();
 			_drawn = "";
 			_quit = false;
+			_held = null;
 			Engine.ServerPort = Stubs.GameServer.Start();
 			Engine.PrefsFile = Environment.GetEnvironmentVariable("GAME_PREFS_FILE") ?? Engine.PrefsFile;
 			// the Facebook user signed in on the device (none: Facebook login does nothing)
@@ -159,7 +162,7 @@ namespace Host
 			}
 			foreach (string line in Engine.Log)
 			{
-				Console.WriteLine("  " + line);
+				Hold(line);
 				_quit |= line == "quit";
 			}
 			Engine.Log.Clear();
@@ -170,6 +173,7 @@ namespace Host
 		// prints the texts and the GUI draws that changed since they were last printed
 		static void Flush()
 		{
+			Release();
 			foreach (KeyValuePair<string, string> t in _latest)
 				if (!_texts.TryGetValue(t.Key, out string old) || old != t.Value)
 					Console.WriteLine("  " + t.Key + ": " + Quote(t.Value));
@@ -181,6 +185,22 @@ namespace Host
 				_drawn = _latestDrawn;
 				Console.WriteLine("  drawn: " + (_drawn == "" ? "(nothing)" : _drawn));
 			}
+		}
+
+		// identical log lines in a row are printed once, with their count: "vibrate (x37)"
+		static void Hold(string line)
+		{
+			if (line == _held) { _times++; return; }
+			Release();
+			_held = line;
+			_times = 1;
+		}
+
+		static void Release()
+		{
+			if (_held != null)
+				Console.WriteLine("  " + _held + (_times > 1 ? " (x" + _times + ")" : ""));
+			_held = null;
 		}
 
 		static void Changes()

@@ -25,6 +25,7 @@ public class IInputManager : MonoBehaviour {
 	//=============================================
 	void Start () {
 		accelerometer_control = true;
+		previous_acc = Input.acceleration;
 		return;
 	}
 

@@ -75,8 +75,11 @@ namespace UnityEngine
 		static void Set(string key, object value)
 		{
 			Load();
+			object old;
+			// logged only when it changes (the game re-saves some keys every frame)
+			if (!_prefs.TryGetValue(key, out old) || !Equals(old, value))
+				Engine.Log.Add("pref: " + key + "=" + Text(value));
 			_prefs[key] = value;
-			Engine.Log.Add("pref: " + key + "=" + Text(value));
 		}
 
 		static string Text(object v)

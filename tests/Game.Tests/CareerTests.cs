@@ -1,27 +1,24 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 // Issue 7: the career page, its races and the progression.
 public class CareerTests
 {
-	// a new process: no page button pressed yet
-	public CareerTests() { GameInfo.prevCommonButton = null; }
-
 	// a saved game at that active stage and race
 	static Action At(int stage, int race)
 	{
 		return Play.SavedGame(() => { PlayerPrefs.SetInt("activeStage", stage); PlayerPrefs.SetInt("activeRace", race); });
 	}
 
-	// the saved game, and a stand-in for the race: once GAMEPLAY is up, its result and prize are saved and
+	// the saved game, and a stand-in for the race: once GAMEPLAY is up, its result is saved and
 	// the game continues to the menus as the results screen's Continue does
 	static Action Raced(int stage, int race, string result)
 	{
 		return () =>
 		{
 			At(stage, race)();
-			GameInfo.prevCommonButton = null;
 			GameObject go = new GameObject("race stand-in");
 			go.AddComponent<RaceStandIn>().result = result;
 			UnityEngine.Object.DontDestroyOnLoad(go);
@@ -37,7 +34,6 @@ public class CareerTests
 			if (Engine.CurrentScene != "GAMEPLAY")
 				return;
 			PlayerPrefs.SetString("raceResult", result);
-			PlayerPrefs.SetString("winPrize", "100");
 			PlayerPrefs.SetString("goTo", "interface");
 			Application.LoadLevel("loading");
 			Destroy(gameObject);
@@ -99,5 +95,37 @@ public class CareerTests
 		Assert.Equal(2, PlayerPrefs.GetInt("activeStage"));
 		Assert.Equal(4, PlayerPrefs.GetInt("activeRace"));
 		Assert.Equal(7, PlayerPrefs.GetInt("currentRace"));
+	}
+
+	// the bonus: 20 a second of the gap between the riders' printed times
+	static int Bonus(string shown)
+	{
+		float p = float.Parse(Regex.Match(shown, "player_timer: \"([0-9.]+) s").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+		float a = float.Parse(Regex.Match(shown, "AI_timer: \"([0-9.]+) s").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+		return Mathf.RoundToInt(Mathf.Abs(p - a) * 20f);
+	}
+
+	[Fact]
+	public void ARealCareerRacePaysItsCashOrAFifthPlusTheBonus()
+	{
+		// a new player's first race (the tutorial pauses at each green zone): won, then Continue
+		string shown = Play.Run(Play.ToMenus.Then("tap CareerButton", "tap race1", "wait 12", "press accelerator", "wait 4",
+			"tap shift", "wait 2", "tap shift", "wait 2", "tap shift", "wait 2", "tap shift", "wait 2", "tap shift", "wait 2",
+			"tap shift", "wait 2", "tap shift", "wait 10", "tap continue", "wait 3"));
+		int total = 300 + Bonus(shown); // Xml/career stage1/race1 pays $300
+		Assert.Contains("win_loss: \"YOU WIN\"", shown);
+		Assert.Contains("win_prize: \"$ 300\"", shown);
+		Assert.Contains("total: \"$ " + total + "\"", shown);
+		string menus = shown.After("tap continue");
+		Assert.Contains("pref: playerMoney=" + total, menus);
+		Assert.Contains("pref: activeRace=2", menus);
+		Assert.Contains("race1/txt: \"RACE 1\"", menus);
+
+		// lost (no shifts, tutorial done): a fifth of the cash
+		shown = Play.Run(Play.SavedGame(() => PlayerPrefs.SetInt("Tutorial", 1)),
+			Play.ToMenus.Then("tap CareerButton", "tap race1", "wait 12", "press accelerator", "wait 25"));
+		Assert.Contains("win_loss: \"YOU LOSE\"", shown);
+		Assert.Contains("win_prize: \"$ 60\"", shown);
+		Assert.Contains("total: \"$ " + (60 + Bonus(shown)) + "\"", shown);
 	}
 }

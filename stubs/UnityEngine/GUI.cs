@@ -137,7 +137,8 @@ namespace UnityEngine
 
 		public static void DrawTexture(Rect position, Texture image)
 		{
-			Draw("texture: " + (image != null ? image.name : ""));
+			// a see-through draw (a fade) shows its alpha
+			Draw("texture: " + (image != null ? image.name : "") + (color.a < 1f ? " a=" + color.a.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : ""));
 		}
 
 		public static string TextArea(Rect position, string text, GUIStyle style) { return TextArea(position, text, -1, style); }

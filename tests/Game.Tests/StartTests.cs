@@ -7,9 +7,12 @@ public class StartTests
 	[Fact]
 	public void TheLogoFadesThenLoginOpens()
 	{
-		string shown = Play.Run("wait 5", "wait 1");
-		Assert.Contains("texture: logo", shown);
-		Assert.True(shown.IndexOf("scene: login") > shown.IndexOf("== wait 1"));
+		string shown = Play.Run("wait 0.5", "wait 2", "wait 2", "wait 0.5", "wait 1");
+		Assert.Contains("texture: logo a=0.31", shown.After("wait 0.5"));
+		Assert.EndsWith("texture: black | texture: logo", shown.After("wait 2"));
+		Assert.Contains("texture: logo a=0.52", shown.After("wait 2", 2));
+		Assert.DoesNotContain("scene: login", shown.After("wait 0.5", 2));
+		Assert.Contains("scene: login", shown.After("wait 1"));
 	}
 
 	[Fact]

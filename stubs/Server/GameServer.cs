@@ -25,10 +25,8 @@ namespace Stubs
 		// tableName -> (uid -> highest value), uids kept in first-submitted order.
 		private static readonly Dictionary<string, List<KeyValuePair<string, long>>> _tables = new Dictionary<string, List<KeyValuePair<string, long>>>();
 
-		public static int Port { get { return _port; } }
-
-		// Starts listening on 127.0.0.1:port (0: a free port is picked); returns the port.
-		public static int Start(int port = 0)
+		// Starts listening on a free port of 127.0.0.1; returns the port.
+		public static int Start()
 		{
 			lock (_lock)
 			{
@@ -36,7 +34,7 @@ namespace Stubs
 					return _port;
 				for (int attempt = 0; ; attempt++)
 				{
-					int p = port != 0 ? port : FreePort();
+					int p = FreePort();
 					HttpListener listener = new HttpListener();
 					listener.Prefixes.Add("http://127.0.0.1:" + p + "/");
 					try
@@ -46,7 +44,7 @@ namespace Stubs
 					catch (HttpListenerException)
 					{
 						listener.Close();
-						if (port != 0 || attempt >= 4)
+						if (attempt >= 4)
 							throw;
 						continue;
 					}
@@ -155,9 +153,6 @@ namespace Stubs
 					case "/promoApp/gameData.php":
 						text = PromoXml();
 						type = "text/xml";
-						break;
-					case "/promoApp/app":
-						text = "promo app for " + q["store"];
 						break;
 					case "/promoApp/promo.png":
 						Write(ctx.Response, 200, "image/png", Png(4, 4, 0x20, 0x60, 0xc0));

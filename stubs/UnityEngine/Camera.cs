@@ -7,21 +7,18 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 
-		public float pixelWidth { get { return Screen.width; } }
-		public float pixelHeight { get { return Screen.height; } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-		// the first enabled camera of an active object tagged MainCamera or named "Main Camera"
+		// the first enabled camera of an active object tagged MainCamera
 		public static Camera main
 		{
 			get
 			{
-				foreach (Camera c in Engine.cameras)
+				foreach (GameObject g in Engine.objects)
 				{
-					GameObject g = c._go;
-					if (!c.destroyed && c.enabled && g._active && (g.tag == "MainCamera" || g.name == "Main Camera")) return c;
+					Camera c = g.destroyed || !g._active || g.tag != "MainCamera" ? null : g.GetComponent<Camera>();
+					if ((object)c != null && c.enabled) return c;
 				}
 				return null;
 			}
@@ -60,8 +57,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 1024;
-		public static int height { get; private set; } = 768;
-		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+		public static int width { get { return 1024; } }
+		public static int height { get { return 768; } }
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static int FrameCount { get; private set; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<Camera> cameras = new List<Camera>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<string, GameObject> prefabCache = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
@@ -38,7 +37,7 @@ namespace UnityEngine
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static readonly List<AsyncOperation> loadOps = new List<AsyncOperation>();
 		internal static string pendingLoad;
-		static int assetDepth, buildDepth, holdAwake;
+		static int assetDepth, buildDepth;
 		static double fixedAccum;
 
 		class Invocation { public MonoBehaviour target; public string method; public float due; }
@@ -56,7 +55,6 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray())
 				if (!g.destroyed && !g._transform.root._go.persistent) Kill(g);
 			objects.RemoveAll(g => g.destroyed);
-			cameras.RemoveAll(c => c.destroyed);
 			destroyQueue.Clear();
 			touching.Clear();
 			CurrentScene = name;
@@ -126,13 +124,13 @@ namespace UnityEngine
 			Object[] queue = destroyQueue.ToArray();
 			destroyQueue.Clear();
 			foreach (Object o in queue) Kill(o);
-			if (queue.Length > 0) { objects.RemoveAll(g => g.destroyed); cameras.RemoveAll(c => c.destroyed); }
+			if (queue.Length > 0) objects.RemoveAll(g => g.destroyed);
 			if (pendingLoad != null)
 			{
 				string name = pendingLoad;
 				pendingLoad = null;
 				LoadScene(name);
-				foreach (AsyncOperation op in loadOps) { op.isDone = true; op.progress = 1f; }
+				foreach (AsyncOperation op in loadOps) op.isDone = true;
 				loadOps.Clear();
 			}
 		}
@@ -156,7 +154,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToArray()) Kill(g);
 			objects.Clear();
-			cameras.Clear();
 			prefabCache.Clear();
 			pendingAwake.Clear();
 			destroyQueue.Clear();
@@ -165,7 +162,7 @@ namespace UnityEngine
 			touching.Clear();
 			loadOps.Clear();
 			pendingLoad = null;
-			assetDepth = buildDepth = holdAwake = 0;
+			assetDepth = buildDepth = 0;
 			fixedAccum = 0;
 			FrameCount = 0;
 			CurrentScene = null;
@@ -204,22 +201,19 @@ namespace UnityEngine
 			o.destroyed = true;
 		}
 
+		// a new component wakes at once on an active object, or after the scene build; an asset's never
 		internal static void Created(Component c)
 		{
-			if (c._go.asset || holdAwake > 0) return;
+			if (c._go.asset) return;
 			if (buildDepth > 0) pendingAwake.Add(c);
-			else if (c._go._active) Awake(c);
+			else if (c._go._active && !c.destroyed) Awake(c);
 		}
 
 		internal static void Activated(GameObject g)
 		{
-			if (g.asset || g.destroyed) return;
+			if (g.destroyed) return;
 			foreach (Component c in g.components.ToArray())
-			{
-				if (c.awoken) continue;
-				if (buildDepth > 0) pendingAwake.Add(c);
-				else Awake(c);
-			}
+				if (!c.awoken) Created(c);
 		}
 
 		static void Awake(Component c)
@@ -250,8 +244,6 @@ namespace UnityEngine
 		static void CallAll(string method)
 		{
 			bool gui = method == "OnGUI";
-			Dictionary<Type, MethodInfo> cache;
-			if (!callbacks.TryGetValue(method, out cache)) callbacks[method] = cache = new Dictionary<Type, MethodInfo>();
 			for (int i = 0, n = objects.Count; i < n; i++)
 			{
 				GameObject g = objects[i];
@@ -260,9 +252,7 @@ namespace UnityEngine
 				{
 					MonoBehaviour mb = g.components[k] as MonoBehaviour;
 					if ((object)mb == null || !mb.started || !mb.enabled || mb.destroyed || !g._active) continue;
-					MethodInfo mi;
-					Type t = mb.GetType();
-					if (!cache.TryGetValue(t, out mi)) cache[t] = mi = FindMethod(t, method, 0);
+					MethodInfo mi = FindMethod(mb.GetType(), method, 0);
 					if (mi == null) continue;
 					if (gui) GUI.Clear();
 					Call(mb, mi, null);
@@ -272,7 +262,6 @@ namespace UnityEngine
 
 		// ---- reflection
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-		static readonly Dictionary<string, Dictionary<Type, MethodInfo>> callbacks = new Dictionary<string, Dictionary<Type, MethodInfo>>();
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
 		// A method of that name with that many parameters, public or not, declared on the type or a base.
@@ -313,11 +302,15 @@ namespace UnityEngine
 			try { return m.Invoke(target, args); }
 			catch (TargetInvocationException e)
 			{
-				Exception x = e.InnerException ?? e;
-				string at = (x.StackTrace ?? "").Split('\n')[0].Trim();
-				Log.Add("exception: " + target.GetType().Name + "." + m.Name + ": " + x.GetType().Name + ": " + x.Message + " " + at);
+				LogException(target.GetType().Name + "." + m.Name, e.InnerException ?? e);
 				return null;
 			}
+		}
+
+		static void LogException(string where, Exception x)
+		{
+			string at = (x.StackTrace ?? "").Split('\n')[0].Trim();
+			Log.Add("exception: " + where + ": " + x.GetType().Name + ": " + x.Message + " " + at);
 		}
 
 		internal static void Send(GameObject g, string name, object value, bool hasValue, bool requireReceiver)
@@ -377,8 +370,7 @@ namespace UnityEngine
 			try { more = c.routine.MoveNext(); }
 			catch (Exception x)
 			{
-				string at = (x.StackTrace ?? "").Split('\n')[0].Trim();
-				Log.Add("exception: " + c.owner.GetType().Name + " coroutine: " + x.GetType().Name + ": " + x.Message + " " + at);
+				LogException(c.owner.GetType().Name + " coroutine", x);
 				more = false;
 			}
 			if (!more) { c.done = true; return; }
@@ -392,7 +384,6 @@ namespace UnityEngine
 			if (c.wait is WaitForSeconds) return Time._time >= c.resumeAt - 1e-5f;
 			if (c.wait is WWW) return ((WWW)c.wait).isDone;
 			if (c.wait is AsyncOperation) return ((AsyncOperation)c.wait).isDone;
-			if (c.wait is Coroutine) return ((Coroutine)c.wait).done;
 			return true;
 		}
 
@@ -439,37 +430,17 @@ namespace UnityEngine
 		internal static Object Instantiate(Object original, bool placed, Vector3 position, Quaternion rotation)
 		{
 			if (original == null) throw new ArgumentException("The thing you want to instantiate is null.");
-			GameObject src = original as GameObject;
-			if ((object)src == null && original is Component) src = ((Component)original).gameObject;
+			GameObject src = (GameObject)original;	// the scripts instantiate prefabs and scene objects only
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			if ((object)src == null)
-			{
-				object copy = Activator.CreateInstance(original.GetType(), true);
-				map[original] = copy;
-				CopyFields(original, copy, original.GetType(), typeof(Object), map, false);
-				((Object)copy).name = original.name + "(Clone)";
-				return (Object)copy;
-			}
 			List<Component> sources = new List<Component>(), created = new List<Component>();
-			holdAwake++;
-			GameObject root;
-			try
-			{
-				root = CloneObject(src, null, map, sources, created);
-				for (int i = 0; i < created.Count; i++)
-					CopyFields(sources[i], created[i], sources[i].GetType(), typeof(Component), map, created[i] is Renderer);
-			}
-			finally { holdAwake--; }
+			GameObject root = CloneObject(src, null, map, sources, created);
+			for (int i = 0; i < created.Count; i++)
+				CopyFields(sources[i], created[i], sources[i].GetType(), typeof(Component), map, created[i] is Renderer);
 			root.name = src.name + "(Clone)";
 			if (placed) { root._transform._lp = position; root._transform._lr = rotation; }
 			else { root._transform._lp = src._transform.position; root._transform._lr = src._transform.rotation; }
-			foreach (Component c in created)
-				if (!c._go.asset)
-				{
-					if (buildDepth > 0) pendingAwake.Add(c);
-					else if (c._go._active && !c.destroyed) Awake(c);
-				}
-			return (Object)map[original];
+			foreach (Component c in created) Created(c);
+			return root;
 		}
 
 		static GameObject CloneObject(GameObject src, Transform parent, Dictionary<object, object> map, List<Component> sources, List<Component> created)
@@ -554,6 +525,5 @@ namespace UnityEngine
 	public sealed class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
 	}
 }

@@ -3,7 +3,7 @@
 // control adds what it shows to Engine.Drawn ("button: ..", "label: ..", "texture: ..", "textarea: ..").
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, MiddleLeft = 3 }
 
 	public class Font : Object
 	{
@@ -12,8 +12,6 @@ namespace UnityEngine
 	public class GUIContent
 	{
 		public string text;
-		public Texture image;
-		public GUIContent() { text = ""; }
 		public GUIContent(string text) { this.text = text; }
 	}
 
@@ -21,7 +19,6 @@ namespace UnityEngine
 	{
 		public Texture2D background;
 		public Color textColor = Color.black;
-		internal GUIStyleState Copy() { GUIStyleState s = new GUIStyleState(); s.background = background; s.textColor = textColor; return s; }
 	}
 
 	public class GUIStyle
@@ -29,24 +26,12 @@ namespace UnityEngine
 		static GUIStyle _none;
 		public static GUIStyle none { get { if (_none == null) _none = new GUIStyle(); return _none; } }
 
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
 		public Font font;
-		public int fontSize;
 		public TextAnchor alignment;
-		public float fixedWidth, fixedHeight;
-		public bool wordWrap;
-		public string name = "";
+		public float fixedWidth;
 
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other)
-		{
-			normal = other.normal.Copy(); hover = other.hover.Copy(); active = other.active.Copy(); focused = other.focused.Copy();
-			font = other.font; fontSize = other.fontSize; alignment = other.alignment;
-			fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight; wordWrap = other.wordWrap; name = other.name;
-		}
-
-		// text metrics of a plain font: glyphs 0.55 of the size wide, lines 1.2 of it high (16 px when unset)
-		float Size { get { return fontSize > 0 ? fontSize : 16f; } }
+		// text metrics of a plain 16 px font: glyphs 0.55 of the size wide, lines 1.2 of it high; no word wrap
 		internal Vector2 CalcSize(GUIContent content)
 		{
 			string t = content == null || content.text == null ? "" : content.text;
@@ -56,17 +41,8 @@ namespace UnityEngine
 				if (c == '\n') { lines++; run = 0; } else run++;
 				if (run > longest) longest = run;
 			}
-			float w = fixedWidth > 0f ? fixedWidth : longest * Size * 0.55f;
-			if (wordWrap && fixedWidth > 0f && longest > 0)
-				lines = Mathf.Max(lines, Mathf.CeilToInt(t.Length * Size * 0.55f / fixedWidth));
-			float h = fixedHeight > 0f ? fixedHeight : lines * Size * 1.2f;
-			return new Vector2(w, h);
-		}
-		public float CalcHeight(GUIContent content, float width)
-		{
-			GUIStyle s = new GUIStyle(this);
-			s.fixedWidth = width;
-			return s.CalcSize(content).y;
+			float w = fixedWidth > 0f ? fixedWidth : longest * 16f * 0.55f;
+			return new Vector2(w, lines * 16f * 1.2f);
 		}
 	}
 
@@ -93,7 +69,7 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 
-		// Engine.Reset: back to the defaults
+		// back to the defaults: before each OnGUI call and on Engine.Reset
 		internal static void Clear()
 		{
 			color = Color.white;

@@ -27,11 +27,11 @@ namespace UnityEngine
 		internal static void Reset() { _keys.Clear(); _nextKeys.Clear(); _shake = _nextShake = _mouseUp = false; mousePosition = Vector3.zero; }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { Backspace = 8, Escape = 27 }
 
 	public enum EventType
 	{
-		MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8, Used = 12,
+		MouseDown = 0, MouseUp = 1, MouseDrag = 3, Repaint = 7,
 		mouseDown = MouseDown, mouseUp = MouseUp, mouseDrag = MouseDrag
 	}
 
@@ -41,7 +41,6 @@ namespace UnityEngine
 		public EventType type { get; set; }
 		// GUI coordinates: from the top left
 		public Vector2 mousePosition { get; set; }
-		public Event() { }
 		internal Event(EventType type, Vector2 mousePosition) { this.type = type; this.mousePosition = mousePosition; }
 	}
 
@@ -52,7 +51,7 @@ namespace UnityEngine
 		public static float deltaTime { get { return _inFixed ? fixedDeltaTime : _dt; } }
 		public static float time { get { return _time; } }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get { return 0.02f; } }
 	}
 
 	public static class Random
@@ -62,7 +61,6 @@ namespace UnityEngine
 
 		public static int Range(int min, int max) { return max <= min ? min : _rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)_rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)_rng.NextDouble(); } }
 		public static Vector3 insideUnitSphere
 		{
 			get
@@ -76,11 +74,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
-		public static string loadedLevelName { get { return Engine.CurrentScene; } }
 		public static NetworkReachability internetReachability
 		{
 			get { return Engine.InternetReachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
@@ -101,7 +98,5 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log.Add("log: " + message); }
-		public static void LogWarning(object message) { Engine.Log.Add("log: warning: " + message); }
-		public static void LogError(object message) { Engine.Log.Add("log: error: " + message); }
 	}
 }

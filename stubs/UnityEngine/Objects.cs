@@ -24,7 +24,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -96,7 +95,6 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c._go = this;
 			components.Add(c);
-			if (c is Camera && !asset) Engine.cameras.Add((Camera)c);
 			return c;
 		}
 
@@ -151,8 +149,6 @@ namespace UnityEngine
 		public Animation animation { get { return _go.animation; } }
 		public Renderer renderer { get { return _go.renderer; } }
 		public ParticleEmitter particleEmitter { get { return _go.particleEmitter; } }
-		public void SendMessage(string methodName) { _go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { _go.SendMessage(methodName, value); }
 
 		// Called by the engine once a frame on the components of active objects (animations, sounds).
 		internal virtual void EngineFrame(float deltaTime) { }
@@ -192,7 +188,6 @@ namespace UnityEngine
 			if (m != null) Engine.Call(s, m, null);
 			return s;
 		}
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 	}
 
 	public enum Space { World = 0, Self = 1 }
@@ -221,12 +216,11 @@ namespace UnityEngine
 			set { _lr = (object)_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return (object)_parent == null ? _ls : Vector3.Scale(_parent.lossyScale, _ls); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return _lr.eulerAngles; } set { _lr = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+		public Vector3 localEulerAngles { get { return _lr.eulerAngles; } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		// Setting the parent keeps the world position, rotation and scale, as Unity's `parent =` does.
 		public Transform parent
@@ -252,7 +246,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { Transform t = this; while ((object)t._parent != null) t = t._parent; return t; } }
 
-		public int childCount { get { return _children.Count; } }
 		public int GetChildCount() { return _children.Count; }
 		public Transform GetChild(int index) { return _children[index]; }
 
@@ -282,7 +275,6 @@ namespace UnityEngine
 			v = Quaternion.Inverse(_lr) * (v - _lp);
 			return new Vector3(Div(v.x, _ls.x), Div(v.y, _ls.y), Div(v.z, _ls.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo)

@@ -55,16 +55,12 @@ namespace UnityEngine
 	{
 		Vector3 _origin, _direction;
 		public Ray(Vector3 origin, Vector3 direction) { _origin = origin; _direction = direction.normalized; }
-		public Vector3 origin { get { return _origin; } set { _origin = value; } }
-		public Vector3 direction { get { return _direction; } set { _direction = value.normalized; } }
-		public Vector3 GetPoint(float distance) { return _origin + _direction * distance; }
-		public override string ToString() { return "Origin: " + _origin + ", Dir: " + _direction; }
+		public Vector3 origin { get { return _origin; } }
+		public Vector3 direction { get { return _direction; } }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -73,7 +69,6 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~4;
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 
 		// the nearest collider of an active object on a layer in the mask; a ray starting inside a box misses it
@@ -93,8 +88,6 @@ namespace UnityEngine
 					{
 						best = t;
 						hitInfo.collider = col;
-						hitInfo.distance = t;
-						hitInfo.point = ray.GetPoint(t);
 					}
 				}
 			}

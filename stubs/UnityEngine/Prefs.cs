@@ -12,20 +12,11 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> _prefs = new Dictionary<string, object>();
 		static bool _loaded;
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { object v = Get(key); return v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v = Get(key); return v is float ? (float)v : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { object v = Get(key); return v is string ? (string)v : defaultValue; }
+		public static int GetInt(string key) { object v = Get(key); return v is int ? (int)v : 0; }
+		public static string GetString(string key) { object v = Get(key); return v is string ? (string)v : ""; }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-		public static bool HasKey(string key) { Load(); return _prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Load(); _prefs.Remove(key); }
-		public static void DeleteAll() { Load(); _prefs.Clear(); }
 
 		public static void Save()
 		{
@@ -34,7 +25,7 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> p in _prefs)
 			{
-				string type = p.Value is int ? "i" : (p.Value is float ? "f" : "s");
+				string type = p.Value is int ? "i" : "s";
 				sb.Append(type).Append('\t').Append(Escape(p.Key)).Append('\t').Append(Escape(Text(p.Value))).Append('\n');
 			}
 			string dir = Path.GetDirectoryName(Path.GetFullPath(Engine.PrefsFile));
@@ -49,7 +40,7 @@ namespace UnityEngine
 			_loaded = false;
 		}
 
-		internal static void Load()
+		static void Load()
 		{
 			if (_loaded) return;
 			_loaded = true;
@@ -60,7 +51,6 @@ namespace UnityEngine
 				if (f.Length != 3) continue;
 				string key = Unescape(f[1]), val = Unescape(f[2]);
 				if (f[0] == "i") _prefs[key] = int.Parse(val, CultureInfo.InvariantCulture);
-				else if (f[0] == "f") _prefs[key] = float.Parse(val, CultureInfo.InvariantCulture);
 				else _prefs[key] = val;
 			}
 		}
@@ -82,10 +72,7 @@ namespace UnityEngine
 			_prefs[key] = value;
 		}
 
-		static string Text(object v)
-		{
-			return v is float ? ((float)v).ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(v, CultureInfo.InvariantCulture);
-		}
+		static string Text(object v) { return System.Convert.ToString(v, CultureInfo.InvariantCulture); }
 
 		static string Escape(string s)
 		{

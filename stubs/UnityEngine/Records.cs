@@ -15,27 +15,21 @@ namespace UnityEngine
 		public Texture mainTexture;
 
 		public Material() { name = "Default-Material"; }
-		public Material(Material source)
-		{
-			name = source.name;
-			mainTexture = source.mainTexture;
-			foreach (KeyValuePair<string, Color> c in source._colors) _colors[c.Key] = c.Value;
-		}
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color color) { _colors[propertyName] = color; }
 		public Color GetColor(string propertyName)
 		{
 			Color c;
 			return _colors.TryGetValue(propertyName, out c) ? c : Color.white;
 		}
-		public bool HasProperty(string propertyName) { return propertyName == "_MainTex" || _colors.ContainsKey(propertyName); }
 
 		// the copy a renderer of an instantiated object gets
-		public Material Clone()
+		internal Material Clone()
 		{
-			Material m = new Material(this);
+			Material m = new Material();
 			m.name = name.EndsWith(" (Instance)") ? name : name + " (Instance)";
+			m.mainTexture = mainTexture;
+			foreach (KeyValuePair<string, Color> c in _colors) m._colors[c.Key] = c.Value;
 			return m;
 		}
 	}
@@ -44,21 +38,13 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material _material;
-		bool _own;
 
-		// Unity gives each renderer its own copy of the shared material on first use of `material`
+		// each renderer has its own material (Instantiate gives the copy its own clone)
 		public Material material
 		{
-			get
-			{
-				if (_material == null) _material = new Material();
-				else if (!_own) _material = _material.Clone();
-				_own = true;
-				return _material;
-			}
-			set { _material = value; _own = true; }
+			get { if (_material == null) _material = new Material(); return _material; }
+			set { _material = value; }
 		}
-		public Material sharedMaterial { get { return _material; } set { _material = value; _own = false; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -72,8 +58,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public string clipName;
-		public float pitch = 1f, volume = 1f;
-		public bool loop, mute;
+		public float pitch = 1f;
+		public bool loop;
 		bool _playing;
 		float _played;
 
@@ -105,7 +91,6 @@ namespace UnityEngine
 		public float length = 1f, speed = 1f, time, weight = 1f;
 		public WrapMode wrapMode = WrapMode.Default;
 		public bool enabled;
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour
@@ -122,7 +107,6 @@ namespace UnityEngine
 			s.length = length;
 			s.wrapMode = wrapMode;
 		}
-		public int GetClipCount() { return _states.Count; }
 
 		// setting it sets every state's, as Unity does
 		public WrapMode wrapMode
@@ -162,7 +146,6 @@ namespace UnityEngine
 		}
 		public void CrossFade(string animation) { Play(animation); }
 		public void Stop() { foreach (AnimationState s in _states) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = Find(name); if (s != null) { s.enabled = false; s.time = 0f; } }
 
 		AnimationState Find(string name)
 		{

@@ -28,10 +28,7 @@ namespace UnityEngine
 
 		public static AsyncOperation UnloadUnusedAssets()
 		{
-			AsyncOperation op = new AsyncOperation();
-			op.isDone = true;
-			op.progress = 1f;
-			return op;
+			return new AsyncOperation { isDone = true };
 		}
 
 		// the folders the scripts load images from: UI/Texture/.., Texture/Male/.., bikeTextures/sport/..
@@ -85,52 +82,32 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		string _text;
-		public TextAsset() { _text = ""; }
 		internal TextAsset(string text, string assetName) { _text = text; name = assetName; }
 		public string text { get { return _text; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(_text); } }
-		public override string ToString() { return _text; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public class Texture : Object
 	{
 		protected int _width, _height;
-		public virtual int width { get { return _width; } set { _width = value; } }
-		public virtual int height { get { return _height; } set { _height = value; } }
+		public int width { get { return _width; } }
+		public int height { get { return _height; } }
 	}
 
 	public class Texture2D : Texture
 	{
-		Color[] _pixels;
-		public TextureFormat format;
-
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true, false) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height, format, mipmap, false) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear)
 		{
 			_width = width;
 			_height = height;
-			this.format = format;
 			name = "";
 		}
 
-		public void SetPixel(int x, int y, Color color)
-		{
-			if (x < 0 || y < 0 || x >= _width || y >= _height) return;
-			if (_pixels == null) _pixels = new Color[_width * _height];	// made on first write: placeholders stay small
-			_pixels[y * _width + x] = color;
-		}
-		public Color GetPixel(int x, int y)
-		{
-			x = Mathf.Clamp(x, 0, _width - 1);
-			y = Mathf.Clamp(y, 0, _height - 1);
-			return _pixels != null ? _pixels[y * _width + x] : Color.clear;
-		}
-		public void Apply() { }
+		// nothing is drawn here, so the pixels are not kept
+		public void SetPixel(int x, int y, Color color) { }
 		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
 		// a blank texture named `name`, sized from a PNG header when there are bytes to read it from
 		internal static Texture2D Blank(string name, byte[] bytes)

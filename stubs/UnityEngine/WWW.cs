@@ -56,13 +56,10 @@ namespace UnityEngine
 			return "http://127.0.0.1:" + Engine.ServerPort + u.PathAndQuery;
 		}
 
-		public string url { get { return _url; } }
 		// the game's frames run faster than real time: a poll waits for the answer (the local server's is quick)
 		public bool isDone { get { if (!_done) _task.Wait(10000); return _done; } }
 		public string error { get { return _done ? _error : null; } }
-		public byte[] bytes { get { return _done && _bytes != null ? _bytes : new byte[0]; } }
 		public string text { get { return _done && _bytes != null ? System.Text.Encoding.UTF8.GetString(_bytes) : ""; } }
-		public float progress { get { return _done ? 1f : 0f; } }
 
 		public Texture2D texture
 		{

@@ -5,7 +5,8 @@ using UnityEngine;
 
 namespace Host
 {
-	// Helpers the scene builders share: plain objects, texts, the main camera and the layout objects.
+	// Helpers the scene builders share: plain objects, art placeholders, texts, the main camera, the layout
+	// objects and what the login and menu scenes both have (GameInfo, the popup, the promo ad).
 	public static class Build
 	{
 		public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
@@ -24,12 +25,49 @@ namespace Host
 			return go;
 		}
 
+		// a placeholder piece of art: an object with a renderer for the scripts to set a material on
+		public static GameObject Mesh(string name, GameObject parent, float x = 0, float y = 0, float z = 0)
+		{
+			GameObject go = Obj(name, parent, x, y, z);
+			go.AddComponent<MeshRenderer>();
+			return go;
+		}
+
 		public static GameObject MainCamera(float x = 0, float y = 0, float z = 0)
 		{
 			GameObject go = Obj("Main Camera", null, x, y, z);
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
 			return go;
+		}
+
+		// GameInfo reading the layout Resources/UI/XML/<file>.xml
+		public static void Info(GameObject go, string file)
+		{
+			GameInfo info = go.AddComponent<GameInfo>();
+			info.fileName = file;
+			info.readXML = true;
+			info.targetWidth = GameInfo.MAX_WIDTH;
+			info.targetHeight = GameInfo.MAX_HEIGHT;
+		}
+
+		// the popUP that GameManager/LoginManager fill: popUpBox/txt and the buttons' txt
+		public static void PopUp(Dictionary<string, GameObject> layout)
+		{
+			GameObject popUP = Obj("popUP");
+			foreach (string part in new[] { "popUpBox", "yesButton", "noButton", "okButton" })
+			{
+				layout[part].transform.parent = popUP.transform;
+				Text("txt", layout[part]);
+			}
+		}
+
+		// the promo: its buttons' pictures ("try now", "no thanks") are inspector values
+		public static void PromoAd()
+		{
+			CrossPromotionalAd ad = Obj("CrossPromotionalAd").AddComponent<CrossPromotionalAd>();
+			ad.tryNow = new Texture2D(200, 90) { name = "tryNow" };
+			ad.noThanks = new Texture2D(200, 90) { name = "noThanks" };
 		}
 
 		// One object per Object/Type node of Resources/UI/XML/<file>.xml, with a BoxCollider and the

@@ -74,8 +74,8 @@ namespace Host
 				return fire;
 			});
 			Engine.RegisterPrefab("Gameplay/AiRider", AiRider);
-			Engine.RegisterPrefab("Gameplay/Scenery1", delegate { return Scenery("Scenery1"); });
-			Engine.RegisterPrefab("Gameplay/Scenery2", delegate { return Scenery("Scenery2"); });
+			Engine.RegisterPrefab("Gameplay/Scenery1", delegate { return Build.Obj("Scenery1"); });
+			Engine.RegisterPrefab("Gameplay/Scenery2", delegate { return Build.Obj("Scenery2"); });
 		}
 
 		// how long a clip plays here, and whether it loops, by what it shows
@@ -104,13 +104,6 @@ namespace Host
 			}
 		}
 
-		static GameObject Part(string name, GameObject parent)
-		{
-			GameObject go = Build.Obj(name, parent);
-			go.AddComponent<MeshRenderer>();
-			return go;
-		}
-
 		// John: the outfit group before the worn helmet, which takes the outfit helmet's texture
 		static GameObject John()
 		{
@@ -122,15 +115,15 @@ namespace Host
 				if (mesh.EndsWith("_obj"))
 				{
 					GameObject group = Build.Obj(mesh, outfit);
-					Part(mesh.Replace("Mesh_obj", "_L"), group);
-					Part(mesh.Replace("Mesh_obj", "_R"), group);
+					Build.Mesh(mesh.Replace("Mesh_obj", "_L"), group);
+					Build.Mesh(mesh.Replace("Mesh_obj", "_R"), group);
 				}
 				else if (mesh == "helmetMesh")
 					Build.Obj(mesh, outfit).AddComponent<SkinnedMeshRenderer>();
 				else
-					Part(mesh, outfit);
+					Build.Mesh(mesh, outfit);
 			}
-			GameObject helmet = Part("Helmet_base_wear", john);
+			GameObject helmet = Build.Mesh("Helmet_base_wear", john);
 			AddClips(helmet.AddComponent<Animation>(), HelmetClips);
 			return john;
 		}
@@ -143,7 +136,7 @@ namespace Host
 			AddClips(bike.AddComponent<Animation>(), BikeClips);
 			if (bones)
 			{
-				GameObject body = Part("body", bike);
+				GameObject body = Build.Mesh("body", bike);
 				GameObject ball = Build.Obj("FT_wheel_Ball", Build.Obj("ft_wheel_suspention", Build.Obj("handle", body, 0, 0.6f, 0.6f)), 0, -0.5f, 0.2f);
 				ball.AddComponent<WheelsRotation>();
 				Build.Obj("dust1", ball);
@@ -154,18 +147,14 @@ namespace Host
 				return bike;
 			}
 			GameObject mesh = Build.Obj("mesh", bike);
-			GameObject backwheel = Part("backwheel", mesh);
-			backwheel.transform.localPosition = new Vector3(0, 0.3f, -0.7f);
+			GameObject backwheel = Build.Mesh("backwheel", mesh, 0, 0.3f, -0.7f);
 			backwheel.AddComponent<WheelsRotation1>();
 			Build.Obj("dust", backwheel);
-			Part("body", mesh).transform.localPosition = new Vector3(0, 0.6f, 0);
-			GameObject frontwheel = Part("frontwheel", mesh);
-			frontwheel.transform.localPosition = new Vector3(0, 0.3f, 0.7f);
+			Build.Mesh("body", mesh, 0, 0.6f, 0);
+			GameObject frontwheel = Build.Mesh("frontwheel", mesh, 0, 0.3f, 0.7f);
 			frontwheel.AddComponent<WheelsRotation>();
 			Build.Obj("dust1", frontwheel);
-			GameObject silencer = Part("silencer", mesh);
-			silencer.transform.localPosition = new Vector3(0.2f, 0.4f, -0.6f);
-			Build.Obj("nitro", silencer);
+			Build.Obj("nitro", Build.Mesh("silencer", mesh, 0.2f, 0.4f, -0.6f));
 			return bike;
 		}
 
@@ -174,23 +163,11 @@ namespace Host
 		{
 			GameObject rider = Build.Obj("AiRider");
 			AddClips(rider.AddComponent<Animation>(), AiClips);
-			GameObject bone = Part("Root_J", rider);
+			GameObject bone = Build.Mesh("Root_J", rider);
 			foreach (string b in new[] { "Spline_01_J", "Spline_02_J", "Chest_J", "Neck_J" })
 				bone = Build.Obj(b, bone);
-			Part("Helmet_base_wear1", bone);
+			Build.Mesh("Helmet_base_wear1", bone);
 			return rider;
-		}
-
-		// a stretch of road with its sides, long enough for the longest track
-		static GameObject Scenery(string name)
-		{
-			GameObject world = Build.Obj(name);
-			GameObject road = Part("road", world);
-			road.transform.localPosition = new Vector3(0, -0.05f, 1300);
-			road.transform.localScale = new Vector3(12, 0.1f, 2800);
-			Part("stands", world).transform.localPosition = new Vector3(-10, 2, 100);
-			Part("buildings", world).transform.localPosition = new Vector3(12, 5, 900);
-			return world;
 		}
 	}
 }

@@ -25,9 +25,8 @@ namespace Host
 
 		static GameObject Shown(string name, GameObject parent, float x, float y, float z, float size)
 		{
-			GameObject go = Build.Obj(name, parent, x, y, z);
+			GameObject go = Build.Mesh(name, parent, x, y, z);
 			go.transform.localScale = new Vector3(size, size, 0.05f);
-			go.AddComponent<MeshRenderer>();
 			return go;
 		}
 

@@ -20,10 +20,7 @@ namespace Host
 			Engine.RegisterPrefab("UI/Prefab/johny", delegate
 			{
 				GameObject john = Rider("johny");
-				Build.Text("light", john, "lit"); // the light, shown as text while on
-				BoxCollider body = john.AddComponent<BoxCollider>(); // a standing rider, from the feet up
-				body.center = new Vector3(0, 0.9f, 0);
-				body.size = new Vector3(0.5f, 1.8f, 0.4f);
+				Lit(john, "light", new Vector3(0, 0.9f, 0), new Vector3(0.5f, 1.8f, 0.4f)); // a standing rider, from the feet up
 				john.AddComponent<JohnBHandler>();
 				return john;
 			});
@@ -38,7 +35,6 @@ namespace Host
 			Engine.RegisterPrefab("UI/Prefab/Home", delegate
 			{
 				GameObject home = Build.Obj("Home");
-				Mesh("homeSet", home);
 				home.AddComponent<Rotate>();
 				home.AddComponent<TextMesh>();
 				home.AddComponent<TurnText>();
@@ -49,15 +45,10 @@ namespace Host
 			{
 				GameObject garage = Build.Obj("Garage");
 				foreach (string part in new[] { "Garage_Main", "Pipes", "Columns" })
-					Mesh(part, garage);
+					Build.Mesh(part, garage);
 				return garage;
 			});
-			Engine.RegisterPrefab("UI/Prefab/GarageDisc", delegate
-			{
-				GameObject disc = Build.Obj("GarageDisc");
-				disc.AddComponent<MeshRenderer>();
-				return disc;
-			});
+			Engine.RegisterPrefab("UI/Prefab/GarageDisc", delegate { return Build.Obj("GarageDisc"); });
 			// the paint page's camera: Mouse turns the target BikeCustomManager gives it
 			Engine.RegisterPrefab("UI/Prefab/RotCamera", delegate
 			{
@@ -69,7 +60,7 @@ namespace Host
 			Engine.RegisterPrefab("UI/Prefab/Bikes/bike1B", delegate
 			{
 				GameObject bike = Build.Obj("bike1B");
-				Mesh("body", bike);
+				Build.Mesh("body", bike);
 				bike.AddComponent<TextMesh>();
 				bike.AddComponent<PaintText>();
 				return bike;
@@ -81,18 +72,15 @@ namespace Host
 				Engine.RegisterPrefab("Bikes/" + bikeName, delegate
 				{
 					GameObject bike = Build.Obj(bikeName);
-					Mesh("body", bike).AddComponent<BikeShade>();
+					Build.Mesh("body", bike).AddComponent<BikeShade>();
 					return bike;
 				});
 				// the home bike: BikeBHandler, a button that lights while pressed
 				Engine.RegisterPrefab("BikesHome/" + bikeName + "BH", delegate
 				{
 					GameObject bike = Build.Obj(bikeName + "BH");
-					Mesh("body", bike);
-					Build.Text("bikeLight", bike, "lit"); // the light, shown as text while on
-					BoxCollider body = bike.AddComponent<BoxCollider>(); // a bike on its wheels, long along z
-					body.center = new Vector3(0, 0.5f, 0);
-					body.size = new Vector3(0.5f, 1f, 1.8f);
+					Build.Mesh("body", bike);
+					Lit(bike, "bikeLight", new Vector3(0, 0.5f, 0), new Vector3(0.5f, 1f, 1.8f)); // a bike on its wheels, long along z
 					bike.AddComponent<BikeBHandler>();
 					return bike;
 				});
@@ -107,23 +95,25 @@ namespace Host
 			john.AddComponent<Animation>().AddClip("Idle1", 1f);
 			GameObject grp = Build.Obj("Customisation_Grp", john);
 			foreach (string piece in new[] { "Secondary_Helmet", "shirtMesh", "jacketMesh", "pantsMesh", "shadesMesh", "watchMesh" })
-				Mesh(piece, grp);
+				Build.Mesh(piece, grp);
 			foreach (string piece in new[] { "shoesMesh_obj", "glovesMesh_obj", "armPadMesh_obj", "kneePadMesh_obj" })
 			{
 				GameObject pair = Build.Obj(piece, grp);
-				Mesh("L", pair);
-				Mesh("R", pair);
+				Build.Mesh("L", pair);
+				Build.Mesh("R", pair);
 			}
 			john.AddComponent<TextMesh>();
 			john.AddComponent<WardrobeText>();
 			return john;
 		}
 
-		static GameObject Mesh(string name, GameObject parent)
+		// a button that lights while pressed: its light, shown as text while on, and its box
+		static void Lit(GameObject go, string light, Vector3 center, Vector3 size)
 		{
-			GameObject go = Build.Obj(name, parent);
-			go.AddComponent<MeshRenderer>();
-			return go;
+			Build.Text(light, go, "lit");
+			BoxCollider body = go.AddComponent<BoxCollider>();
+			body.center = center;
+			body.size = size;
 		}
 	}
 
@@ -133,8 +123,10 @@ namespace Host
 		void Update()
 		{
 			string text = "wearing:";
-			foreach (Transform piece in EachChild(transform.FindChild("Customisation_Grp")))
+			Transform grp = transform.FindChild("Customisation_Grp");
+			for (int i = 0; i < grp.GetChildCount(); i++)
 			{
+				Transform piece = grp.GetChild(i);
 				if (!piece.gameObject.active)
 					continue;
 				Transform side = piece.FindChild("L");
@@ -142,12 +134,6 @@ namespace Host
 				text += " " + (tex != null ? tex.name : piece.gameObject.name);
 			}
 			GetComponent<TextMesh>().text = text;
-		}
-
-		static System.Collections.Generic.IEnumerable<Transform> EachChild(Transform t)
-		{
-			for (int i = 0; i < t.GetChildCount(); i++)
-				yield return t.GetChild(i);
 		}
 	}
 

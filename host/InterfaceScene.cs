@@ -18,11 +18,7 @@ namespace Host
 		{
 			// Unity's script execution order: GameInfo, then GameManager, then AchievementStatus
 			GameObject common = Build.Obj("Common");
-			GameInfo info = common.AddComponent<GameInfo>();
-			info.fileName = "interface";
-			info.readXML = true;
-			info.targetWidth = GameInfo.MAX_WIDTH;
-			info.targetHeight = GameInfo.MAX_HEIGHT;
+			Build.Info(common, "interface");
 			common.AddComponent<GameManager>();
 			Build.Obj("achieveStatus").AddComponent<AchievementStatus>();
 
@@ -35,7 +31,7 @@ namespace Host
 			sound.menuBG.loop = true;
 			sound.buttonSound = Build.Obj("buttonSound", cam).AddComponent<AudioSource>();
 			Build.Obj("InputManager").AddComponent<InputManager>();
-			LoginScene.PromoAd();
+			Build.PromoAd();
 
 			Dictionary<string, GameObject> ui = Build.Layout("interface");
 			foreach (GameObject go in ui.Values)
@@ -51,12 +47,7 @@ namespace Host
 			}
 
 			// the popup: GameManager.showPopUp fills popUpBox/txt and the buttons' txt
-			GameObject popUP = Build.Obj("popUP");
-			foreach (string part in new[] { "popUpBox", "yesButton", "noButton", "okButton" })
-			{
-				ui[part].transform.parent = popUP.transform;
-				Build.Text("txt", ui[part]);
-			}
+			Build.PopUp(ui);
 			// the achievement popup (AchievementStatus): name, desc, multi
 			GameObject achievePop = Build.Obj("achievePopUpBg", null, 0, 2.2f, 6f);
 			foreach (string t in new[] { "name", "desc", "multi" })

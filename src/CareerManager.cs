@@ -16,10 +16,6 @@ public class CareerManager : MonoBehaviour {
 	GameObject _hMeasure;
 	string _parentType = "hScroll";
 
-	void Awake () {
-		_careerList.Clear();
-	}
-
 	void Start () {
 		_elem = GameInfo.GetElement(gameObject.name);
 		_hMeasure = GameObject.Find(GameInfo.GetElement("hMeasure", 0, 0, _elem.page, string.Empty).name);

@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class Tutorial : MonoBehaviour {
 
-	public GUIStyle style = new GUIStyle();
 	private string _text = string.Empty;
 	private int _coachedGear;
 
@@ -58,6 +57,6 @@ public class Tutorial : MonoBehaviour {
 
 	void OnGUI () {
 		if(_text != string.Empty)
-			GUI.Label(new Rect(Screen.width * 0.1f, Screen.height * 0.2f, Screen.width * 0.8f, 60), _text, style);
+			GUI.Label(new Rect(Screen.width * 0.1f, Screen.height * 0.2f, Screen.width * 0.8f, 60), _text);
 	}
 }

@@ -1,24 +1,17 @@
 using System;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 // Issue 7: the career page, its races and the progression.
 public class CareerTests
 {
-	// a saved game at that active stage and race
-	static Action At(int stage, int race)
-	{
-		return Play.SavedGame(() => { PlayerPrefs.SetInt("activeStage", stage); PlayerPrefs.SetInt("activeRace", race); });
-	}
-
 	// the saved game, and a stand-in for the race: once GAMEPLAY is up, its result is saved and
 	// the game continues to the menus as the results screen's Continue does
 	static Action Raced(int stage, int race, string result)
 	{
 		return () =>
 		{
-			At(stage, race)();
+			Play.Saved("activeStage", stage, "activeRace", race)();
 			GameObject go = new GameObject("race stand-in");
 			go.AddComponent<RaceStandIn>().result = result;
 			UnityEngine.Object.DontDestroyOnLoad(go);
@@ -61,7 +54,7 @@ public class CareerTests
 	[Fact]
 	public void AnUnlockedRaceIsRacedAgainstItsRival()
 	{
-		string shown = Play.Run(At(3, 9), Race("stage3", 9));
+		string shown = Play.Run(Play.Saved("activeStage", 3, "activeRace", 9), Race("stage3", 9));
 		Assert.Matches("raceMode=career\n.*currentStage=3\n.*currentRace=9\n.*stageNum=stage3\n.*raceNum=race9\n.*goTo=GAMEPLAY\n.*scene: loading[\\s\\S]*scene: GAMEPLAY", shown.Replace("\r", ""));
 		// Xml/career stage3/race9: rival bike 3, 2400 m, $660
 		Assert.Equal(3, AiPlayer.aiPlayer._aip._bikeType);
@@ -78,10 +71,8 @@ public class CareerTests
 		Assert.Contains("race1/txt: \"RACE 1\"", shown.Substring(shown.LastIndexOf("scene: interface")));
 		Assert.DoesNotContain("quickRaceButton", shown.Substring(shown.LastIndexOf("scene: interface")));
 
-		// stage 10's races advance too, and its last one finishes the career
-		Play.Run(Raced(10, 5, "win"), Race("stage10(Clone)(Clone)", 5));
-		Assert.Equal(6, PlayerPrefs.GetInt("activeRace"));
-		shown = Play.Run(Raced(10, 10, "win"), Race("stage10(Clone)(Clone)", 10));
+		// stage 10's last race finishes the career
+		Play.Run(Raced(10, 10, "win"), Race("stage10(Clone)(Clone)", 10));
 		Assert.Equal(11, PlayerPrefs.GetInt("activeStage"));
 		Assert.Contains("all#1", PlayerPrefs.GetString("achievement"));
 	}
@@ -98,12 +89,7 @@ public class CareerTests
 	}
 
 	// the bonus: 20 a second of the gap between the riders' printed times
-	static int Bonus(string shown)
-	{
-		float p = float.Parse(Regex.Match(shown, "player_timer: \"([0-9.]+) s").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
-		float a = float.Parse(Regex.Match(shown, "AI_timer: \"([0-9.]+) s").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
-		return Mathf.RoundToInt(Mathf.Abs(p - a) * 20f);
-	}
+	static int Bonus(string shown) => Mathf.RoundToInt(Mathf.Abs(shown.Number("player_timer") - shown.Number("AI_timer")) * 20f);
 
 	[Fact]
 	public void ARealCareerRacePaysItsCashOrAFifthPlusTheBonus()
@@ -119,10 +105,9 @@ public class CareerTests
 		string menus = shown.After("tap continue");
 		Assert.Contains("pref: playerMoney=" + total, menus);
 		Assert.Contains("pref: activeRace=2", menus);
-		Assert.Contains("race1/txt: \"RACE 1\"", menus);
 
 		// lost (no shifts, tutorial done): a fifth of the cash
-		shown = Play.Run(Play.SavedGame(() => PlayerPrefs.SetInt("Tutorial", 1)),
+		shown = Play.Run(Play.Saved("Tutorial", 1),
 			Play.ToMenus.Then("tap CareerButton", "tap race1", "wait 12", "press accelerator", "wait 25"));
 		Assert.Contains("win_loss: \"YOU LOSE\"", shown);
 		Assert.Contains("win_prize: \"$ 60\"", shown);

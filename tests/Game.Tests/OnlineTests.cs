@@ -4,24 +4,16 @@ using UnityEngine;
 using Xunit;
 
 // Issue 8: Facebook login, earnings, the leaderboard and rank, cross-promotion.
-public class OnlineTests : IDisposable
+public class OnlineTests
 {
 	static readonly string[] FbToMenus = { "wait 6", "tap fbButton", "wait 3" };
-
-	public void Dispose() { FacebookAndroid.UserId = FacebookAndroid.UserName = null; }
 
 	static Action SignedIn(Action first = null)
 	{
 		return () => { first?.Invoke(); FacebookAndroid.UserId = "1001"; FacebookAndroid.UserName = "Ann Lee"; };
 	}
 
-	// a new app start: the page last opened by an earlier session (a static) is forgotten
-	static Action Fresh(Action first)
-	{
-		return () => { first(); GameInfo.prevCommonButton = null; };
-	}
-
-	static Action Money750 = Play.SavedGame(() => PlayerPrefs.SetString("playerMoney", "750"));
+	static readonly Action Money750 = Play.Saved("playerMoney", "750");
 
 	// a request to the server stand-in at the game's own host
 	static string Ask(string pathAndQuery)
@@ -63,11 +55,11 @@ public class OnlineTests : IDisposable
 				Ask("/CommonBoard/scoreManager.php?action=highest&tableName=John&fid=0&uid=" + uid + "&value=" + r.Split('~')[1]);
 			}
 		};
-		string shown = Play.Run(Fresh(SignedIn(() => { Money750(); rivals(); })), FbToMenus.Then("tap leaderHomeButton")).After("tap leaderHomeButton");
+		string shown = Play.Run(SignedIn(() => { Money750(); rivals(); }), FbToMenus.Then("tap leaderHomeButton")).After("tap leaderHomeButton");
 		Assert.Matches("leaderRow1/name: \"rivalA\"\n.*leaderRow1/score: \"5000\"\n.*leaderRow2/name: \"1001\"\n.*leaderRow2/score: \"750\"\n.*leaderRow3/name: \"rivalB\"", shown.Replace("\r", ""));
 		Assert.Contains("yourRank/score: \"YOUR RANK IS 2\"", shown);
 
-		shown = Play.Run(Fresh(() => { Money750(); rivals(); }), Play.ToMenus.Then("tap leaderHomeButton"));
+		shown = Play.Run(() => { Money750(); rivals(); }, Play.ToMenus.Then("tap leaderHomeButton"));
 		Assert.Contains("leaderRow1/name: \"rivalA\"", shown);
 		Assert.DoesNotContain("YOUR RANK", shown);
 		Assert.Null(GameObject.Find("yourRank"));

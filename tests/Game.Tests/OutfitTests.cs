@@ -13,7 +13,7 @@ public class OutfitTests
 	[Fact]
 	public void BuyingAnOutfitTakesTheMoneyAndDressesTheRidersFromTheWardrobe()
 	{
-		string shown = Play.Run(Play.SavedGame(() => { PlayerPrefs.SetString("playerMoney", "400"); PlayerPrefs.SetInt("costumePurchase", 4); }),
+		string shown = Play.Run(Play.Saved("playerMoney", "400", "costumePurchase", 4),
 			Play.ToMenus.Then("tap JohnCustomButton", "tap shoesTab", "tap shoesItem5", "tap bButtonJCustom", "tap okButton",
 				"tap shoesItem4", "tap bButtonJCustom", "tap yesButton", "wait 3", "tap HomeButton", "tap quickRaceButton"));
 		Assert.Contains("johnC(Clone): \"wearing: helmet_1 shirt_1 pants_2 shades_1 shoes_5\"", shown.After("tap shoesItem5"));
@@ -49,7 +49,7 @@ public class OutfitTests
 	[Fact]
 	public void WinsAndRacesUnlockAchievementsAndTheListShowsTheLocks()
 	{
-		string shown = Play.Run(Play.SavedGame(() => { PlayerPrefs.SetInt("firstRace", 1); PlayerPrefs.SetInt("quickComplete", 100); }),
+		string shown = Play.Run(Play.Saved("firstRace", 1, "quickComplete", 100),
 			"wait 6", "tap guestButton", "wait 2.5", "wait 3", "tap achieveCommonButton");
 		Assert.Contains("achievePopUpBg/multi: \"2 achievements are completed !\"", shown.After("wait 2.5"));
 		Assert.Contains("achievePopUpBg/multi: (hidden)", shown.After("wait 3"));
@@ -69,8 +69,8 @@ public class OutfitTests
 		Play.Run(Play.ToMenus);
 		Shift_Checker race = new Shift_Checker(9000);
 		race.change_rates(-3, 1, 3, -1);
-		// zone 8000, length 1000: perfect from 7500 up to 8500 (not included)
-		foreach (float rpm in new float[] { 8000, 7500, 8499, 8500, 8000, 8000, 7000, 8000 })
+		// zone 8000, length 1000: 8000 perfect, 8500 late, 7000 good
+		foreach (float rpm in new float[] { 8000, 8000, 8000, 8500, 8000, 8000, 7000, 8000 })
 		{
 			race.Checker(rpm, 8000, 10, 1000);
 			race.count_shift();

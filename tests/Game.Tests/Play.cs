@@ -25,10 +25,11 @@ static class Play
 		return output.ToString();
 	}
 
-	// the game's statics as a new process has them, taken before any session ran
+	// the game's statics as a new process has them, taken when the tests load, before any test ran
 	static readonly System.Collections.Generic.List<(FieldInfo, object)> FirstStatics = new System.Collections.Generic.List<(FieldInfo, object)>();
 
-	static Play()
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void TakeFirstStatics()
 	{
 		foreach (Type type in typeof(GameInfo).Assembly.GetTypes())
 			if (!type.ContainsGenericParameters)
@@ -44,6 +45,7 @@ static class Play
 			field.SetValue(null, first is System.Collections.ICollection && !(first is Array) ? Activator.CreateInstance(first.GetType()) : first);
 		Engine.Reset();
 		FacebookAndroid.Reset();
+		FacebookAndroid.UserId = FacebookAndroid.UserName = null;
 		Stubs.GameServer.Clear();
 	}
 
@@ -61,6 +63,19 @@ static class Play
 		};
 	}
 
+	// a saved game holding these prefs: key, value, key, value ... (an int is saved as an int, else as a string)
+	public static Action Saved(params object[] prefs)
+	{
+		return SavedGame(() =>
+		{
+			for (int i = 0; i < prefs.Length; i += 2)
+				if (prefs[i + 1] is int n)
+					PlayerPrefs.SetInt((string)prefs[i], n);
+				else
+					PlayerPrefs.SetString((string)prefs[i], (string)prefs[i + 1]);
+		});
+	}
+
 	// the commands that bring a new player from the logo to the menus as a guest
 	public static readonly string[] ToMenus = { "wait 6", "tap guestButton", "wait 3" };
 
@@ -74,6 +89,12 @@ static class Play
 			return null;
 		int end = shown.IndexOf("\n== ", at, StringComparison.Ordinal);
 		return end < 0 ? shown.Substring(at) : shown.Substring(at, end - at);
+	}
+
+	// the number a text shows ("$ 300", "12.5 s")
+	public static float Number(this string shown, string name)
+	{
+		return float.Parse(System.Text.RegularExpressions.Regex.Match(shown, name + ": \"\\$? ?([0-9.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public static string[] Then(this string[] first, params string[] more)

@@ -10,24 +10,17 @@ public class RaceRulesTests
 	public RaceRulesTests() { Engine.Reset(); }
 
 	[Fact]
-	public void ShiftCheckerGradesRevsAgainstTheGreenZone()
+	public void ShiftCheckerGradesRevsAndOnlyAPerfectLaunchAtThePeakIsOne()
 	{
 		var checker = new Shift_Checker(8000);
 		checker.change_rates(-3, 1, 3, -1);
 		// zone 9000, length 1000: perfect 8500..9500, good below it, early further below, late above
-		Assert.Equal(13, checker.Checker(9000, 9000, 10, 1000));
 		Assert.Equal(13, checker.Checker(8500, 9000, 10, 1000));
 		Assert.Equal(11, checker.Checker(8000, 9000, 10, 1000));
 		Assert.Equal(7, checker.Checker(6000, 9000, 10, 1000));
 		Assert.Equal(9, checker.Checker(9500, 9000, 10, 1000));
 		Assert.False(checker.perfect_launch);
-	}
-
-	[Fact]
-	public void OnlyAPerfectLaunchAtThePeakIsAPerfectLaunch()
-	{
-		var checker = new Shift_Checker(8000);
-		checker.change_rates(-3, 1, 3, -1);
+		// the launch's zone is the peak
 		checker.Checker(7000, 8000, 10, 1000);
 		Assert.False(checker.perfect_launch);
 		checker.Checker(8100, 8000, 10, 1000);

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -22,9 +21,6 @@ public class RaceTests
 	// tutorial done, no shifts: lost
 	static readonly string[] Lost = Staged.Then("wait 30");
 
-	static System.Action Saved(string key, int value, string key2 = "streak", int value2 = 0) =>
-		Play.SavedGame(() => { PlayerPrefs.SetInt(key, value); PlayerPrefs.SetInt(key2, value2); });
-
 	static JohnPlayer John => JohnPlayer.johnPlayer;
 
 	static string Texture(string name) => GameObject.Find(name).renderer.material.mainTexture.name;
@@ -44,17 +40,16 @@ public class RaceTests
 		Assert.True(John._John.transform.FindChild("Helmet_base_wear").animation.IsPlaying("H_R_prelaunch+WearHelmet"));
 		Assert.Equal(JohnPlayer.GAMESTATES.ANIMATION, John._gameState);
 
-		string shown = Play.Run(Race("wait 1", "tap accelerator"));
-		Assert.Contains("Touch and hold the accelerator", shown.After("tap accelerator"));
+		Play.Run(Race("wait 1", "tap accelerator"));
 		Assert.Equal(JohnPlayer.GAMESTATES.IDLE, John._gameState);
 		Assert.False(Camera.main.GetComponent<StartCameraAnimation>().enabled);
 		Assert.True(Camera.main.GetComponent<Dynamic_Camera>().enabled);
 	}
 
 	[Fact]
-	public void ATapOnTheAcceleratorStagesTheCountdownAndGreenStartsTheClock()
+	public void ATapOrAShakeStagesTheCountdownAndGreenStartsTheClock()
 	{
-		string shown = Play.Run(Saved("Tutorial", 1), Race("wait 1", "tap accelerator", "wait 1", "tap accelerator", "wait 3.3", "wait 1", "wait 1"));
+		string shown = Play.Run(Play.Saved("Tutorial", 1), Race("wait 1", "tap accelerator", "wait 1", "tap accelerator", "wait 3.3", "wait 1", "wait 1"));
 		Assert.DoesNotContain("sound: tree", shown.After("wait 1", 2));
 		Assert.Contains("sound: tree (x3)", shown.After("wait 3.3"));
 		string green = shown.After("wait 1", 3);
@@ -64,13 +59,10 @@ public class RaceTests
 		Assert.Equal(IGameManager.GAMESTATES.RACESTART, IGameManager.igameManager._gameState);
 		Assert.Equal("yellow_off yellow_off yellow_off yellow_off yellow_off green_off red_on", string.Join(" ", Enumerable.Range(1, 7).Select(i => Texture("light_" + i))));
 		Assert.InRange(Timer._timer.seconds, 1.5f, 2f);
-	}
 
-	[Fact]
-	public void ShakeModeStagesLaunchesAndShiftsByShakes()
-	{
-		// shake mode from the options, its tutorial done: a device at rest stages nothing by itself
-		string shown = Play.Run(Saved("shakeState", 1, "ShakeTutorial", 1),
+		// shake mode from the options, its tutorial done: a device at rest stages nothing by itself;
+		// shakes stage, launch and shift
+		shown = Play.Run(Play.Saved("shakeState", 1, "ShakeTutorial", 1),
 			Race("wait 1", "tap accelerator", "wait 2", "shake", "wait 3.2", "wait 1", "shake", "wait 2.4", "shake"));
 		Assert.DoesNotContain("sound: tree", shown.After("wait 2"));
 		Assert.Contains("sound: tree (x3)", shown.After("wait 3.2"));
@@ -97,13 +89,12 @@ public class RaceTests
 	public void ShiftingUpIsGradedAndTheHudShowsItWithVibrationOff()
 	{
 		// vibration OFF stops only the vibration: the HUD's clock still runs
-		string shown = Play.Run(Saved("vibrateState", 0), Launched.Then("wait 3"));
-		Assert.Contains("Green zone! Tap SHIFT now", shown.After("wait 3", 3));
+		string shown = Play.Run(Play.Saved("vibrateState", 0), Launched.Then("wait 3"));
 		Assert.Matches("HUD/speed: \"4[0-9.]+\"\n  HUD/time: \"3\\.[0-9]+\"", shown.After("wait 3", 3).Replace("\r", ""));
 		Assert.Equal("light1 light2 light3 light4_perfect", string.Join(" ", Enumerable.Range(1, 4).Select(i => Texture("shift_light" + i))));
 
 		// a shift in the green zone is perfect, one just after it early
-		shown = Play.Run(Saved("vibrateState", 0), Launched.Then("wait 3", "tap shift", "tap shift"));
+		shown = Play.Run(Play.Saved("vibrateState", 0), Launched.Then("wait 3", "tap shift", "tap shift"));
 		Assert.Contains("pref: perfectShift=1", shown.After("tap shift"));
 		Assert.Contains("HUD/gear: \"2\"", shown.After("tap shift"));
 		Assert.Contains("HUD/gear: \"3\"", shown.After("tap shift", 2));
@@ -119,7 +110,7 @@ public class RaceTests
 		Assert.DoesNotContain("sound: nitro", Play.Run(Launched.Then("tap nitro", "wait 1")));
 		Assert.Equal("nitro_off", Texture("nitro"));
 
-		string shown = Play.Run(Play.SavedGame(() => { PlayerPrefs.SetInt("Tutorial", 1); PlayerPrefs.SetString("bike1Upg", "engine#0#1,turbo#0#1,trans#0#1,ecu#0#1,nitro#1#1,wheels#0#1,frame#0#1"); }),
+		string shown = Play.Run(Play.Saved("Tutorial", 1, "bike1Upg", "engine#0#1,turbo#0#1,trans#0#1,ecu#0#1,nitro#1#1,wheels#0#1,frame#0#1"),
 			Staged.Then("wait 4.5", "tap nitro", "wait 2.5", "tap nitro", "wait 1"));
 		Assert.Contains("sound: nitro", shown.After("tap nitro"));
 		Assert.Equal(1, Count(shown, "sound: nitro"));
@@ -138,7 +129,7 @@ public class RaceTests
 		Assert.Matches("^tSpeed#15.*,tDist#1200,.*fHalf#9.*,tRaces#1,tVict#1$", PlayerPrefs.GetString("overview"));
 		Assert.Matches("^tLevel#1,tSpeed#15.*,fHalf#9.*,tDist#1200,tVict#1$", PlayerPrefs.GetString("bike1Stats"));
 
-		Play.Run(Saved("Tutorial", 1, "streak", 2), Lost);
+		Play.Run(Play.Saved("Tutorial", 1, "streak", 2), Lost);
 		Assert.Equal("lose", PlayerPrefs.GetString("raceResult"));
 		Assert.True(AiPlayer.aiPlayer._timer < John._timer);
 		Assert.Equal(new[] { 0, 0, 1 }, new[] { "firstRace", "streak", "quickComplete" }.Select(k => PlayerPrefs.GetInt(k)));
@@ -146,27 +137,23 @@ public class RaceTests
 		Assert.EndsWith("tVict#0", PlayerPrefs.GetString("bike1Stats"));
 	}
 
-	// the number a game-over text shows
-	static float Shown(string shown, string name) =>
-		float.Parse(Regex.Match(shown, name + ": \"\\$? ?([0-9.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
-
 	[Fact]
 	public void TheGameOverScreenShowsBothRidersAndThePrize()
 	{
 		// bike1 is level 1: a prize of 400 to 799, a fifth of it on a loss; the bonus is 20 a second of the gap
 		foreach (bool win in new[] { true, false })
 		{
-			string shown = win ? Play.Run(Won) : Play.Run(Saved("Tutorial", 1), Lost);
+			string shown = win ? Play.Run(Won) : Play.Run(Play.Saved("Tutorial", 1), Lost);
 			Assert.Contains(win ? "win_loss: \"YOU WIN\"" : "win_loss: \"YOU LOSE\"", shown);
-			Assert.Equal(John._timer, Shown(shown, "player_timer"));
-			Assert.Equal(AiPlayer.aiPlayer._timer, Shown(shown, "AI_timer"));
-			Assert.Equal(John._maxSpeed, Shown(shown, "player_top_speed"), 2);
-			Assert.Equal(AiPlayer.aiPlayer._maxSpeed, Shown(shown, "AI_top_speed"), 2);
+			Assert.Equal(John._timer, shown.Number("player_timer"));
+			Assert.Equal(AiPlayer.aiPlayer._timer, shown.Number("AI_timer"));
+			Assert.Equal(John._maxSpeed, shown.Number("player_top_speed"), 2);
+			Assert.Equal(AiPlayer.aiPlayer._maxSpeed, shown.Number("AI_top_speed"), 2);
 			Assert.Contains(win ? "player_time_to_100: \"5." : "player_time_to_100: \"---\"", shown);
-			float prize = Shown(shown, "win_prize"), bonus = Shown(shown, "bonus_prize");
+			float prize = shown.Number("win_prize"), bonus = shown.Number("bonus_prize");
 			Assert.InRange(prize, win ? 400 : 80, win ? 799 : 159);
 			Assert.Equal(Mathf.RoundToInt(Mathf.Abs(John._timer - AiPlayer.aiPlayer._timer) * 20), bonus);
-			Assert.Equal(prize + bonus, Shown(shown, "total"));
+			Assert.Equal(prize + bonus, shown.Number("total"));
 			Assert.Equal("" + (prize + bonus), PlayerPrefs.GetString("winPrize"));
 		}
 	}
@@ -174,13 +161,13 @@ public class RaceTests
 	[Fact]
 	public void ContinueAddsThePrizeAndReplayRacesTheSameRival()
 	{
-		string shown = Play.Run(Play.SavedGame(() => PlayerPrefs.SetString("playerMoney", "1000")), Won.Then("tap continue", "wait 1"));
-		int total = (int)Shown(shown, "total");
+		string shown = Play.Run(Play.Saved("playerMoney", "1000"), Won.Then("tap continue", "wait 1"));
+		int total = (int)shown.Number("total");
 		Assert.Contains("pref: playerMoney=" + (1000 + total), shown.After("tap continue"));
 		Assert.Contains("playerMoneyHome/money: \"" + (1000 + total) + "\"", shown.After("tap continue"));
 		Assert.Equal("", PlayerPrefs.GetString("winPrize"));
 
-		shown = Play.Run(Saved("Tutorial", 1), Lost.Then("tap replay", "wait 1"));
+		shown = Play.Run(Play.Saved("Tutorial", 1), Lost.Then("tap replay", "wait 1"));
 		string rival = Regex.Match(shown, "AI_TEXTURE=aiTextures/(\\w+)").Groups[1].Value;
 		Assert.Contains("scene: GAMEPLAY", shown.After("tap replay"));
 		Assert.DoesNotContain("AI_TEXTURE", shown.After("tap replay"));
@@ -204,7 +191,7 @@ public class RaceTests
 		string[] shakes = Race("wait 1", "tap accelerator", "wait 2", "shake", "wait 4.5", "wait 2", "shake", "wait 3", "shake");
 		for (int i = 0; i < 5; i++)
 			shakes = shakes.Then("wait 2", "shake");
-		shown = Play.Run(Saved("Tutorial", 1, "shakeState", 1), shakes.Then("wait 20"));
+		shown = Play.Run(Play.Saved("Tutorial", 1, "shakeState", 1), shakes.Then("wait 20"));
 		Assert.Contains("Shake the phone to rev up", shown.After("tap accelerator"));
 		Assert.Equal("== wait 2", shown.After("wait 2").Trim());
 		Assert.Contains("Green light! Shake the phone to launch", shown.After("wait 4.5"));

@@ -27,21 +27,9 @@ public class StartTests
 	}
 
 	[Fact]
-	public void EscapeOnLoginAsksBeforeQuitting()
-	{
-		string shown = Play.Run("wait 6", "key Escape", "tap noButton", "key Backspace", "tap yesButton");
-		Assert.Contains("Do you really want to quit this game?", shown);
-		Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(shown, "\n  quit").Count);
-		Assert.True(shown.IndexOf("quit\n", System.StringComparison.Ordinal) > shown.IndexOf("== tap yesButton"));
-	}
-}
-
-public class MenuStartTests
-{
-	[Fact]
 	public void TheFirstRunDefaultsAreWrittenOnce()
 	{
-		string shown = Play.Run(Play.SavedGame(() => PlayerPrefs.SetString("playerMoney", "750")), Play.ToMenus);
+		string shown = Play.Run(Play.Saved("playerMoney", "750"), Play.ToMenus);
 		Assert.DoesNotContain("firstTimeUse", shown);
 		Assert.Contains("playerMoneyHome/money: \"750\"", shown);
 		Assert.Contains("powerBarHome: \"power 27%\"", shown);
@@ -60,12 +48,16 @@ public class MenuStartTests
 	}
 
 	[Fact]
-	public void EscapeInTheMenusAsksBeforeQuitting()
+	public void EscapeOrBackspaceAsksBeforeQuittingOnLoginAndInTheMenus()
 	{
-		string shown = Play.Run(Play.ToMenus.Then("key Escape", "tap noButton", "key Backspace", "tap yesButton"));
-		Assert.Contains("Do you really want to quit this game?", shown.After("key Escape"));
-		Assert.DoesNotContain("quit\n", shown.After("tap noButton"));
-		Assert.Contains("  quit", shown.After("tap yesButton"));
+		foreach (string[] start in new[] { new[] { "wait 6" }, Play.ToMenus })
+		{
+			string shown = Play.Run(start.Then("key Escape", "tap noButton", "key Backspace", "tap yesButton"));
+			Assert.Contains("Do you really want to quit this game?", shown.After("key Escape"));
+			Assert.Contains("Do you really want to quit this game?", shown.After("key Backspace"));
+			Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(shown, "\n  quit").Count);
+			Assert.Contains("  quit", shown.After("tap yesButton"));
+		}
 	}
 
 	[Fact]

@@ -76,6 +76,19 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void AnOpenPopupTakesTheTouchesAroundItUntilAnswered()
+	{
+		string shown = Play.Run(Play.Saved("playerMoney", "5000"), Play.ToMenus.Then("tap UpgradeButton", "tap bButtonUpgrade", "tap BikesButton", "tap yesButton"));
+		Assert.DoesNotContain("bike1Image", shown.After("tap BikesButton"));
+		Assert.Contains("pref: bike1Upg=engine#1#2,", shown.After("tap yesButton"));
+		Assert.Equal("4700", PlayerPrefs.GetString("playerMoney"));
+
+		shown = Play.Run("wait 6", "offline", "tap fbButton", "tap guestButton", "tap okButton", "tap guestButton");
+		Assert.DoesNotContain("scene: loading", shown.After("tap guestButton"));
+		Assert.Contains("scene: loading", shown.After("tap guestButton", 2));
+	}
+
+	[Fact]
 	public void StatsShowTheOverviewAndOwnedBikesOnly()
 	{
 		string shown = Play.Run(Play.ToMenus.Then("tap statsCommonButton", "tap statsBike1", "tap statsBike2"));

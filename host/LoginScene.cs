@@ -22,6 +22,7 @@ namespace Host
 			Host.Build.PopUp(layout);
 			Host.Build.Text("txt", layout["guestButton"], "PLAY AS GUEST");
 			Host.Build.Text("txt", layout["fbButton"], "LOGIN WITH FACEBOOK");
+			layout["LoginManager"].GetComponent<LoginManager>().APP_ID = "YOUR_FACEBOOK_APP_ID";
 
 			Host.Build.Obj("Flurry").AddComponent<Flurry>().ANDROID_key = "YOUR_FLURRY_ANDROID_KEY";
 			Host.Build.PromoAd();

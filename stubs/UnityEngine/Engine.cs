@@ -175,6 +175,7 @@ namespace UnityEngine
 			Input.Reset();
 			Event.current = new Event(EventType.Repaint, Vector2.zero);
 			PlayerPrefs.Clear();
+			InternetReachable = true;
 			GUI.Clear();
 		}
 

@@ -78,10 +78,10 @@ public class GarageTests
 	[Fact]
 	public void AnOpenPopupTakesTheTouchesAroundItUntilAnswered()
 	{
-		string shown = Play.Run(Play.Saved("playerMoney", "5000"), Play.ToMenus.Then("tap UpgradeButton", "tap bButtonUpgrade", "tap BikesButton", "tap yesButton"));
+		string shown = Play.Run(Rich, Play.ToMenus.Then("tap UpgradeButton", "tap bButtonUpgrade", "tap BikesButton", "tap yesButton"));
 		Assert.DoesNotContain("bike1Image", shown.After("tap BikesButton"));
 		Assert.Contains("pref: bike1Upg=engine#1#2,", shown.After("tap yesButton"));
-		Assert.Equal("4700", PlayerPrefs.GetString("playerMoney"));
+		Assert.Equal("19700", PlayerPrefs.GetString("playerMoney"));
 
 		shown = Play.Run("wait 6", "offline", "tap fbButton", "tap guestButton", "tap okButton", "tap guestButton");
 		Assert.DoesNotContain("scene: loading", shown.After("tap guestButton"));

@@ -55,7 +55,7 @@ public class StartTests
 			string shown = Play.Run(start.Then("key Escape", "tap noButton", "key Backspace", "tap yesButton"));
 			Assert.Contains("Do you really want to quit this game?", shown.After("key Escape"));
 			Assert.Contains("Do you really want to quit this game?", shown.After("key Backspace"));
-			Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(shown, "\n  quit").Count);
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(shown, "\n  quit"));
 			Assert.Contains("  quit", shown.After("tap yesButton"));
 		}
 	}

@@ -17,6 +17,11 @@ public class FacebookLogin : MonoBehaviour {
 		FacebookManager.customRequestReceivedEvent += getName;
 	}
 	
+	void OnDestroy () {
+		FacebookManager.loginSucceededEvent -= request;
+		FacebookManager.customRequestReceivedEvent -= getName;
+	}
+	
 	// Update is called once per frame
 	void Update () {
 	

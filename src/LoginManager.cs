@@ -32,14 +32,20 @@ public class LoginManager : MonoBehaviour {
 		FacebookManager.customRequestReceivedEvent += getName;
 	}
 	
+	void OnDestroy () {
+		FacebookManager.loginSucceededEvent -= request;
+		FacebookManager.customRequestReceivedEvent -= getName;
+	}
+	
 	// Update is called once per frame
 	void Update () {
-		// Polls the registration request each frame; readUID only leaves the scene when the reply
-		// holds a UID, otherwise polling continues.
+		// Polls the registration request each frame and reads the reply once; readUID only leaves
+		// the scene when the reply holds a UID, otherwise the player can log in again.
 		if(_dataSent)
 		{
 			if(_register.isDone)
 			{
+				_dataSent = false;
 				readUID(_register.text);
 			}
 		}

@@ -1,5 +1,5 @@
 // Stands in for Unity's engine: the player loop (frames, fixed steps, triggers, Invoke, coroutines,
-// Awake/Start/Update/LateUpdate/OnGUI, Destroy, level loading), scenes and prefabs that a host registers,
+// Awake/Start/Update/LateUpdate/OnGUI, Destroy and OnDestroy, level loading), scenes and prefabs that a host registers,
 // Instantiate, SendMessage, and the settings and records a host reads.
 using System;
 using System.Collections;
@@ -192,7 +192,11 @@ namespace UnityEngine
 			{
 				foreach (Transform c in g._transform._children.ToArray()) Kill(c._go);
 				g._transform.SetParentRaw(null);
-				foreach (Component c in g.components) c.destroyed = true;
+				foreach (Component c in g.components.ToArray())
+				{
+					if (c is MonoBehaviour && c.awoken) CallIfAny(c, "OnDestroy");
+					c.destroyed = true;
+				}
 			}
 			else if (o is Component && !(o is Transform))
 			{

@@ -428,11 +428,14 @@ public class BikesManager : MonoBehaviour {
                 GameInfo.writeOverviewStats();
                 
                 PlayerPrefs.SetString("playerMoney", string.Empty + megCoin);
-                // The first other owned bike found becomes current, since the sold bike cannot
-                // stay selected.
-                PlayerPrefs.SetString("currBike", nextBike);
+                // When the sold bike is the current one, the first other owned bike found becomes
+                // current, since the sold bike cannot stay selected.
+                if (PlayerPrefs.GetString("currBike") == name)
+                {
+                    PlayerPrefs.SetString("currBike", nextBike);
+                }
                 PlayerPrefs.Save();
-                GameInfo.currBike = nextBike;
+                GameInfo.currBike = PlayerPrefs.GetString("currBike");
                 GameInfo.readAvailUpgrade(GameInfo.currBike);
                 GameInfo.readBikeUpgradedData(GameInfo.currBike);
 

@@ -59,6 +59,12 @@ public class GarageTests
 		Assert.Equal("bike1", PlayerPrefs.GetString("currBike"));
 		Assert.StartsWith("engine#1#2,", PlayerPrefs.GetString("bike1Upg"));
 		Assert.Equal("19700", PlayerPrefs.GetString("playerMoney"));
+
+		// selling a bike that is not the current one keeps the current bike
+		shown = Play.Run(Rich, Play.ToMenus.Then("tap BikesButton", "tap bike2", "tap bButtonBike", "tap yesButton",
+			"tap bike3", "tap bButtonBike", "tap yesButton", "tap bike2", "tap sButtonBike", "tap yesButton", "tap HomeButton"));
+		Assert.Equal("bike3", PlayerPrefs.GetString("currBike"));
+		Assert.Contains("powerBarHome: \"power 35%\"", shown.After("tap HomeButton"));
 	}
 
 	[Fact]

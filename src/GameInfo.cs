@@ -85,13 +85,13 @@ public class GameInfo : MonoBehaviour {
 			        // follows throws.
 			        el.order = int.Parse(xn.Attributes.GetNamedItem("order").Value);
 					el.isClone = int.Parse(xn.Attributes.GetNamedItem("isClone").Value);
-					float x = float.Parse(xn.Attributes.GetNamedItem("x").Value);
-					float y = float.Parse(xn.Attributes.GetNamedItem("y").Value);
-					float z = float.Parse(xn.Attributes.GetNamedItem("z").Value);
+					float x = float.Parse(xn.Attributes.GetNamedItem("x").Value, System.Globalization.CultureInfo.InvariantCulture);
+					float y = float.Parse(xn.Attributes.GetNamedItem("y").Value, System.Globalization.CultureInfo.InvariantCulture);
+					float z = float.Parse(xn.Attributes.GetNamedItem("z").Value, System.Globalization.CultureInfo.InvariantCulture);
 					el.screenPos = new Vector3(x,y,z);
 					
-					float w = float.Parse(xn.Attributes.GetNamedItem("w").Value);
-					float h = float.Parse(xn.Attributes.GetNamedItem("h").Value);
+					float w = float.Parse(xn.Attributes.GetNamedItem("w").Value, System.Globalization.CultureInfo.InvariantCulture);
+					float h = float.Parse(xn.Attributes.GetNamedItem("h").Value, System.Globalization.CultureInfo.InvariantCulture);
 					el.screenScale = new Vector3(w,h,1);
 					
 					elementList.Add(el);

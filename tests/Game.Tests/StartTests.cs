@@ -45,6 +45,16 @@ public class StartTests
 		Assert.Contains("powerBarHome: (hidden)", bikes);
 		Assert.DoesNotContain(":", shown.After("tap BikesButton", 2).Replace("== tap BikesButton", ""));
 		Assert.Contains("bike1Image/txt: (hidden)", shown.After("tap HomeButton"));
+
+		// a comma-decimal device reads the layout's decimal depths as the layout means them
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		try
+		{
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			shown = Play.Run(Play.ToMenus.Then("tap BikesButton"));
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		Assert.Contains("bike1Image/txt: \"BIKE1\"", shown.After("tap BikesButton"));
 	}
 
 	[Fact]

@@ -13,8 +13,8 @@ public class GUIExt : ScriptableObject
     private static GUIExt _instance = null;
     private static float MAX_WIDTH = 1024f;
     private static float MAX_HEIGHT = 768f;
-    private static float TARGET_WIDTH = Screen.width;
-    private static float TARGET_HEIGHT = Screen.height;
+    private static float TARGET_WIDTH { get { return Screen.width; } }
+    private static float TARGET_HEIGHT { get { return Screen.height; } }
 
     public static bool portraitMode = false;
 
@@ -54,8 +54,8 @@ public class GUIExt : ScriptableObject
 		                         drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
         Rect screenRect = new Rect(0, -50f / MAX_WIDTH * TARGET_WIDTH, Screen.width ,  Screen.height + 50f / MAX_HEIGHT * TARGET_HEIGHT);
 
-        if (screenRect.Contains(new Vector2(tempRect.x, tempRect.y))|| 
-            screenRect.Contains(new Vector2(tempRect.x + tempRect.width, tempRect.y + tempRect.height)))
+        if (tempRect.x < screenRect.x + screenRect.width && tempRect.x + tempRect.width > screenRect.x &&
+            tempRect.y < screenRect.y + screenRect.height && tempRect.y + tempRect.height > screenRect.y)
         {
             GUI.DrawTexture(tempRect, tex);
         }
@@ -233,9 +233,9 @@ public class GUIExt : ScriptableObject
         {
             style.normal.background = Resources.Load("toggleOff") as Texture2D;
         }
-        GUI.Toggle(btnRect, reply, " ", style);
+        bool toggled = GUI.Toggle(btnRect, reply, " ", style) != reply;
 
-        return CheckHit(tempRect);
+        return toggled || CheckHit(tempRect);
     }
 
     public static bool ButtonSmall(Rect drawRect, string name, GUIStyle style)
@@ -291,7 +291,7 @@ public class GUIExt : ScriptableObject
                                  drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 
         Rect screenRect = new Rect(0, -50f / MAX_WIDTH * TARGET_WIDTH, Screen.width ,  Screen.height + 50f / MAX_HEIGHT * TARGET_HEIGHT);
-        string reText = " ";
+        string reText = name;
         if (screenRect.Contains(drawRectTemp.center ))
             return GUI.TextArea(drawRectTemp, name, style);
          else
@@ -341,7 +341,7 @@ public class GUIExt : ScriptableObject
 			test = long.TryParse(name, out num);
 			if(!test)
 			{
-				name = name.Substring(0,name.Length - 1);
+				name = new string(Array.FindAll(name.ToCharArray(), c => c >= '0' && c <= '9'));
 			}
 		} 
 		name = GUI.TextArea(drawRectTemp, name,10 , style);
@@ -360,7 +360,7 @@ public class GUIExt : ScriptableObject
                                  drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 
         Rect screenRect = new Rect(0, -50f / MAX_WIDTH * TARGET_WIDTH, Screen.width ,  Screen.height + 50f / MAX_HEIGHT * TARGET_HEIGHT);
-        string reText = " ";
+        string reText = name;
         if (screenRect.Contains(drawRectTemp.center ))
             return GUI.PasswordField(drawRectTemp, name, '*' ,style);
         else
@@ -392,12 +392,12 @@ public class GUIExt : ScriptableObject
 
     public static string TextAreaSmall(Rect drawRect, string name, GUIStyle style)
     {
-        style.font = getRightFont(FontType.Normal);
+        style.font = getRightFont(FontType.Small);
         Rect drawRectTemp = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT,
                                  drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 
         Rect screenRect = new Rect(0, -50f / MAX_WIDTH * TARGET_WIDTH, Screen.width ,  Screen.height + 50f / MAX_HEIGHT * TARGET_HEIGHT);
-        string reText = " ";
+        string reText = name;
         if (screenRect.Contains(drawRectTemp.center ))
             return GUI.TextArea(drawRectTemp, name, style);
         else

@@ -262,6 +262,7 @@ public class HorizontalLoopTabAdjuster : MonoBehaviour
 		_velocity = 0;
 		_tabGotmoved = false;
 		_moveTab = false;
+		_swingEffect = false;
 		// Holds the strip's x when the touch starts. handleTouchedUp turns it into the distance
 		// covered.
 		_distCovered = transform.position.x;

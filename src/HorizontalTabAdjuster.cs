@@ -114,6 +114,7 @@ public class HorizontalTabAdjuster : MonoBehaviour
 		_velocity = 0;
 		_tabGotmoved = false;
 		_moveTab = false;
+		_swingEffect = false;
 		_distCovered = 0;
 		_currentDownObj = objDown;
 	}

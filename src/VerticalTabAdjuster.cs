@@ -124,6 +124,7 @@ public class VerticalTabAdjuster : MonoBehaviour {
 		_velocity = 0f;
 		_tabGotmoved = false;
 		_moveTab = false;
+		_swingEffect = false;
 		_distCovered = 0f;
 		_currentDownObj = objDown;
 	}

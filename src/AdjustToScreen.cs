@@ -49,9 +49,8 @@ public class AdjustToScreen : MonoBehaviour {
 		if(alignXY){
 			_screenPosition.x *= GameInfo.aspectWidth;
 			_screenPosition.y *= GameInfo.aspectHeight;
-			// _elem is only set when readXML is true, so alignXY with readXML off reaches this
-			// check with no element.
-			if(_elem.type ==  "hScroll"){
+			// _elem is only set when readXML is true, so the element type is checked only then.
+			if(readXML && _elem.type ==  "hScroll"){
 				_screenPosition.z *= GameInfo.aspectWidth;	
 			}
 		}

@@ -129,7 +129,7 @@ public class JohnScript : MonoBehaviour {
                             if(nData.Value.Split('_')[0]!=texRef){
                                 nData.Key.nameObj.SetActiveRecursively(true);
                                 // The piece toggled here is remembered so the else branch below
-                                // does not switch it back on when the loop reaches it later.
+                                // leaves it as toggled when the loop reaches it later.
                                 nWearNG = nData.Key.nameObj;
                                 break;
                             }
@@ -166,7 +166,7 @@ public class JohnScript : MonoBehaviour {
                 // Pieces not being changed return to their saved state and texture, undoing any
                 // earlier preview.
                 GameObject temGo = data.Key.nameObj;
-                if(data.Key.state=="0"){
+                if(data.Key.state=="0" && temGo!=nWearNG){
                     temGo.SetActiveRecursively(false);
                 }else if(temGo!=nWearNG){
                     temGo.SetActiveRecursively(true);

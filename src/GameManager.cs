@@ -287,8 +287,8 @@ public class GameManager : MonoBehaviour
 	//For Ad Display
 	public static void CallInterstatialAD()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using (AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 		using (AndroidJavaObject leadboltmanager = new AndroidJavaObject ("com.unity3d.wrapper.i.IWrapper",currentActivity))
 		{
 			leadboltmanager.Call ("loadLeadboltAds","YOUR_LEADBOLT_AD_ID",0);

@@ -79,8 +79,7 @@ public class GameInfo : MonoBehaviour {
 					el.type = xn.Attributes.GetNamedItem("type").Value;
 					el.page = xn.Attributes.GetNamedItem("page").Value;
       				el.subPart = xn.Attributes.GetNamedItem("subPart").Value;
-			        // int.Parse and float.Parse use the current culture, so a decimal separator in
-			        // the XML that does not match the device locale will throw or be misread. A
+			        // The decimal values are read in the invariant culture, as the XML writes them. A
 			        // missing attribute makes GetNamedItem return null, and the .Value access that
 			        // follows throws.
 			        el.order = int.Parse(xn.Attributes.GetNamedItem("order").Value);

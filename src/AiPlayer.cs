@@ -939,19 +939,19 @@ public class AiPlayer : MonoBehaviour
             switch (JohnPlayer.johnPlayer.jp._bikeLevel)
             {
                 case 1:
-                    _bikeNumber = UnityEngine.Random.Range(1, 2);
+                    _bikeNumber = UnityEngine.Random.Range(1, 3);
                     break;
                 case 2:
-                    _bikeNumber = UnityEngine.Random.Range(3, 4);
+                    _bikeNumber = UnityEngine.Random.Range(3, 5);
                     break;
                 case 3:
-                    _bikeNumber = UnityEngine.Random.Range(5, 6);
+                    _bikeNumber = UnityEngine.Random.Range(5, 7);
                     break;
                 case 4:
-                    _bikeNumber = UnityEngine.Random.Range(7, 8);
+                    _bikeNumber = UnityEngine.Random.Range(7, 9);
                     break;
                 case 5:
-                    _bikeNumber = UnityEngine.Random.Range(9, 11);
+                    _bikeNumber = UnityEngine.Random.Range(9, 12);
                     break;
             }
             PlayerPrefs.SetInt("BIKE_NUMBER", _bikeNumber);
@@ -964,19 +964,19 @@ public class AiPlayer : MonoBehaviour
                     switch (JohnPlayer.johnPlayer.jp._bikeLevel)
                     {
                         case 1:
-                            _bikeNumber = UnityEngine.Random.Range(1, 2);
+                            _bikeNumber = UnityEngine.Random.Range(1, 3);
                             break;
                         case 2:
-                            _bikeNumber = UnityEngine.Random.Range(3, 4);
+                            _bikeNumber = UnityEngine.Random.Range(3, 5);
                             break;
                         case 3:
-                            _bikeNumber = UnityEngine.Random.Range(5, 6);
+                            _bikeNumber = UnityEngine.Random.Range(5, 7);
                             break;
                         case 4:
-                            _bikeNumber = UnityEngine.Random.Range(7, 8);
+                            _bikeNumber = UnityEngine.Random.Range(7, 9);
                             break;
                         case 5:
-                            _bikeNumber = UnityEngine.Random.Range(9, 11);
+                            _bikeNumber = UnityEngine.Random.Range(9, 12);
                             break;
                     }
                     PlayerPrefs.SetInt("BIKE_NUMBER", _bikeNumber);

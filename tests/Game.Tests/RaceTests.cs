@@ -169,10 +169,28 @@ public class RaceTests
 
 		shown = Play.Run(Play.Saved("Tutorial", 1), Lost.Then("tap replay", "wait 1"));
 		string rival = Regex.Match(shown, "AI_TEXTURE=aiTextures/(\\w+)").Groups[1].Value;
+		string bike = Regex.Match(shown, "BIKE_NUMBER=(\\d+)").Groups[1].Value;
 		Assert.Contains("scene: GAMEPLAY", shown.After("tap replay"));
 		Assert.DoesNotContain("AI_TEXTURE", shown.After("tap replay"));
 		Assert.Equal(rival, GameObject.Find("Ai_character").transform.FindChild("Root_J").renderer.material.mainTexture.name);
-		Assert.Equal(1, PlayerPrefs.GetInt("BIKE_NUMBER"));
+		Assert.Equal(bike, "" + PlayerPrefs.GetInt("BIKE_NUMBER"));
+	}
+
+	[Fact]
+	public void TheRivalRidesEitherBikeOfThePlayersLevel()
+	{
+		// bike1 is level 1, as is bike2: the rival rides either
+		var bikes = new System.Collections.Generic.SortedSet<int>();
+		try
+		{
+			for (Engine.Seed = 1; Engine.Seed <= 4; Engine.Seed++)
+			{
+				Play.Run(Race("wait 1"));
+				bikes.Add(PlayerPrefs.GetInt("BIKE_NUMBER"));
+			}
+		}
+		finally { Engine.Seed = 0; }
+		Assert.Equal(new[] { 1, 2 }, bikes);
 	}
 
 	[Fact]

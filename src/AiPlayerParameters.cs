@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -51,35 +52,34 @@ public class AiPlayerParameters : ScriptableObject
         // NullReferenceException.
         XmlNode node = document.SelectSingleNode(("Career/" + level_no + "/") + raceNo);
         // Every attribute must be present, because GetNamedItem returns null for a missing one and
-        // .Value on that throws. Parsing uses the device's current culture, so number formats in
-        // the asset must suit it.
+        // .Value on that throws. Decimals in the asset use a point, whatever the device's culture.
         this._trackLength = int.Parse(node.Attributes.GetNamedItem("trackL").Value);
         this._bikeType = int.Parse(node.Attributes.GetNamedItem("aiBike").Value);
         this._bikeColor = int.Parse(node.Attributes.GetNamedItem("aiBikeTex").Value);
         this._aiTexture = int.Parse(node.Attributes.GetNamedItem("aiTex").Value);
-        this._weight = float.Parse(node.Attributes.GetNamedItem("w").Value);
-        this._grip = float.Parse(node.Attributes.GetNamedItem("grip").Value);
-        this._wheelDiameter = float.Parse(node.Attributes.GetNamedItem("wd").Value);
-        this._gearRatio0 = float.Parse(node.Attributes.GetNamedItem("g_n").Value);
-        this._gearRatio1 = float.Parse(node.Attributes.GetNamedItem("g_1").Value);
-        this._gearRatio2 = float.Parse(node.Attributes.GetNamedItem("g_2").Value);
-        this._gearRatio3 = float.Parse(node.Attributes.GetNamedItem("g_3").Value);
-        this._gearRatio4 = float.Parse(node.Attributes.GetNamedItem("g_4").Value);
-        this._gearRatio5 = float.Parse(node.Attributes.GetNamedItem("g_5").Value);
-        this._gearRatio6 = float.Parse(node.Attributes.GetNamedItem("g_6").Value);
-        this._manualAcceleration = float.Parse(node.Attributes.GetNamedItem("ma").Value);
-        this._manualDeacceleration = float.Parse(node.Attributes.GetNamedItem("md").Value);
-        this._autoAcceleration = float.Parse(node.Attributes.GetNamedItem("aa").Value);
-        this._autoDeacceleration = float.Parse(node.Attributes.GetNamedItem("ad").Value);
-        this._rpmLimit = float.Parse(node.Attributes.GetNamedItem("rpm_limit").Value);
-        this._rpmPeak = float.Parse(node.Attributes.GetNamedItem("rpm_peak").Value);
-        this._frontSprocket = float.Parse(node.Attributes.GetNamedItem("fsprocket").Value);
-        this._rearSprocket = float.Parse(node.Attributes.GetNamedItem("rsprocket").Value);
-        this._overHeatRPM = float.Parse(node.Attributes.GetNamedItem("orate").Value);
-        this._earlyChangeRate = float.Parse(node.Attributes.GetNamedItem("early_change_rate").Value);
-        this._goodChangeRate = float.Parse(node.Attributes.GetNamedItem("good_change_rate").Value);
-        this._perfectChangeRate = float.Parse(node.Attributes.GetNamedItem("perfect_change_rate").Value);
-        this._lateChangeRate = float.Parse(node.Attributes.GetNamedItem("late_change_rate").Value);
-        this._racePrize = float.Parse(node.Attributes.GetNamedItem("cash").Value);
+        this._weight = float.Parse(node.Attributes.GetNamedItem("w").Value, CultureInfo.InvariantCulture);
+        this._grip = float.Parse(node.Attributes.GetNamedItem("grip").Value, CultureInfo.InvariantCulture);
+        this._wheelDiameter = float.Parse(node.Attributes.GetNamedItem("wd").Value, CultureInfo.InvariantCulture);
+        this._gearRatio0 = float.Parse(node.Attributes.GetNamedItem("g_n").Value, CultureInfo.InvariantCulture);
+        this._gearRatio1 = float.Parse(node.Attributes.GetNamedItem("g_1").Value, CultureInfo.InvariantCulture);
+        this._gearRatio2 = float.Parse(node.Attributes.GetNamedItem("g_2").Value, CultureInfo.InvariantCulture);
+        this._gearRatio3 = float.Parse(node.Attributes.GetNamedItem("g_3").Value, CultureInfo.InvariantCulture);
+        this._gearRatio4 = float.Parse(node.Attributes.GetNamedItem("g_4").Value, CultureInfo.InvariantCulture);
+        this._gearRatio5 = float.Parse(node.Attributes.GetNamedItem("g_5").Value, CultureInfo.InvariantCulture);
+        this._gearRatio6 = float.Parse(node.Attributes.GetNamedItem("g_6").Value, CultureInfo.InvariantCulture);
+        this._manualAcceleration = float.Parse(node.Attributes.GetNamedItem("ma").Value, CultureInfo.InvariantCulture);
+        this._manualDeacceleration = float.Parse(node.Attributes.GetNamedItem("md").Value, CultureInfo.InvariantCulture);
+        this._autoAcceleration = float.Parse(node.Attributes.GetNamedItem("aa").Value, CultureInfo.InvariantCulture);
+        this._autoDeacceleration = float.Parse(node.Attributes.GetNamedItem("ad").Value, CultureInfo.InvariantCulture);
+        this._rpmLimit = float.Parse(node.Attributes.GetNamedItem("rpm_limit").Value, CultureInfo.InvariantCulture);
+        this._rpmPeak = float.Parse(node.Attributes.GetNamedItem("rpm_peak").Value, CultureInfo.InvariantCulture);
+        this._frontSprocket = float.Parse(node.Attributes.GetNamedItem("fsprocket").Value, CultureInfo.InvariantCulture);
+        this._rearSprocket = float.Parse(node.Attributes.GetNamedItem("rsprocket").Value, CultureInfo.InvariantCulture);
+        this._overHeatRPM = float.Parse(node.Attributes.GetNamedItem("orate").Value, CultureInfo.InvariantCulture);
+        this._earlyChangeRate = float.Parse(node.Attributes.GetNamedItem("early_change_rate").Value, CultureInfo.InvariantCulture);
+        this._goodChangeRate = float.Parse(node.Attributes.GetNamedItem("good_change_rate").Value, CultureInfo.InvariantCulture);
+        this._perfectChangeRate = float.Parse(node.Attributes.GetNamedItem("perfect_change_rate").Value, CultureInfo.InvariantCulture);
+        this._lateChangeRate = float.Parse(node.Attributes.GetNamedItem("late_change_rate").Value, CultureInfo.InvariantCulture);
+        this._racePrize = float.Parse(node.Attributes.GetNamedItem("cash").Value, CultureInfo.InvariantCulture);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -56,9 +57,9 @@ public class GameStats : MonoBehaviour
 
     private void bikestatswriter()
     {
-        // Floats are joined in the current culture's format, the same culture float.Parse uses
-        // when reading them back.
-        string str = "tLevel#" + this.bikestat["tLevel"] + ",tSpeed#" + this.bikestat["tSpeed"] + ",fHalf#" + this.bikestat["fHalf"] + ",fQuad#" + this.bikestat["fQuad"] + ",fOct#" + this.bikestat["fOct"] + ",tDist#" + this.bikestat["tDist"] + ",tVict#" + this.bikestat["tVict"];
+        // Floats are written with a decimal point, as the readers parse them, whatever the
+        // device's culture.
+        string str = string.Format(CultureInfo.InvariantCulture, "tLevel#{0},tSpeed#{1},fHalf#{2},fQuad#{3},fOct#{4},tDist#{5},tVict#{6}", this.bikestat["tLevel"], this.bikestat["tSpeed"], this.bikestat["fHalf"], this.bikestat["fQuad"], this.bikestat["fOct"], this.bikestat["tDist"], this.bikestat["tVict"]);
         string key = PlayerPrefs.GetString("currBike") + "Stats";
         PlayerPrefs.SetString(key, str);
         PlayerPrefs.Save();
@@ -76,7 +77,7 @@ public class GameStats : MonoBehaviour
         foreach (string str in this.bikeStat.Split(new char[] { ',' }))
         {
             string[] strArray2 = str.Split(new char[] { '#' });
-            this.bikestat.Add(strArray2[0], float.Parse(strArray2[1]));
+            this.bikestat.Add(strArray2[0], float.Parse(strArray2[1], CultureInfo.InvariantCulture));
         }
     }
 
@@ -90,7 +91,7 @@ public class GameStats : MonoBehaviour
         foreach (string str2 in str.Split(new char[] { ',' }))
         {
             string[] strArray2 = str2.Split(new char[] { '#' });
-            this.overviewstat.Add(strArray2[0], float.Parse(strArray2[1]));
+            this.overviewstat.Add(strArray2[0], float.Parse(strArray2[1], CultureInfo.InvariantCulture));
         }
     }
 
@@ -138,7 +139,7 @@ public class GameStats : MonoBehaviour
     private void overviewwriter()
     {
         // tBikes and tCash are written back unchanged from what was read.
-        string str = "tSpeed#" + this.overviewstat["tSpeed"] + ",tBikes#" + this.overviewstat["tBikes"] + ",tDist#" + this.overviewstat["tDist"] + ",tCash#" + this.overviewstat["tCash"] + ",fHalf#" + this.overviewstat["fHalf"] + ",fQuad#" + this.overviewstat["fQuad"] + ",fOct#" + this.overviewstat["fOct"] + ",tRaces#" + this.overviewstat["tRaces"] + ",tVict#" + this.overviewstat["tVict"];
+        string str = string.Format(CultureInfo.InvariantCulture, "tSpeed#{0},tBikes#{1},tDist#{2},tCash#{3},fHalf#{4},fQuad#{5},fOct#{6},tRaces#{7},tVict#{8}", this.overviewstat["tSpeed"], this.overviewstat["tBikes"], this.overviewstat["tDist"], this.overviewstat["tCash"], this.overviewstat["fHalf"], this.overviewstat["fQuad"], this.overviewstat["fOct"], this.overviewstat["tRaces"], this.overviewstat["tVict"]);
         PlayerPrefs.SetString("overview", str);
         PlayerPrefs.Save();
         Debug.Log(str);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 
 /// <summary>
@@ -88,39 +89,38 @@ public class JohnPlayerParameters : ScriptableObject {
 		_biketype = nodeSelected.Attributes.GetNamedItem("biketype").Value;
 
 		_bikeLevel = int.Parse(nodeSelected.Attributes.GetNamedItem("level").Value);
-		// float.Parse uses the current culture, so a decimal point in the XML may misparse on
-		// locales that use a comma.
-		_weight = float.Parse(nodeSelected.Attributes.GetNamedItem("w").Value);
-		_grip = float.Parse(nodeSelected.Attributes.GetNamedItem("grip").Value);
-		_wheelDiameter = float.Parse(nodeSelected.Attributes.GetNamedItem("wd").Value);
+		// Decimals in the XML use a point, whatever the device's culture.
+		_weight = float.Parse(nodeSelected.Attributes.GetNamedItem("w").Value, CultureInfo.InvariantCulture);
+		_grip = float.Parse(nodeSelected.Attributes.GetNamedItem("grip").Value, CultureInfo.InvariantCulture);
+		_wheelDiameter = float.Parse(nodeSelected.Attributes.GetNamedItem("wd").Value, CultureInfo.InvariantCulture);
 		
 		// g_n is stored as gear ratio 0, the neutral entry, ahead of gears 1 to 6.
-		_gearRatio0 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_n").Value);
-		_gearRatio1 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_1").Value);
-		_gearRatio2 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_2").Value);
-		_gearRatio3 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_3").Value);
-		_gearRatio4 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_4").Value);
-		_gearRatio5 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_5").Value);
-		_gearRatio6 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_6").Value);
+		_gearRatio0 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_n").Value, CultureInfo.InvariantCulture);
+		_gearRatio1 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_1").Value, CultureInfo.InvariantCulture);
+		_gearRatio2 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_2").Value, CultureInfo.InvariantCulture);
+		_gearRatio3 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_3").Value, CultureInfo.InvariantCulture);
+		_gearRatio4 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_4").Value, CultureInfo.InvariantCulture);
+		_gearRatio5 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_5").Value, CultureInfo.InvariantCulture);
+		_gearRatio6 = float.Parse(nodeSelected.Attributes.GetNamedItem("g_6").Value, CultureInfo.InvariantCulture);
 
-		_manualAcceleration = float.Parse(nodeSelected.Attributes.GetNamedItem("ma").Value);
-		_manualDeacceleration = float.Parse(nodeSelected.Attributes.GetNamedItem("md").Value);
+		_manualAcceleration = float.Parse(nodeSelected.Attributes.GetNamedItem("ma").Value, CultureInfo.InvariantCulture);
+		_manualDeacceleration = float.Parse(nodeSelected.Attributes.GetNamedItem("md").Value, CultureInfo.InvariantCulture);
 
-		_autoAcceleration = float.Parse(nodeSelected.Attributes.GetNamedItem("aa").Value);
-		_autoDeacceleration = float.Parse(nodeSelected.Attributes.GetNamedItem("ad").Value);
+		_autoAcceleration = float.Parse(nodeSelected.Attributes.GetNamedItem("aa").Value, CultureInfo.InvariantCulture);
+		_autoDeacceleration = float.Parse(nodeSelected.Attributes.GetNamedItem("ad").Value, CultureInfo.InvariantCulture);
 		
-		_rpmLimit = float.Parse(nodeSelected.Attributes.GetNamedItem("rpm_limit").Value);
-		_rpmPeak = float.Parse(nodeSelected.Attributes.GetNamedItem("rpm_peak").Value);
-		_frontSprocket = float.Parse(nodeSelected.Attributes.GetNamedItem("fsprocket").Value);
-		_rearSprocket = float.Parse(nodeSelected.Attributes.GetNamedItem("rsprocket").Value);
+		_rpmLimit = float.Parse(nodeSelected.Attributes.GetNamedItem("rpm_limit").Value, CultureInfo.InvariantCulture);
+		_rpmPeak = float.Parse(nodeSelected.Attributes.GetNamedItem("rpm_peak").Value, CultureInfo.InvariantCulture);
+		_frontSprocket = float.Parse(nodeSelected.Attributes.GetNamedItem("fsprocket").Value, CultureInfo.InvariantCulture);
+		_rearSprocket = float.Parse(nodeSelected.Attributes.GetNamedItem("rsprocket").Value, CultureInfo.InvariantCulture);
 		
 		// The overheat threshold comes from the attribute named orate.
-		_overHeatRPM = float.Parse(nodeSelected.Attributes.GetNamedItem("orate").Value);
+		_overHeatRPM = float.Parse(nodeSelected.Attributes.GetNamedItem("orate").Value, CultureInfo.InvariantCulture);
 		
-		_earlyChangeRate = float.Parse(nodeSelected.Attributes.GetNamedItem("early_change_rate").Value);
-		_goodChangeRate = float.Parse(nodeSelected.Attributes.GetNamedItem("good_change_rate").Value);
-		_perfectChangeRate = float.Parse(nodeSelected.Attributes.GetNamedItem("perfect_change_rate").Value);
-		_lateChangeRate = float.Parse(nodeSelected.Attributes.GetNamedItem("late_change_rate").Value);
+		_earlyChangeRate = float.Parse(nodeSelected.Attributes.GetNamedItem("early_change_rate").Value, CultureInfo.InvariantCulture);
+		_goodChangeRate = float.Parse(nodeSelected.Attributes.GetNamedItem("good_change_rate").Value, CultureInfo.InvariantCulture);
+		_perfectChangeRate = float.Parse(nodeSelected.Attributes.GetNamedItem("perfect_change_rate").Value, CultureInfo.InvariantCulture);
+		_lateChangeRate = float.Parse(nodeSelected.Attributes.GetNamedItem("late_change_rate").Value, CultureInfo.InvariantCulture);
 
 	}
 	//reads upgrade xmlfile and modifes the current parameters with upgrade parameters

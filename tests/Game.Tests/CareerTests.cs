@@ -54,10 +54,12 @@ public class CareerTests
 	[Fact]
 	public void AnUnlockedRaceIsRacedAgainstItsRival()
 	{
-		string shown = Play.Run(Play.Saved("activeStage", 3, "activeRace", 9), Race("stage3", 9));
+		// on a device with decimal commas
+		string shown = RaceTests.RunWithCommas(Play.Saved("activeStage", 3, "activeRace", 9), Race("stage3", 9));
 		Assert.Matches("raceMode=career\n.*currentStage=3\n.*currentRace=9\n.*stageNum=stage3\n.*raceNum=race9\n.*goTo=GAMEPLAY\n.*scene: loading[\\s\\S]*scene: GAMEPLAY", shown.Replace("\r", ""));
-		// Xml/career stage3/race9: rival bike 3, 2400 m, $660
+		// Xml/career stage3/race9: rival bike 3, 2400 m, $660, auto acceleration 52.6
 		Assert.Equal(3, AiPlayer.aiPlayer._aip._bikeType);
+		Assert.Equal(52.6f, AiPlayer.aiPlayer._aip._autoAcceleration);
 		Assert.Equal(2400, GameObject.Find("WIN_LINE").transform.position.z);
 		Assert.Equal(660, AiPlayer.aiPlayer._winprize);
 	}

@@ -156,14 +156,14 @@ public class GameInfo : MonoBehaviour {
 		
 		public static void readCurrBikeStats(string bikeName)
 		{
-			// Same "key#value" format as the overview stats, stored under bikeName + "Stats".
-			// currBikeStats is not cleared here, so reading the same bike twice throws on a
-			// duplicate key.
+			// Same "key#value" format as the overview stats, stored under bikeName + "Stats",
+			// decimals with a point; cleared first, as the upgrades are.
+			currBikeStats.Clear();
 			string data = PlayerPrefs.GetString(bikeName+"Stats");
 			foreach(string item  in data.Split(','))
 			{
 				string[] temp = item.Split('#');
-				currBikeStats.Add(temp[0],float.Parse(temp[1]));
+				currBikeStats.Add(temp[0],float.Parse(temp[1],System.Globalization.CultureInfo.InvariantCulture));
 			}
 		}
 		

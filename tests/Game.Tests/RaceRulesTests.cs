@@ -61,7 +61,6 @@ public class RaceRulesTests
 		GameInfo.writeCurrBikeStats("bike1");
 		GameInfo.writeAvailUpgrade("bike1");
 		GameInfo.overviewStats.Clear();
-		GameInfo.currBikeStats.Clear();
 		GameInfo.readOverviewStats();
 		GameInfo.readCurrBikeStats("bike1");
 		GameInfo.readAvailUpgrade("bike1");

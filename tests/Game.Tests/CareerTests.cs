@@ -73,7 +73,9 @@ public class CareerTests
 		Assert.Contains("race1/txt: \"RACE 1\"", shown.Substring(shown.LastIndexOf("scene: interface")));
 		Assert.DoesNotContain("quickRaceButton", shown.Substring(shown.LastIndexOf("scene: interface")));
 
-		// stage 10's last race finishes the career
+		// stage 10's races advance as the others; its last race finishes the career
+		Play.Run(Raced(10, 4, "win"), Race("stage10(Clone)(Clone)", 4));
+		Assert.Equal(5, PlayerPrefs.GetInt("activeRace"));
 		Play.Run(Raced(10, 10, "win"), Race("stage10(Clone)(Clone)", 10));
 		Assert.Equal(11, PlayerPrefs.GetInt("activeStage"));
 		Assert.Contains("all#1", PlayerPrefs.GetString("achievement"));

@@ -94,9 +94,8 @@ public class IInputManager : MonoBehaviour {
 					}
 				}
 
-					// Nitro is read in either input mode. Unlike the MouseUp branch, this check
-					// does not test _nitroEnable.
-					if(Raycasting(10))		//is player touching the nitro
+					// Nitro is read in either input mode.
+					if(Raycasting(10) && JohnPlayer.johnPlayer._nitroEnable)		//is player touching the nitro
 					{
 						_nitroShift = true;
 					}

@@ -134,6 +134,7 @@ public class RaceTests
 	public void NitroAfterANitroUpgradeBoostsOnceARace()
 	{
 		Assert.DoesNotContain("sound: nitro", Play.Run(Launched.Then("tap nitro", "wait 1")));
+		Assert.False(IInputManager._Iinput._nitroShift);
 		Assert.Equal("nitro_off", Texture("nitro"));
 
 		string shown = Play.Run(Play.Saved("Tutorial", 1, "bike1Upg", "engine#0#1,turbo#0#1,trans#0#1,ecu#0#1,nitro#1#1,wheels#0#1,frame#0#1"),

@@ -891,14 +891,14 @@ public class AiPlayer : MonoBehaviour
         _Wheelie = "B_RL_IdleV01";
 
         _aAcceleration = "AI_R_C_Acceleration";
-        _aGearShift = "C_2_A03";
-        _aHalfWheelie = "I_R_C_Acceleration";
-        _aIdleV01 = "AI__C_prelaunch01";
-        _aIdleV02 = "AI__C_StartIdle";
-        _aLoose = "AI_R__Winning";
-        _aStartIdle = "C_2_A14";
-        _aStartJerk = "C_2_A02";
-        _aWheelie = "AI__C_Acceleration";
+        _aGearShift = "C_B2_A03";
+        _aHalfWheelie = "AI_R_C_Acceleration";
+        _aIdleV01 = "AI_R_C_prelaunch01";
+        _aIdleV02 = "AI_R_C_StartIdle";
+        _aLoose = "AI_R_C_Winning";
+        _aStartIdle = "C_B2_A14";
+        _aStartJerk = "C_B2_A02";
+        _aWheelie = "AI_R_C_Acceleration";
     }
 
     void Install_Animations_CBR()

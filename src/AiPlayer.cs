@@ -595,11 +595,13 @@ public class AiPlayer : MonoBehaviour
         {
             case 1:
                 _shiftChecker.perfect_launch = true;
+                _shiftChecker.Good_launch = false;
                 _RPM.Manual_Acceleration(_manualAcceleration, _rpmLimit, _rpmPeak - 250);
                 break;
 
             case 2:
                 _shiftChecker.Good_launch = true;
+                _shiftChecker.perfect_launch = false;
                 _RPM.Manual_Acceleration(_manualAcceleration, _rpmLimit, _rpmPeak);
                 break;
 

@@ -908,8 +908,11 @@ public class JohnPlayer : MonoBehaviour
 		
 		_BikeSpeed = Mathf.Lerp(_BikeSpeed, speed1, Time.deltaTime*3f);
 	
-		// Once 100 is reached and recorded, the rest of this method, including the stone check, no
-		// longer runs.
+		// Finds "Stone_01" by name each frame; a missing object would throw here.
+		if(GameObject.Find("Stone_01").particleEmitter.emit)
+			Invoke("invokestone",2);
+		
+		// Once 100 is reached and recorded, the rest of this method no longer runs.
 		if(_statregister)
 			return;
 		
@@ -920,10 +923,6 @@ public class JohnPlayer : MonoBehaviour
 			_statregister = true;
 			
 		}		
-		
-		// Finds "Stone_01" by name each frame; a missing object would throw here.
-		if(GameObject.Find("Stone_01").particleEmitter.emit)
-			Invoke("invokestone",2);
 	}
 	
 	void prelaunch_state_acc_update()

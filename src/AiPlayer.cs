@@ -451,10 +451,10 @@ public class AiPlayer : MonoBehaviour
     /// </summary>
     string get_texture_path(string playerpref)
     {
-        string txt_path = ai_Textures[UnityEngine.Random.Range(0, 9)];
+        string txt_path = ai_Textures[UnityEngine.Random.Range(0, 10)];
         if (PlayerPrefs.GetString(playerpref) == string.Empty)
         {
-            txt_path = ai_Textures[UnityEngine.Random.Range(0, 9)];
+            txt_path = ai_Textures[UnityEngine.Random.Range(0, 10)];
             PlayerPrefs.SetString(playerpref, txt_path);
         }
         else
@@ -462,7 +462,7 @@ public class AiPlayer : MonoBehaviour
             switch (PlayerPrefs.GetInt("REPLAY"))
             {
                 case 0: //randomize
-                    txt_path = ai_Textures[UnityEngine.Random.Range(0, 9)];
+                    txt_path = ai_Textures[UnityEngine.Random.Range(0, 10)];
                     PlayerPrefs.SetString(playerpref, txt_path);
                     break;
                 case 1: //not randomize

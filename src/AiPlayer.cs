@@ -497,7 +497,7 @@ public class AiPlayer : MonoBehaviour
     void update()
     {
         //after reaching winning line 
-        if (mytransform.position.z >= IGameManager.igameManager._winLine.transform.position.z)
+        if (mytransform.position.z >= IGameManager.igameManager._winLine.transform.position.z && _gameState != GAMESTATES.ENDRACE)
             _gameState = GAMESTATES.WINLINE;
 
         switch (_gameState)

@@ -1066,7 +1066,7 @@ public class AiPlayer : MonoBehaviour
     {
         _bike = Instantiate(Resources.Load(path), transform.position, Quaternion.identity) as GameObject;
         _bike.transform.parent = transform;
-        GameObject obj = new GameObject();
+        GameObject obj = null;
         if (bikename != "bike9")
             obj = _bike.transform.FindChild("mesh").transform.FindChild("body").gameObject;
         else if (bikename == "bike9")

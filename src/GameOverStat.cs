@@ -121,12 +121,12 @@ public class GameOverStat : MonoBehaviour
         this.AI_timer.text = string.Empty + AiPlayer.aiPlayer._timer + " s";
         this.AI_top_speed.text = string.Empty + this.roundto2(AiPlayer.aiPlayer._maxSpeed) + " KMPH";
         this.AI_top_speed_100.text = string.Empty + AiPlayer.aiPlayer._timeToSpeed100 + " s";
-        this.player_timer.text = (this.player_timer.text == "0") ? "---" : this.player_timer.text;
-        this.player_top_speed.text = (this.player_top_speed.text == "0") ? "---" : this.player_top_speed.text;
+        this.player_timer.text = (this.player_timer.text == "0 s") ? "---" : this.player_timer.text;
+        this.player_top_speed.text = (this.player_top_speed.text == "0 KMPH") ? "---" : this.player_top_speed.text;
         // No time to 100 is shown when that speed was never reached.
         this.player_top_speed_100.text = (JohnPlayer.johnPlayer._maxSpeed < 100f) ? "---" : this.player_top_speed_100.text;
-        this.AI_timer.text = (this.AI_timer.text == "0") ? "---" : this.AI_timer.text;
-        this.AI_top_speed.text = (this.AI_top_speed.text == "0") ? "---" : this.AI_top_speed.text;
+        this.AI_timer.text = (this.AI_timer.text == "0 s") ? "---" : this.AI_timer.text;
+        this.AI_top_speed.text = (this.AI_top_speed.text == "0 KMPH") ? "---" : this.AI_top_speed.text;
         this.AI_top_speed_100.text = (AiPlayer.aiPlayer._maxSpeed < 100f) ? "---" : this.AI_top_speed_100.text;
         if (IInputManager._Iinput.touch)
         {

@@ -275,13 +275,14 @@ void Awake () {
 	void shift_text()
 	{
 		// Later checks override earlier ones, so the highest threshold reached decides the text:
-		// SHIFT at the zone, NOW from 400 below, GET READY from 750 below. Between 3000 and 750
-		// below, the text set earlier is kept.
+		// none more than 1000 above the zone, SHIFT at the zone, NOW from 400 below, GET READY from
+		// 750 below. Between 3000 and 750 below, the text set earlier is kept.
 		if(!JohnPlayer.johnPlayer._rpmDrop && JohnPlayer._Gear < 6){
-		if (JohnPlayer.johnPlayer._rpm < JohnPlayer.johnPlayer._greenZone[JohnPlayer._Gear] - 3000 || JohnPlayer.johnPlayer._rpm > JohnPlayer.johnPlayer._greenZone[JohnPlayer._Gear] + 1000)_shiftText = SHIFTTEXT.NILL;	
+		if (JohnPlayer.johnPlayer._rpm < JohnPlayer.johnPlayer._greenZone[JohnPlayer._Gear] - 3000)_shiftText = SHIFTTEXT.NILL;	
 		if (JohnPlayer.johnPlayer._rpm >= JohnPlayer.johnPlayer._greenZone[JohnPlayer._Gear] - 750)_shiftText = SHIFTTEXT.GETREADY;
 		if (JohnPlayer.johnPlayer._rpm >= JohnPlayer.johnPlayer._greenZone[JohnPlayer._Gear] - 400)_shiftText = SHIFTTEXT.NOW;
 		if (JohnPlayer.johnPlayer._rpm >= JohnPlayer.johnPlayer._greenZone[JohnPlayer._Gear] )_shiftText = SHIFTTEXT.SHIFT;
+		if (JohnPlayer.johnPlayer._rpm > JohnPlayer.johnPlayer._greenZone[JohnPlayer._Gear] + 1000)_shiftText = SHIFTTEXT.NILL;
 		}else
 		{
 		_shiftText = SHIFTTEXT.NILL;

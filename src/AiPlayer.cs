@@ -451,10 +451,10 @@ public class AiPlayer : MonoBehaviour
     /// </summary>
     string get_texture_path(string playerpref)
     {
-        string txt_path = ai_Textures[UnityEngine.Random.Range(0, 9)];
+        string txt_path = ai_Textures[UnityEngine.Random.Range(0, 10)];
         if (PlayerPrefs.GetString(playerpref) == string.Empty)
         {
-            txt_path = ai_Textures[UnityEngine.Random.Range(0, 9)];
+            txt_path = ai_Textures[UnityEngine.Random.Range(0, 10)];
             PlayerPrefs.SetString(playerpref, txt_path);
         }
         else
@@ -462,7 +462,7 @@ public class AiPlayer : MonoBehaviour
             switch (PlayerPrefs.GetInt("REPLAY"))
             {
                 case 0: //randomize
-                    txt_path = ai_Textures[UnityEngine.Random.Range(0, 9)];
+                    txt_path = ai_Textures[UnityEngine.Random.Range(0, 10)];
                     PlayerPrefs.SetString(playerpref, txt_path);
                     break;
                 case 1: //not randomize
@@ -497,7 +497,7 @@ public class AiPlayer : MonoBehaviour
     void update()
     {
         //after reaching winning line 
-        if (mytransform.position.z >= IGameManager.igameManager._winLine.transform.position.z)
+        if (mytransform.position.z >= IGameManager.igameManager._winLine.transform.position.z && _gameState != GAMESTATES.ENDRACE)
             _gameState = GAMESTATES.WINLINE;
 
         switch (_gameState)
@@ -595,11 +595,13 @@ public class AiPlayer : MonoBehaviour
         {
             case 1:
                 _shiftChecker.perfect_launch = true;
+                _shiftChecker.Good_launch = false;
                 _RPM.Manual_Acceleration(_manualAcceleration, _rpmLimit, _rpmPeak - 250);
                 break;
 
             case 2:
                 _shiftChecker.Good_launch = true;
+                _shiftChecker.perfect_launch = false;
                 _RPM.Manual_Acceleration(_manualAcceleration, _rpmLimit, _rpmPeak);
                 break;
 
@@ -891,14 +893,14 @@ public class AiPlayer : MonoBehaviour
         _Wheelie = "B_RL_IdleV01";
 
         _aAcceleration = "AI_R_C_Acceleration";
-        _aGearShift = "C_2_A03";
-        _aHalfWheelie = "I_R_C_Acceleration";
-        _aIdleV01 = "AI__C_prelaunch01";
-        _aIdleV02 = "AI__C_StartIdle";
-        _aLoose = "AI_R__Winning";
-        _aStartIdle = "C_2_A14";
-        _aStartJerk = "C_2_A02";
-        _aWheelie = "AI__C_Acceleration";
+        _aGearShift = "C_B2_A03";
+        _aHalfWheelie = "AI_R_C_Acceleration";
+        _aIdleV01 = "AI_R_C_prelaunch01";
+        _aIdleV02 = "AI_R_C_StartIdle";
+        _aLoose = "AI_R_C_Winning";
+        _aStartIdle = "C_B2_A14";
+        _aStartJerk = "C_B2_A02";
+        _aWheelie = "AI_R_C_Acceleration";
     }
 
     void Install_Animations_CBR()
@@ -939,19 +941,19 @@ public class AiPlayer : MonoBehaviour
             switch (JohnPlayer.johnPlayer.jp._bikeLevel)
             {
                 case 1:
-                    _bikeNumber = UnityEngine.Random.Range(1, 2);
+                    _bikeNumber = UnityEngine.Random.Range(1, 3);
                     break;
                 case 2:
-                    _bikeNumber = UnityEngine.Random.Range(3, 4);
+                    _bikeNumber = UnityEngine.Random.Range(3, 5);
                     break;
                 case 3:
-                    _bikeNumber = UnityEngine.Random.Range(5, 6);
+                    _bikeNumber = UnityEngine.Random.Range(5, 7);
                     break;
                 case 4:
-                    _bikeNumber = UnityEngine.Random.Range(7, 8);
+                    _bikeNumber = UnityEngine.Random.Range(7, 9);
                     break;
                 case 5:
-                    _bikeNumber = UnityEngine.Random.Range(9, 11);
+                    _bikeNumber = UnityEngine.Random.Range(9, 12);
                     break;
             }
             PlayerPrefs.SetInt("BIKE_NUMBER", _bikeNumber);
@@ -964,19 +966,19 @@ public class AiPlayer : MonoBehaviour
                     switch (JohnPlayer.johnPlayer.jp._bikeLevel)
                     {
                         case 1:
-                            _bikeNumber = UnityEngine.Random.Range(1, 2);
+                            _bikeNumber = UnityEngine.Random.Range(1, 3);
                             break;
                         case 2:
-                            _bikeNumber = UnityEngine.Random.Range(3, 4);
+                            _bikeNumber = UnityEngine.Random.Range(3, 5);
                             break;
                         case 3:
-                            _bikeNumber = UnityEngine.Random.Range(5, 6);
+                            _bikeNumber = UnityEngine.Random.Range(5, 7);
                             break;
                         case 4:
-                            _bikeNumber = UnityEngine.Random.Range(7, 8);
+                            _bikeNumber = UnityEngine.Random.Range(7, 9);
                             break;
                         case 5:
-                            _bikeNumber = UnityEngine.Random.Range(9, 11);
+                            _bikeNumber = UnityEngine.Random.Range(9, 12);
                             break;
                     }
                     PlayerPrefs.SetInt("BIKE_NUMBER", _bikeNumber);
@@ -1064,7 +1066,7 @@ public class AiPlayer : MonoBehaviour
     {
         _bike = Instantiate(Resources.Load(path), transform.position, Quaternion.identity) as GameObject;
         _bike.transform.parent = transform;
-        GameObject obj = new GameObject();
+        GameObject obj = null;
         if (bikename != "bike9")
             obj = _bike.transform.FindChild("mesh").transform.FindChild("body").gameObject;
         else if (bikename == "bike9")

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -26,6 +27,31 @@ public class RaceTests
 	static string Texture(string name) => GameObject.Find(name).renderer.material.mainTexture.name;
 
 	static int Count(string shown, string line) => Regex.Matches(shown, "\n  " + line + "\r?\n").Count;
+
+	// a session on a device with decimal commas from the moment a race is chosen (the menus before
+	// it read their layout in the device's culture, and need points)
+	internal static string RunWithCommas(System.Action saved, params string[] commands)
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			return Play.Run(() =>
+			{
+				saved();
+				Object.DontDestroyOnLoad(new GameObject("comma device").AddComponent<CommaDevice>().gameObject);
+			}, commands);
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
+	class CommaDevice : MonoBehaviour
+	{
+		void Update()
+		{
+			if (PlayerPrefs.GetString("goTo") == "GAMEPLAY")
+				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		}
+	}
 
 	[Fact]
 	public void TheIntroPlaysTheBurnoutAndTheHelmetAndATapSkipsIt()
@@ -108,6 +134,7 @@ public class RaceTests
 	public void NitroAfterANitroUpgradeBoostsOnceARace()
 	{
 		Assert.DoesNotContain("sound: nitro", Play.Run(Launched.Then("tap nitro", "wait 1")));
+		Assert.False(IInputManager._Iinput._nitroShift);
 		Assert.Equal("nitro_off", Texture("nitro"));
 
 		string shown = Play.Run(Play.Saved("Tutorial", 1, "bike1Upg", "engine#0#1,turbo#0#1,trans#0#1,ecu#0#1,nitro#1#1,wheels#0#1,frame#0#1"),
@@ -135,6 +162,13 @@ public class RaceTests
 		Assert.Equal(new[] { 0, 0, 1 }, new[] { "firstRace", "streak", "quickComplete" }.Select(k => PlayerPrefs.GetInt(k)));
 		Assert.EndsWith("tRaces#1,tVict#0", PlayerPrefs.GetString("overview"));
 		Assert.EndsWith("tVict#0", PlayerPrefs.GetString("bike1Stats"));
+
+		// a device with decimal commas reads the bike's figures and the saved stats, and writes them back
+		RunWithCommas(Play.Saved("Tutorial", 1, "overview", "tSpeed#160.5,tBikes#1,tDist#0,tCash#300,fHalf#9.5,fQuad#0,fOct#0,tRaces#0,tVict#0",
+			"bike1Stats", "tLevel#1,tSpeed#160.5,fHalf#9.5,fQuad#0,fOct#0,tDist#0,tVict#0"), Lost);
+		Assert.Equal(3.2f, John._gearRatio[2]);
+		Assert.Matches("^tSpeed#160\\.5,tBikes#1,tDist#1200,tCash#300,fHalf#[0-9]+\\.[0-9]+,fQuad#0,fOct#0,tRaces#1,tVict#0$", PlayerPrefs.GetString("overview"));
+		Assert.Matches("^tLevel#1,tSpeed#160\\.5,fHalf#[0-9]+\\.[0-9]+,fQuad#0,fOct#0,tDist#1200,tVict#0$", PlayerPrefs.GetString("bike1Stats"));
 	}
 
 	[Fact]
@@ -169,10 +203,28 @@ public class RaceTests
 
 		shown = Play.Run(Play.Saved("Tutorial", 1), Lost.Then("tap replay", "wait 1"));
 		string rival = Regex.Match(shown, "AI_TEXTURE=aiTextures/(\\w+)").Groups[1].Value;
+		string bike = Regex.Match(shown, "BIKE_NUMBER=(\\d+)").Groups[1].Value;
 		Assert.Contains("scene: GAMEPLAY", shown.After("tap replay"));
 		Assert.DoesNotContain("AI_TEXTURE", shown.After("tap replay"));
 		Assert.Equal(rival, GameObject.Find("Ai_character").transform.FindChild("Root_J").renderer.material.mainTexture.name);
-		Assert.Equal(1, PlayerPrefs.GetInt("BIKE_NUMBER"));
+		Assert.Equal(bike, "" + PlayerPrefs.GetInt("BIKE_NUMBER"));
+	}
+
+	[Fact]
+	public void TheRivalRidesEitherBikeOfThePlayersLevel()
+	{
+		// bike1 is level 1, as is bike2: the rival rides either
+		var bikes = new System.Collections.Generic.SortedSet<int>();
+		try
+		{
+			for (Engine.Seed = 1; Engine.Seed <= 4; Engine.Seed++)
+			{
+				Play.Run(Race("wait 1"));
+				bikes.Add(PlayerPrefs.GetInt("BIKE_NUMBER"));
+			}
+		}
+		finally { Engine.Seed = 0; }
+		Assert.Equal(new[] { 1, 2 }, bikes);
 	}
 
 	[Fact]

@@ -126,14 +126,14 @@ public class GameInfo : MonoBehaviour {
 		
 		public static void readOverviewStats()
 		{
-			// Stored as "key#value,key#value". A missing key gives an empty string, which splits
-			// into a single item without '#', so temp[1] throws. Add throws if the dictionary
-			// already holds a key, so the stats must be cleared before a second read.
+			// Stored as "key#value,key#value", decimals with a point. A missing key gives an empty
+			// string, which splits into a single item without '#', so temp[1] throws. Add throws if
+			// the dictionary already holds a key, so the stats must be cleared before a second read.
 			string data = PlayerPrefs.GetString("overview");
 			foreach(string item  in data.Split(','))
 			{
 				string[] temp = item.Split('#');
-				overviewStats.Add(temp[0],float.Parse(temp[1]));
+				overviewStats.Add(temp[0],float.Parse(temp[1],System.Globalization.CultureInfo.InvariantCulture));
 			}
 		}
 		
@@ -142,7 +142,7 @@ public class GameInfo : MonoBehaviour {
 			string data = string.Empty;
 			foreach(KeyValuePair<string, float> entry in overviewStats)
 			{
-			   string val = entry.Key+"#"+entry.Value;
+			   string val = entry.Key+"#"+entry.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			   data = data + val + ",";
 			}
 			// Drops the trailing comma. When the dictionary is empty, data has length 0 and
@@ -171,7 +171,7 @@ public class GameInfo : MonoBehaviour {
 			string data = string.Empty;
 			foreach(KeyValuePair<string, float> entry in currBikeStats)
 			{
-			   string val = entry.Key+"#"+entry.Value;
+			   string val = entry.Key+"#"+entry.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			   data = data + val + ",";
 			}
 			data = data.Substring(0,data.Length -1 );

@@ -55,7 +55,7 @@ public class CareerTests
 	public void AnUnlockedRaceIsRacedAgainstItsRival()
 	{
 		// on a device with decimal commas
-		string shown = RaceTests.RunWithCommas(Play.Saved("activeStage", 3, "activeRace", 9), Race("stage3", 9));
+		string shown = Play.WithCommas(() => Play.Run(Play.Saved("activeStage", 3, "activeRace", 9), Race("stage3", 9)));
 		Assert.Matches("raceMode=career\n.*currentStage=3\n.*currentRace=9\n.*stageNum=stage3\n.*raceNum=race9\n.*goTo=GAMEPLAY\n.*scene: loading[\\s\\S]*scene: GAMEPLAY", shown.Replace("\r", ""));
 		// Xml/career stage3/race9: rival bike 3, 2400 m, $660, auto acceleration 52.6
 		Assert.Equal(3, AiPlayer.aiPlayer._aip._bikeType);

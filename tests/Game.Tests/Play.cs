@@ -76,6 +76,15 @@ static class Play
 		});
 	}
 
+	// `run` on a device whose culture writes decimals with a comma
+	public static T WithCommas<T>(Func<T> run)
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { return run(); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
 	// the commands that bring a new player from the logo to the menus as a guest
 	public static readonly string[] ToMenus = { "wait 6", "tap guestButton", "wait 3" };
 

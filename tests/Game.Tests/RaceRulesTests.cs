@@ -50,20 +50,26 @@ public class RaceRulesTests
 		PlayerPrefs.SetString("overview", "tSpeed#0,tBikes#1,tCash#300");
 		PlayerPrefs.SetString("bike1Stats", "tLevel#1,tSpeed#0");
 		PlayerPrefs.SetString("bike1Upg", "engine#0#1,turbo#2#3");
-		GameInfo.readOverviewStats();
-		GameInfo.readCurrBikeStats("bike1");
-		GameInfo.readAvailUpgrade("bike1");
-		GameInfo.overviewStats["tSpeed"] = 151.5f;
-		GameInfo.currBikeStats["tSpeed"] = 151.5f;
-		GameInfo.currUpgEquip["engine"] = 1;
-		GameInfo.currUpgAvail["engine"] = 2;
-		GameInfo.writeOverviewStats();
-		GameInfo.writeCurrBikeStats("bike1");
-		GameInfo.writeAvailUpgrade("bike1");
-		GameInfo.overviewStats.Clear();
-		GameInfo.readOverviewStats();
-		GameInfo.readCurrBikeStats("bike1");
-		GameInfo.readAvailUpgrade("bike1");
+		// on a device with decimal commas, as anywhere: the stats keep their decimal point
+		Play.WithCommas(() =>
+		{
+			GameInfo.readOverviewStats();
+			GameInfo.readCurrBikeStats("bike1");
+			GameInfo.readAvailUpgrade("bike1");
+			GameInfo.overviewStats["tSpeed"] = 151.5f;
+			GameInfo.currBikeStats["tSpeed"] = 151.5f;
+			GameInfo.currUpgEquip["engine"] = 1;
+			GameInfo.currUpgAvail["engine"] = 2;
+			GameInfo.writeOverviewStats();
+			GameInfo.writeCurrBikeStats("bike1");
+			GameInfo.writeAvailUpgrade("bike1");
+			GameInfo.overviewStats.Clear();
+			GameInfo.readOverviewStats();
+			GameInfo.readCurrBikeStats("bike1");
+			GameInfo.readAvailUpgrade("bike1");
+			return 0;
+		});
+		Assert.Equal("tSpeed#151.5,tBikes#1,tCash#300", PlayerPrefs.GetString("overview"));
 		Assert.Equal(new Dictionary<string, float> { { "tSpeed", 151.5f }, { "tBikes", 1 }, { "tCash", 300 } }, GameInfo.overviewStats);
 		Assert.Equal(151.5f, GameInfo.currBikeStats["tSpeed"]);
 		Assert.Equal("engine#1#2,turbo#2#3", PlayerPrefs.GetString("bike1Upg"));

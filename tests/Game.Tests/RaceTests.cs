@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -27,31 +26,6 @@ public class RaceTests
 	static string Texture(string name) => GameObject.Find(name).renderer.material.mainTexture.name;
 
 	static int Count(string shown, string line) => Regex.Matches(shown, "\n  " + line + "\r?\n").Count;
-
-	// a session on a device with decimal commas from the moment a race is chosen (the menus before
-	// it read their layout in the device's culture, and need points)
-	internal static string RunWithCommas(System.Action saved, params string[] commands)
-	{
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		try
-		{
-			return Play.Run(() =>
-			{
-				saved();
-				Object.DontDestroyOnLoad(new GameObject("comma device").AddComponent<CommaDevice>().gameObject);
-			}, commands);
-		}
-		finally { CultureInfo.CurrentCulture = culture; }
-	}
-
-	class CommaDevice : MonoBehaviour
-	{
-		void Update()
-		{
-			if (PlayerPrefs.GetString("goTo") == "GAMEPLAY")
-				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		}
-	}
 
 	[Fact]
 	public void TheIntroPlaysTheBurnoutAndTheHelmetAndATapSkipsIt()
@@ -164,8 +138,8 @@ public class RaceTests
 		Assert.EndsWith("tVict#0", PlayerPrefs.GetString("bike1Stats"));
 
 		// a device with decimal commas reads the bike's figures and the saved stats, and writes them back
-		RunWithCommas(Play.Saved("Tutorial", 1, "overview", "tSpeed#160.5,tBikes#1,tDist#0,tCash#300,fHalf#9.5,fQuad#0,fOct#0,tRaces#0,tVict#0",
-			"bike1Stats", "tLevel#1,tSpeed#160.5,fHalf#9.5,fQuad#0,fOct#0,tDist#0,tVict#0"), Lost);
+		Play.WithCommas(() => Play.Run(Play.Saved("Tutorial", 1, "overview", "tSpeed#160.5,tBikes#1,tDist#0,tCash#300,fHalf#9.5,fQuad#0,fOct#0,tRaces#0,tVict#0",
+			"bike1Stats", "tLevel#1,tSpeed#160.5,fHalf#9.5,fQuad#0,fOct#0,tDist#0,tVict#0"), Lost));
 		Assert.Equal(3.2f, John._gearRatio[2]);
 		Assert.Matches("^tSpeed#160\\.5,tBikes#1,tDist#1200,tCash#300,fHalf#[0-9]+\\.[0-9]+,fQuad#0,fOct#0,tRaces#1,tVict#0$", PlayerPrefs.GetString("overview"));
 		Assert.Matches("^tLevel#1,tSpeed#160\\.5,fHalf#[0-9]+\\.[0-9]+,fQuad#0,fOct#0,tDist#1200,tVict#0$", PlayerPrefs.GetString("bike1Stats"));

@@ -47,13 +47,7 @@ public class StartTests
 		Assert.Contains("bike1Image/txt: (hidden)", shown.After("tap HomeButton"));
 
 		// a comma-decimal device reads the layout's decimal depths as the layout means them
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		try
-		{
-			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-			shown = Play.Run(Play.ToMenus.Then("tap BikesButton"));
-		}
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		shown = Play.WithCommas(() => Play.Run(Play.ToMenus.Then("tap BikesButton")));
 		Assert.Contains("bike1Image/txt: \"BIKE1\"", shown.After("tap BikesButton"));
 	}
 

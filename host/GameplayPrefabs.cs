@@ -39,9 +39,8 @@ namespace Host
 			"H_R_PrelaunchIdle02", "H_R_prelaunch+WearHelmet", "H_R_removeHelmet+Win" };
 
 		static readonly string[] AiClips = {
-			"AI_R_C_Acceleration", "AI_R_C_StartIdle", "AI_R_C_Winning", "AI_R_C_prelaunch01", "AI_R__Winning",
-			"AI__C_Acceleration", "AI__C_StartIdle", "AI__C_prelaunch01", "I_R_C_Acceleration",
-			"C_2_A02", "C_2_A03", "C_2_A14", "C_B1_A01", "C_B1_A02", "C_B1_A03", "C_B1_A04", "C_B1_A05", "C_B1_A06",
+			"AI_R_C_Acceleration", "AI_R_C_StartIdle", "AI_R_C_Winning", "AI_R_C_prelaunch01",
+			"C_B1_A01", "C_B1_A02", "C_B1_A03", "C_B1_A04", "C_B1_A05", "C_B1_A06",
 			"C_B1_A13", "C_B1_A14", "C_B2_A02", "C_B2_A03", "C_B2_A14" };
 
 		// the outfit meshes JohnTextureManager.getchild_obj dresses; the _obj ones carry their

@@ -199,6 +199,11 @@ public class RaceTests
 		}
 		finally { Engine.Seed = 0; }
 		Assert.Equal(new[] { 1, 2 }, bikes);
+
+		// a replay against bike 7: its rider finds each clip it plays
+		string shown = Play.Run(Play.Saved("Tutorial", 1, "BIKE_NUMBER", 7, "REPLAY", 1), Lost);
+		Assert.Contains("YOU LOSE", shown);
+		Assert.DoesNotContain("could not be played", shown);
 	}
 
 	[Fact]

@@ -1075,35 +1075,35 @@ public class AiPlayer : MonoBehaviour
         switch (bikename)
         {
             case "bike1":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 4)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike2":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 3)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
                 break;
             case "bike3":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 4)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike4":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 4)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike5":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 3)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
                 break;
             case "bike6":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 4)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike7":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 4)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike8":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 3)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
                 break;
             // bike9 keeps its own texture.
             case "bike9":
                 //ignore due to bone manipulation
                 break;
             case "bike10":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 3)) as Texture;
+                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
                 break;
             case "bike11":
                 obj.renderer.material.mainTexture = Resources.Load(vmax) as Texture;

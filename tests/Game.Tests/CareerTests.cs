@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the career page, its races and the progression.
+// The career page, its races and the progression.
 public class CareerTests
 {
 	// the saved game, and a stand-in for the race: once GAMEPLAY is up, its result is saved and

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the garage pages of the menus, played from the start command.
+// The garage pages of the menus, played from the start command.
 public class GarageTests
 {
 	static readonly System.Action Rich = Play.Saved("playerMoney", "20000");

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: Facebook login, earnings, the leaderboard and rank, cross-promotion.
+// Facebook login, earnings, the leaderboard and rank, cross-promotion.
 public class OnlineTests
 {
 	static readonly string[] FbToMenus = { "wait 6", "tap fbButton", "wait 3" };
@@ -74,10 +74,10 @@ public class OnlineTests
 		Engine.Frame();
 		Assert.Equal(new[] { "texture: promo", "button: [tryNow]", "button: [noThanks]" }, Engine.Drawn);
 		Engine.Log.Clear();
-		Engine.SendMouse(EventType.MouseUp, new Vector2(800, 768 - 445));
+		Engine.SendMouse(EventType.MouseUp, new Vector2(800, Screen.height - 445));
 		Assert.Contains("url: http://127.0.0.1:", string.Join("\n", Engine.Log));
 		Assert.Contains("/promoApp/app?store=android", string.Join("\n", Engine.Log));
-		Engine.SendMouse(EventType.MouseUp, new Vector2(800, 768 - 595));
+		Engine.SendMouse(EventType.MouseUp, new Vector2(800, Screen.height - 595));
 		Engine.Frame();
 		Assert.Empty(Engine.Drawn);
 	}

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: rider outfits, bike paint, achievements and the body-part preview.
+// Rider outfits, bike paint, achievements and the body-part preview.
 public class OutfitTests
 {
 	static GameObject Live(string name)

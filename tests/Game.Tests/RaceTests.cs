@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: a quick race from the home button, through GAMEPLAY, to the game-over screen and back.
+// A quick race from the home button, through GAMEPLAY, to the game-over screen and back.
 public class RaceTests
 {
 	static string[] Race(params string[] more) => Play.ToMenus.Then("tap quickRaceButton").Then(more);

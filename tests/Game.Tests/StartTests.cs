@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 3: from the logo to the menus.
+// From the logo to the menus.
 public class StartTests
 {
 	[Fact]

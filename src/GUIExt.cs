@@ -70,11 +70,11 @@ public class GUIExt : ScriptableObject
         if(portraitMode)
         {
             b = (int)ConverterWidth(drawRect.width);
-            tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT, (float)b, (float)b);
+            tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT, b, b);
         }else
         {
             b = (int)ConverterHeight(drawRect.height);
-            tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT, (float)b, (float)b);
+            tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT, b, b);
         }
         
 

@@ -179,23 +179,23 @@ public class GameManager : MonoBehaviour
 			
 			for (int i = 0; i < GameInfo.elementList.Count; i++) 
 			{
-				Element el = (Element)GameInfo.elementList[i];
+				Element el = GameInfo.elementList[i];
 				
 				if (el.page != "common" && el.page != currentPage) 
 				{
-					GameObject go = (GameObject) GameInfo.objectList[i];
+					GameObject go = GameInfo.objectList[i];
 					go.SetActiveRecursively(false); // not this page so deactivate
 				} 
 				else if (el.page == currentPage) 
 				{
 					if (el.subPart != string.Empty) 
 					{
-						GameObject go = (GameObject) GameInfo.objectList[i];
+						GameObject go = GameInfo.objectList[i];
 						go.SetActiveRecursively(false);					
 					} 
 					else 
 					{
-						GameObject go = (GameObject) GameInfo.objectList[i];
+						GameObject go = GameInfo.objectList[i];
 						
 						if(go.name.Contains("Manager"))
 							mgr = go;
@@ -256,11 +256,11 @@ public class GameManager : MonoBehaviour
 		
 		for (int i = 0; i <= GameInfo.elementList.Count - 1; i++) 
 		{
-			Element el = (Element)GameInfo.elementList[i];
+			Element el = GameInfo.elementList[i];
 		
 			if (el.page == grouped && el.subPart == string.Empty ) 
 			{
-				GameObject go = (GameObject) GameInfo.objectList[i];
+				GameObject go = GameInfo.objectList[i];
 				go.SetActiveRecursively(true);
 				GameInfo.currentActiveObj.Add(go);
 				

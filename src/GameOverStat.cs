@@ -30,39 +30,39 @@ public class GameOverStat : MonoBehaviour
 
     private void prize_calculations()
     {
-        // Quick race (game mode 0) uses a random prize by bike level, and other modes use the AI's
+        // Quick race uses a random prize by bike level, and other modes use the AI's
         // _winprize. A loss pays a fifth by integer division, so 750 becomes 150.
-        int num = ((int) IGameInfo.igameInfo._gamemode) == 0 ? this.Quick_race_winprize() : (int) AiPlayer.aiPlayer._winprize;
-        num = (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.WIN) ? num : (num / 5);
+        int prize = IGameInfo.igameInfo._gamemode == IGameInfo.GAMEMODE.QUICK ? this.Quick_race_winprize() : (int) AiPlayer.aiPlayer._winprize;
+        prize = (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.WIN) ? prize : (prize / 5);
         // The bonus is 20 per second of time gap, rounded. For example, a 1.23 s gap gives 24.6,
         // shown as 25.
-        float num2 = Mathf.Abs(JohnPlayer.johnPlayer._timer - AiPlayer.aiPlayer._timer);
-        num2 *= 20f;
-        num2 = (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.WIN) ? Mathf.RoundToInt(num2) : Mathf.RoundToInt(num2);
-        int num3 = Mathf.RoundToInt(num + num2);
+        float bonus = Mathf.Abs(JohnPlayer.johnPlayer._timer - AiPlayer.aiPlayer._timer);
+        bonus *= 20f;
+        bonus = Mathf.RoundToInt(bonus);
+        int totalPrize = Mathf.RoundToInt(prize + bonus);
         this.win_loss.text = (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.WIN) ? "YOU WIN" : "YOU LOSE";
-        this.win_prize.text = "$ " + num;
-        this.Bonus_prize.text = "$ " + num2;
-        this.total.text = "$ " + num3;
+        this.win_prize.text = "$ " + prize;
+        this.Bonus_prize.text = "$ " + bonus;
+        this.total.text = "$ " + totalPrize;
         // The total is stored as text under "winPrize".
-        PlayerPrefs.SetString("winPrize", string.Empty + num3);
+        PlayerPrefs.SetString("winPrize", string.Empty + totalPrize);
         PlayerPrefs.Save();
     }
 
-    private bool Raycasting(int layermask)
+    private bool Raycasting(int layer)
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
-        // layermask is a layer index, turned here into a one-bit mask. Hits beyond 5 units are
+        // layer is a layer index, turned here into a one-bit mask. Hits beyond 5 units are
         // ignored.
-        int num = 1 << layermask;
-        return Physics.Raycast(ray, out hit, 5f, num);
+        int layerMask = 1 << layer;
+        return Physics.Raycast(ray, out hit, 5f, layerMask);
     }
 
     private float roundto2(float v)
     {
         // Halves round away from zero, so 2.125 becomes 2.13 rather than 2.12.
-        return (float) Math.Round((double) v, 2, MidpointRounding.AwayFromZero);
+        return (float) Math.Round(v, 2, MidpointRounding.AwayFromZero);
     }
 
     /// <summary>
@@ -71,31 +71,30 @@ public class GameOverStat : MonoBehaviour
     /// </summary>
     private int Quick_race_winprize()
     {
-        int num = 1;
-        int bikeLevel = JohnPlayer.johnPlayer.jp._bikeLevel;
-        switch (bikeLevel)
+        int prize = 1;
+        switch (JohnPlayer.johnPlayer.jp._bikeLevel)
         {
             case 1:
-                num = UnityEngine.Random.Range(400, 800);
+                prize = UnityEngine.Random.Range(400, 800);
                 break;
 
             case 2:
-                num = UnityEngine.Random.Range(600, 1000);
+                prize = UnityEngine.Random.Range(600, 1000);
                 break;
 
             case 3:
-                num = UnityEngine.Random.Range(700, 1200);
+                prize = UnityEngine.Random.Range(700, 1200);
                 break;
 
             case 4:
-                num = UnityEngine.Random.Range(800, 1200);
+                prize = UnityEngine.Random.Range(800, 1200);
                 break;
 
             case 5:
-                num = UnityEngine.Random.Range(900, 1200);
+                prize = UnityEngine.Random.Range(900, 1200);
                 break;
         }
-        return num;
+        return prize;
     }
 
     private void Start()

@@ -162,15 +162,15 @@ public class IInputManager : MonoBehaviour {
 		return;
 	}
 	//=============================================
-	bool Raycasting(int layermask)		//casting ray for measuring position of touch on the hud.
+	bool Raycasting(int layer)		//casting ray for measuring position of touch on the hud.
 	{
 		#region Raycastting
 		Ray camRay = hudcamera.ScreenPointToRay(Input.mousePosition);
 		RaycastHit Hit;
 		// Turns the layer number into a bitmask. Example: layer 9 gives 512. The ray only reaches
 		// 5 units from the HUD camera.
-		int layer = 1 << layermask;
-		if(Physics.Raycast(camRay,out Hit,5,layer))	
+		int layerMask = 1 << layer;
+		if(Physics.Raycast(camRay,out Hit,5,layerMask))	
 			return true;
 		#endregion
 

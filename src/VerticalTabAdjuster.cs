@@ -90,7 +90,7 @@ public class VerticalTabAdjuster : MonoBehaviour {
 				if(adjusterScript._objectToMesure.Count != 0)
 				{
 					Element currEL = GameInfo.GetElement(	
-						((GameObject)adjusterScript._objectToMesure[(adjusterScript._objectToMesure.Count - 1)]).name);
+						adjusterScript._objectToMesure[adjusterScript._objectToMesure.Count - 1].name);
 					_pageManager.SendMessage("handleSelection",currEL);
 				}
 			}

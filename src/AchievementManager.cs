@@ -27,8 +27,7 @@ public class AchievementManager : MonoBehaviour {
 		// Entries are saved as "key#status" joined by commas; the i-th entry maps to the object
 		// named "achieve" + (i+1), so save order must match scene naming.
 		achieveMappingList.Clear();
-		string filename = PlayerPrefs.GetString("achievement");
-		string[] dataArray = filename.Split(',');
+		string[] dataArray = PlayerPrefs.GetString("achievement").Split(',');
 		for(int i=0; i<dataArray.Length; i++)
 		{
 			string data = dataArray[i];

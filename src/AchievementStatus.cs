@@ -45,8 +45,7 @@ public class AchievementStatus : MonoBehaviour {
 	{
 		achievementList.Clear();
 		achievementGameObjList.Clear();
-		string filename = PlayerPrefs.GetString("achievement");
-		string[] dataArray = filename.Split(',');
+		string[] dataArray = PlayerPrefs.GetString("achievement").Split(',');
 		for(int i=0; i<dataArray.Length; i++)
 		{
 			string data = dataArray[i];

@@ -240,10 +240,9 @@ public class BikesManager : MonoBehaviour {
         GameInfo.currentActiveObj.Add(imGameObject);
 
         // lets populate our bike to test
-        string checker = _selectedParentTab.grouped;
         // The prefab name comes from the parent tab's grouped value, while stats and buttons use
         // the tab's name.
-        _currentBike = (GameObject)Instantiate(Resources.Load("Bikes/" + checker), new Vector3(-0.296f, -0.746f,
+        _currentBike = (GameObject)Instantiate(Resources.Load("Bikes/" + _selectedParentTab.grouped), new Vector3(-0.296f, -0.746f,
             4.502f), Quaternion.Euler(new Vector3(0, 0, 0)));
         _currentBike.transform.parent = _garageCenter.transform;
 
@@ -324,8 +323,7 @@ public class BikesManager : MonoBehaviour {
         GameInfo.currentActiveObj.Add(gGameObject);
 
         // lets populate our bike to test
-        string checker = _selectedParentTab.grouped;
-        _currentBike = (GameObject)Instantiate(Resources.Load("Bikes/" + checker), new Vector3(-0.296f, -0.746f,
+        _currentBike = (GameObject)Instantiate(Resources.Load("Bikes/" + _selectedParentTab.grouped), new Vector3(-0.296f, -0.746f,
             4.502f), _garageCenter.transform.localRotation);
         _currentBike.transform.parent = _garageCenter.transform;
 
@@ -561,8 +559,7 @@ public class BikesManager : MonoBehaviour {
         else
         {
             // bought bike
-            string checker = PlayerPrefs.GetString(bikeName + "Upg");
-            if (checker == string.Empty)
+            if (PlayerPrefs.GetString(bikeName + "Upg") == string.Empty)
             {
                 _buyBut.SetActiveRecursively(true);
                 _sellBut.SetActiveRecursively(false);

@@ -29,23 +29,17 @@ public class GUIExt : ScriptableObject
 
     public static Rect ConverterRect(Rect drawRect)
     {
-        Rect tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT,
+        return new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT,
             drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
-
-        return tempRect;
     }
 
-    public static float ConverterWidth(float drawRect)
+    public static float ConverterWidth(float width)
     {
-        float tempWidth = drawRect / MAX_WIDTH * TARGET_WIDTH;
-
-        return tempWidth;
+        return width / MAX_WIDTH * TARGET_WIDTH;
     }
-    public static float ConverterHeight(float drawRect)
+    public static float ConverterHeight(float height)
     {
-        float tempHeight = drawRect / MAX_HEIGHT * TARGET_HEIGHT;
-
-        return tempHeight;
+        return height / MAX_HEIGHT * TARGET_HEIGHT;
     }
 
 	public static void DrawTexture(Rect drawRect, Texture2D tex)
@@ -291,11 +285,10 @@ public class GUIExt : ScriptableObject
                                  drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 
         Rect screenRect = new Rect(0, -50f / MAX_WIDTH * TARGET_WIDTH, Screen.width ,  Screen.height + 50f / MAX_HEIGHT * TARGET_HEIGHT);
-        string reText = name;
         if (screenRect.Contains(drawRectTemp.center ))
             return GUI.TextArea(drawRectTemp, name, style);
          else
-             return reText;
+             return name;
     }
 
 	public static string TextAreaLabled(Rect drawRect, string name, string lable, GUIStyle style)
@@ -360,11 +353,10 @@ public class GUIExt : ScriptableObject
                                  drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 
         Rect screenRect = new Rect(0, -50f / MAX_WIDTH * TARGET_WIDTH, Screen.width ,  Screen.height + 50f / MAX_HEIGHT * TARGET_HEIGHT);
-        string reText = name;
         if (screenRect.Contains(drawRectTemp.center ))
             return GUI.PasswordField(drawRectTemp, name, '*' ,style);
         else
-            return reText;
+            return name;
     }
 
 
@@ -397,11 +389,10 @@ public class GUIExt : ScriptableObject
                                  drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 
         Rect screenRect = new Rect(0, -50f / MAX_WIDTH * TARGET_WIDTH, Screen.width ,  Screen.height + 50f / MAX_HEIGHT * TARGET_HEIGHT);
-        string reText = name;
         if (screenRect.Contains(drawRectTemp.center ))
             return GUI.TextArea(drawRectTemp, name, style);
         else
-            return reText;
+            return name;
     }
 
 

@@ -467,7 +467,6 @@ public class GameInfo : MonoBehaviour {
 			// If the bike node or its level attribute is missing, the .Value access that follows
 			// throws.
 			XmlNode node = xmldoc.SelectSingleNode("Bikes/"+bike);
-			int bikeLevel =  int.Parse(node.Attributes.GetNamedItem("level").Value);
-	        return bikeLevel;
+	        return int.Parse(node.Attributes.GetNamedItem("level").Value);
 		}
 }

@@ -163,8 +163,7 @@ public class GameManager : MonoBehaviour
 		}
 		if(GameObject.Find("addNetwork") != null)
 		{
-			GameObject addmediator = GameObject.Find("addNetwork");
-			addmediator.SendMessage("createBanner");
+			GameObject.Find("addNetwork").SendMessage("createBanner");
 		}
 	}
 	

@@ -307,10 +307,9 @@ public class HorizontalLoopTabAdjuster : MonoBehaviour
 	{
 		Element el = lastClonePresent(GameInfo.GetElement(originalObj.name));
 		GameObject obj = GameObject.Find (el.name);
-		string temp = el.name;
 		int index = 1;
 
-		if(temp.Contains ("(Clone)"))
+		if(el.name.Contains ("(Clone)"))
 		{
 			index++;
 		}

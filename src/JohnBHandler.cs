@@ -102,8 +102,7 @@ public class JohnBHandler : MonoBehaviour {
 		
 		for (int i = 0; i < val.Length; i++) {
 		
-			string str = val [i];
-			string[] extractVal = str.Split ('#');//val1-partOfBody,val2-isUnlocked
+			string[] extractVal = val [i].Split ('#');//val1-partOfBody,val2-isUnlocked
 			
 			Wardrobe ward = new Wardrobe ();
 			// The entry helmetMesh maps to the child named Secondary_Helmet; every other name must
@@ -114,8 +113,7 @@ public class JohnBHandler : MonoBehaviour {
 				ward.nameObj = cus.transform.FindChild ("Secondary_Helmet").gameObject;
 			}
 			
-			string str1 = extractVal [1];
-			string[] extractVal1 = str1.Split ('_');//val1-type,val2-isUnlocked
+			string[] extractVal1 = extractVal [1].Split ('_');//val1-type,val2-isUnlocked
 			ward.type = extractVal1 [0];
 			ward.state = extractVal1 [1];
 			

@@ -52,8 +52,7 @@ public class JohnScript : MonoBehaviour {
         GameObject wardrobeObjs = transform.FindChild("Customisation_Grp").gameObject;
         //create object for Johnobject and add it to the dictionary...
         for(int i=0;i<temp.Length;i++){
-            string txt2 = temp[i];
-            string[] data = txt2.Split('#');
+            string[] data = temp[i].Split('#');
             
             Wardrobe wardObj= new Wardrobe();
             

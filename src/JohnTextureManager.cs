@@ -85,9 +85,7 @@ public class JohnTextureManager : MonoBehaviour {
 					if(varLeaf.transform.GetChild(j).gameObject.name== "armPadMesh_obj")
 					{
 						armpadmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[armpadmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[armpadmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						// The number after the underscore in the first field decides the look: 0
 						// hides the mesh, 1 loads a texture, and any other value leaves it
@@ -111,9 +109,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "shadesMesh")
 					{
 						shadesmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[shadesmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[shadesmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							shadesmesh.SetActiveRecursively(false);
@@ -127,9 +123,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "glovesMesh_obj")
 					{
 						glovesmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[glovesmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[glovesmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							glovesmesh.SetActiveRecursively(false);
@@ -145,9 +139,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "helmetMesh")
 					{
 						helmetmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[helmetmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[helmetmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							helmetmesh.SetActiveRecursively(false);
@@ -161,9 +153,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "jacketMesh")
 					{
 						jacketmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[jacketmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[jacketmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							jacketmesh.SetActiveRecursively(false);
@@ -177,9 +167,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "kneePadMesh_obj")
 					{
 						kneepadmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[kneepadmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[kneepadmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							kneepadmesh.SetActiveRecursively(false);
@@ -195,9 +183,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "pantsMesh")
 					{
 						pantsmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[pantsmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[pantsmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							pantsmesh.SetActiveRecursively(false);
@@ -211,9 +197,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "shirtMesh")
 					{
 						shirtmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[shirtmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[shirtmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							shirtmesh.SetActiveRecursively(false);
@@ -227,9 +211,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "shoesMesh_obj")
 					{
 						shoesmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[shoesmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[shoesmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							shoesmesh.SetActiveRecursively(false);
@@ -245,9 +227,7 @@ public class JohnTextureManager : MonoBehaviour {
 					else if(varLeaf.transform.GetChild(j).gameObject.name== "watchMesh")
 					{
 						watchmesh = varLeaf.transform.GetChild(j).gameObject;
-						string tempstring;
-						tempstring = Texturecomponents[watchmesh.name];
-						string[] tempstringarray = tempstring.Split('#');
+						string[] tempstringarray = Texturecomponents[watchmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
 							watchmesh.SetActiveRecursively(false);

@@ -80,17 +80,14 @@ public class LeaderboardManager : MonoBehaviour {
 	}
 	
 	IEnumerator getData(){
-		string temp = "http://game-server.example/CommonBoard/leaderboard.php?tableName=" + GameInfo.tableName + "&showMax=" + _hCount + "&format=1&fid=0";
-		
-		top10 = new WWW(temp);
+		top10 = new WWW("http://game-server.example/CommonBoard/leaderboard.php?tableName=" + GameInfo.tableName + "&showMax=" + _hCount + "&format=1&fid=0");
 		yield return top10;
 		readMessage(top10.text);
 		
 	}
 	
 	IEnumerator getYourRank(){
-		string temp = "http://game-server.example/CommonBoard/playerRank.php?tableName=" + GameInfo.tableName + "&uid=" + GameInfo.tableId + "&fid=0";
-		rank = new WWW(temp);
+		rank = new WWW("http://game-server.example/CommonBoard/playerRank.php?tableName=" + GameInfo.tableName + "&uid=" + GameInfo.tableId + "&fid=0");
 		yield return rank;
 		readRank(rank.text);
 	}
@@ -156,8 +153,7 @@ public class LeaderboardManager : MonoBehaviour {
 		// text.
 		for(int i=1;i<=_hCount&&j<leaderList.Count;i++){
 			GameObject sGO = GameObject.Find(GameInfo.GetElement(_parentType,i,_elem.page,_elem.subPart).name);
-			string temp = leaderList[j];
-			string[] data = temp.Split('#');
+			string[] data = leaderList[j].Split('#');
 			TextMesh name = (TextMesh)sGO.transform.FindChild("name").GetComponent(typeof(TextMesh));
 			name.text = data[0];
 			TextMesh score = (TextMesh)sGO.transform.FindChild("score").GetComponent(typeof(TextMesh));

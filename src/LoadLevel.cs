@@ -39,8 +39,7 @@ public class LoadLevel : MonoBehaviour {
 		// the scene changes.
 		if(GameObject.Find("addNetwork") != null)
 		{
-			GameObject GO = GameObject.Find("addNetwork");
-			GO.SendMessage("destroyBanner");
+			GameObject.Find("addNetwork").SendMessage("destroyBanner");
 		}
 		
 		// Only loads that do not go to "GAMEPLAY" trigger the interstitial ad.
@@ -156,13 +155,12 @@ public class FullScreenFadeImage : ScriptableObject{
 	/// Inverse of setDrawArea, returning the area in design units.
 	/// </summary>
 	public Rect getDrawArea(){
-		Rect	r	=	new Rect()	{
+		return new Rect()	{
 		x				=	_draw_area.x * GameInfo.MAX_WIDTH / Screen.width,
 		y				=	_draw_area.y * GameInfo.MAX_HEIGHT / Screen.height,
 		width			=	_draw_area.width*GameInfo.MAX_WIDTH/Screen.width,
 		height			=	_draw_area.height*GameInfo.MAX_HEIGHT/Screen.height
 		};
-		return r;
 	}
 	//-- image
 	public void setImage(Texture2D image){

@@ -21,7 +21,6 @@ public class LoginManager : MonoBehaviour {
 	void Start () {
 		_elem = GameInfo.GetElement(gameObject.name);
 		_dataSent = false;
-		GameObject dummy1 = GameObject.Find("addNetwork");
 		// Each login screen start resets the race mode to quick.
 		PlayerPrefs.SetString("raceMode","quick");
 		popUP = GameObject.Find("popUP");

@@ -40,30 +40,29 @@ public class LogoPage : MonoBehaviour {
 		_introscreens = new List<FadeImage>();
 
 		//-- create fade data
-		FullScreenFadeImage.FullScreenFadeData En_FadeData;
+		FullScreenFadeImage.FullScreenFadeData fadeData;
 
 		//-- create fade color
-		En_FadeData._fadecolor = FullScreenFadeImage.FadeColor.WHITE;
+		fadeData._fadecolor = FullScreenFadeImage.FadeColor.WHITE;
 
 		//-- create fade speed
-		En_FadeData._fadespeed = 0.01f;
+		fadeData._fadespeed = 0.01f;
 		
 		// Seconds the logo stays fully visible between fading in and fading out.
-		En_FadeData._waitTime = 2;
+		fadeData._waitTime = 2;
 
 		//-: create fade type
-		En_FadeData._fadetype = FullScreenFadeImage.FadeType.FADE_IN_OUT;
+		fadeData._fadetype = FullScreenFadeImage.FadeType.FADE_IN_OUT;
 
 		//-- create play type
-		En_FadeData._playstate = FullScreenFadeImage.PlayState.PLAY_ONCE;
+		fadeData._playstate = FullScreenFadeImage.PlayState.PLAY_ONCE;
 		
 		//-- create fadeimage
 		FadeImage fadeImg = (FadeImage)ScriptableObject.CreateInstance("FadeImage");
 		FadeImage FadeImg2 = (FadeImage)ScriptableObject.CreateInstance("FadeImage");
-		string i= "UI/Texture/logo";
 
 		// The area is given in design units and scaled to the screen by setDrawArea.
-		fadeImg.init(En_FadeData, i, new Rect(0, 0, 1024f, 768f));
+		fadeImg.init(fadeData, "UI/Texture/logo", new Rect(0, 0, GameInfo.MAX_WIDTH, GameInfo.MAX_HEIGHT));
 		
 		//-- add to list
 

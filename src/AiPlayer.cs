@@ -157,9 +157,9 @@ public class AiPlayer : MonoBehaviour
     bool GearShift;
     bool _rpmDrop;
     float speed;
-    float speed1 = 0.0f;
-    bool _statregister1;
-    bool _statregister;
+    float peakSpeed = 0.0f;
+    bool _finishStatsRegistered;
+    bool _timeTo100Registered;
     public float _maxSpeed = 0;
     public float _timer = 0;
     public float _timeToSpeed100 = 0;
@@ -217,7 +217,7 @@ public class AiPlayer : MonoBehaviour
                 // from the saved stage and race numbers.
                 _aip.read_xml(PlayerPrefs.GetString("stageNum"), PlayerPrefs.GetString("raceNum"));
                 _bike_number = _aip._bikeType;
-                load_bikes_carrier(_bike_number);
+                load_bikes_career(_bike_number);
                 Instantiate_objects(_prefabPlayer);
                 // In career mode the parameters are installed after the objects are created; in
                 // quick mode they are installed before. Both happen before the checkers below are
@@ -484,8 +484,8 @@ public class AiPlayer : MonoBehaviour
         _Ai.transform.parent = mytransform;
 
         _Ai.transform.FindChild("Root_J").renderer.material.mainTexture = Resources.Load(get_texture_path("AI_TEXTURE")) as Texture;
-        GameObject obj = _Ai.transform.Find("Root_J").transform.FindChild("Spline_01_J").transform.FindChild("Spline_02_J").transform.FindChild("Chest_J").transform.FindChild("Neck_J").transform.FindChild("Helmet_base_wear1").gameObject;
-        obj.renderer.material.mainTexture = Resources.Load(get_texture_path("AI_HELEMET")) as Texture;
+        GameObject helmet = _Ai.transform.Find("Root_J").transform.FindChild("Spline_01_J").transform.FindChild("Spline_02_J").transform.FindChild("Chest_J").transform.FindChild("Neck_J").transform.FindChild("Helmet_base_wear1").gameObject;
+        helmet.renderer.material.mainTexture = Resources.Load(get_texture_path("AI_HELEMET")) as Texture;
         _bike.name = "Ai_bike";
         _Ai.name = "Ai_character";
     }
@@ -540,10 +540,10 @@ public class AiPlayer : MonoBehaviour
 
         // Both wheels turn by the same angle per frame, proportional to speed. For example, a
         // speed of 100 gives about 157 degrees per frame, regardless of frame time.
-        float k = _BikeSpeed * 3.14f * 0.5f;
+        float _wheelrotation = _BikeSpeed * 3.14f * 0.5f;
 
-        frontwheel.transform.RotateAroundLocal(Vector3.right, k);
-        backwheel.transform.RotateAroundLocal(Vector3.right, k);
+        frontwheel.transform.RotateAroundLocal(Vector3.right, _wheelrotation);
+        backwheel.transform.RotateAroundLocal(Vector3.right, _wheelrotation);
 
         mytransform.position += _rateofchange;
     }
@@ -648,12 +648,12 @@ public class AiPlayer : MonoBehaviour
     /// </summary>
     void onGame_state_update()
     {
-        // _statregister makes sure the time to 100 is stored only on the first frame the speed
+        // _timeTo100Registered makes sure the time to 100 is stored only on the first frame the speed
         // reaches 100.
-        if (_BikeSpeed >= 100 && !_statregister)
+        if (_BikeSpeed >= 100 && !_timeTo100Registered)
         {
             _timeToSpeed100 = Timer._timer.seconds;
-            _statregister = true;
+            _timeTo100Registered = true;
         }
 
         if (_Gear < 6)
@@ -682,13 +682,13 @@ public class AiPlayer : MonoBehaviour
         if (_Gear > 0)
             speed = _speed.speed_calculation(_RPM.Auto_RPM, _wheelDiameter, _gearRatio[_Gear], _sprocketRatio, _greenZone[_Gear], _rpmLimit, _autoAcceleration, _grip);
 
-        // speed1 holds the highest speed reached so far, so the smoothed bike speed never eases
+        // peakSpeed holds the highest speed reached so far, so the smoothed bike speed never eases
         // back down during an RPM drop after a shift.
-        if (speed > speed1)
-            speed1 = speed;
+        if (speed > peakSpeed)
+            peakSpeed = speed;
 
         // Eases toward the peak speed at a rate of about 3 per second, rather than snapping to it.
-        _BikeSpeed = Mathf.Lerp(_BikeSpeed, speed1, Time.deltaTime * 3f);
+        _BikeSpeed = Mathf.Lerp(_BikeSpeed, peakSpeed, Time.deltaTime * 3f);
         // When the half-wheelie and wheelie clips are both playing, the rider switches back to the
         // acceleration pose.
         if (_Ai.animation.IsPlaying("C_B1_A04") && _Ai.animation.IsPlaying("C_B1_A13"))
@@ -714,7 +714,7 @@ public class AiPlayer : MonoBehaviour
                     // RPM_Drop must run after the increment, because it takes the old ratio from
                     // _Gear - 1 and the new one from _Gear.
                     _RPM.RPM_Drop(_gearRatio[_Gear - 1], _gearRatio[_Gear], _sprocketRatio, _RPM.Auto_RPM);
-                    _autoAcceleration = _shiftChecker.Checker(_RPM.Auto_RPM, _greenZone[_Gear - 1], _autoAcceleration, 500);
+                    _autoAcceleration = _shiftChecker.Checker(_RPM.Auto_RPM, _greenZone[_Gear - 1], _autoAcceleration, _greenZoneLength);
                     // Setting _rpmDrop blocks further shifts and auto acceleration until
                     // Auto_Deacceleration reports the drop is finished.
                     _rpmDrop = true;
@@ -725,7 +725,7 @@ public class AiPlayer : MonoBehaviour
                 {
                     _Gear++;
                     _RPM.RPM_Drop(_gearRatio[_Gear - 1], _gearRatio[_Gear], _sprocketRatio, _RPM.Auto_RPM);
-                    _autoAcceleration = _shiftChecker.Checker(_RPM.Auto_RPM, _greenZone[_Gear - 1], _autoAcceleration, 500);
+                    _autoAcceleration = _shiftChecker.Checker(_RPM.Auto_RPM, _greenZone[_Gear - 1], _autoAcceleration, _greenZoneLength);
                     _rpmDrop = true;
                     GearShift = false;
                 }
@@ -734,7 +734,7 @@ public class AiPlayer : MonoBehaviour
                 {
                     _Gear++;
                     _RPM.RPM_Drop(_gearRatio[_Gear - 1], _gearRatio[_Gear], _sprocketRatio, _RPM.Auto_RPM);
-                    _autoAcceleration = _shiftChecker.Checker(_RPM.Auto_RPM, _greenZone[_Gear - 1], _autoAcceleration, 500);
+                    _autoAcceleration = _shiftChecker.Checker(_RPM.Auto_RPM, _greenZone[_Gear - 1], _autoAcceleration, _greenZoneLength);
                     _rpmDrop = true;
                     GearShift = false;
                 }
@@ -751,11 +751,11 @@ public class AiPlayer : MonoBehaviour
     void winline_state_update()
     {
         //this is called once
-        if (!_statregister1)
+        if (!_finishStatsRegistered)
         {
             _maxSpeed = _BikeSpeed;
             _timer = Timer._timer.seconds;
-            _statregister1 = true;
+            _finishStatsRegistered = true;
         }
         if (IGameManager.igameManager._raceResult == IGameManager.RACERESULT.LOSE)
             Animations_Calls(ANIMATIONSTATES.LOSE);
@@ -990,7 +990,7 @@ public class AiPlayer : MonoBehaviour
         }
 
         _bikeName = "bike" + _bikeNumber;
-        get_bacis_bike_Type("bike" + _bikeNumber);
+        get_basic_bike_Type("bike" + _bikeNumber);
         string path = "AI_Bikes/" + _bikeName + "B";
         loadprefab(path, _bikeName);
 
@@ -1037,11 +1037,11 @@ public class AiPlayer : MonoBehaviour
     /// Reads the bike's basic type from Resources/Xml/Bikes. Any type other than RAJPUTANA or SPORT
     /// leaves the previous value unchanged.
     /// </summary>
-    void get_bacis_bike_Type(string bike_name)
+    void get_basic_bike_Type(string bike_name)
     {
-        TextAsset _XmlDoc = (TextAsset)Resources.Load("Xml/Bikes");
+        TextAsset textXML = (TextAsset)Resources.Load("Xml/Bikes");
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc.LoadXml(_XmlDoc.text);
+        xmlDoc.LoadXml(textXML.text);
 
         XmlNode node = xmlDoc.SelectSingleNode("Bikes/" + bike_name);
         string basic_type = node.Attributes.GetNamedItem("basictype").Value;
@@ -1066,47 +1066,47 @@ public class AiPlayer : MonoBehaviour
     {
         _bike = Instantiate(Resources.Load(path), transform.position, Quaternion.identity) as GameObject;
         _bike.transform.parent = transform;
-        GameObject obj = null;
+        GameObject body = null;
         if (bikename != "bike9")
-            obj = _bike.transform.FindChild("mesh").transform.FindChild("body").gameObject;
+            body = _bike.transform.FindChild("mesh").transform.FindChild("body").gameObject;
         else if (bikename == "bike9")
-            obj = _bike.transform.FindChild("body").gameObject;
+            body = _bike.transform.FindChild("body").gameObject;
 
         switch (bikename)
         {
             case "bike1":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike2":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
                 break;
             case "bike3":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike4":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike5":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
                 break;
             case "bike6":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike7":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("RAJ", raj, 0, 5)) as Texture;
                 break;
             case "bike8":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
                 break;
             // bike9 keeps its own texture.
             case "bike9":
                 //ignore due to bone manipulation
                 break;
             case "bike10":
-                obj.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(get_texture_path("NINJA", Ninja, 0, 4)) as Texture;
                 break;
             case "bike11":
-                obj.renderer.material.mainTexture = Resources.Load(vmax) as Texture;
+                body.renderer.material.mainTexture = Resources.Load(vmax) as Texture;
                 break;
         }
     }
@@ -1176,10 +1176,10 @@ public class AiPlayer : MonoBehaviour
     /// Career bike loading follows the same steps as a quick race, but loads the prefab from
     /// IBikes.
     /// </summary>
-    void load_bikes_carrier(int bike_no)
+    void load_bikes_career(int bike_no)
     {
         string _bikeName = "bike" + bike_no;
-        get_bacis_bike_Type("bike" + bike_no);
+        get_basic_bike_Type("bike" + bike_no);
         string path = "IBikes/" + _bikeName + "B";
         loadprefab(path, "bike" + bike_no);
 

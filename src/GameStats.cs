@@ -68,16 +68,16 @@ public class GameStats : MonoBehaviour
 
     /// <summary>
     /// The per-bike record is keyed by the currBike preference plus "Stats" and must already exist,
-    /// because an absent entry has no '#' part and strArray2[1] throws. Add throws on a repeated
+    /// because an absent entry has no '#' part and pair[1] throws. Add throws on a repeated
     /// key, so this runs once per instance.
     /// </summary>
     private void bikestatsreader()
     {
         this.bikeStat = PlayerPrefs.GetString(PlayerPrefs.GetString("currBike") + "Stats");
-        foreach (string str in this.bikeStat.Split(new char[] { ',' }))
+        foreach (string entry in this.bikeStat.Split(new char[] { ',' }))
         {
-            string[] strArray2 = str.Split(new char[] { '#' });
-            this.bikestat.Add(strArray2[0], float.Parse(strArray2[1], CultureInfo.InvariantCulture));
+            string[] pair = entry.Split(new char[] { '#' });
+            this.bikestat.Add(pair[0], float.Parse(pair[1], CultureInfo.InvariantCulture));
         }
     }
 
@@ -87,11 +87,11 @@ public class GameStats : MonoBehaviour
     /// </summary>
     private void overviewreader()
     {
-        string str = PlayerPrefs.GetString("overview");
-        foreach (string str2 in str.Split(new char[] { ',' }))
+        string overview = PlayerPrefs.GetString("overview");
+        foreach (string entry in overview.Split(new char[] { ',' }))
         {
-            string[] strArray2 = str2.Split(new char[] { '#' });
-            this.overviewstat.Add(strArray2[0], float.Parse(strArray2[1], CultureInfo.InvariantCulture));
+            string[] pair = entry.Split(new char[] { '#' });
+            this.overviewstat.Add(pair[0], float.Parse(pair[1], CultureInfo.InvariantCulture));
         }
     }
 

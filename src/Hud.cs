@@ -8,7 +8,7 @@ public static Hud _hud;
 ///   Declaration
 /// </summary>
 ///   
-Transform mytransfrom;
+Transform mytransform;
 public GameObject accelerator;
 public GameObject meter;
 public GameObject shift;
@@ -63,7 +63,7 @@ void Awake () {
  void Start () 
 {
 
-	mytransfrom = transform;
+	mytransform = transform;
 	_shiftText = SHIFTTEXT.NILL;
 	//=============================================
 
@@ -124,7 +124,7 @@ void Awake () {
 		_gearText.text = JohnPlayer._Gear == 0 ? "N" : ""+JohnPlayer._Gear;
 		_speedText.text = ""+System.Math.Round(JohnPlayer._BikeSpeed,2,System.MidpointRounding.AwayFromZero);
 		lights ();
-		hud_postions();		
+		hud_positions();		
 		if(JohnPlayer.johnPlayer._gameState == JohnPlayer.GAMESTATES.ONGAME)
 		{
 		shift_text ();
@@ -146,7 +146,7 @@ void Awake () {
 		if(JohnPlayer.johnPlayer._gameState == JohnPlayer.GAMESTATES.ONGAME)
 		{
 			// Small random jitter each frame, scaled by frame time, shakes the HUD while racing.
-			mytransfrom.localPosition += Random.insideUnitSphere * Time.deltaTime*0.01f;
+			mytransform.localPosition += Random.insideUnitSphere * Time.deltaTime*0.01f;
 			if(accelerator.active)accelerator.active = false;
 		}
 		
@@ -239,7 +239,7 @@ void Awake () {
 		return;
 	}
 	//===================
-	void hud_postions()
+	void hud_positions()
 	{
 		switch(JohnPlayer.johnPlayer._gameState)
 		{
@@ -247,23 +247,23 @@ void Awake () {
 				// Every state before the finish eases the HUD toward hud_pos1, and WINLINE eases
 				// it toward hud_pos2. Lerping by deltaTime*5 covers about 5/fps of the remaining
 				// distance each frame.
-				mytransfrom.position = Vector3.Lerp(mytransfrom.position, hud_pos1.position, Time.deltaTime*5);
+				mytransform.position = Vector3.Lerp(mytransform.position, hud_pos1.position, Time.deltaTime*5);
 				break;
 			
 			case JohnPlayer.GAMESTATES.PRELAUNCH:	
-				mytransfrom.position = Vector3.Lerp(mytransfrom.position, hud_pos1.position, Time.deltaTime*5);
+				mytransform.position = Vector3.Lerp(mytransform.position, hud_pos1.position, Time.deltaTime*5);
 				break;
 			
 			case JohnPlayer.GAMESTATES.ONLAUNCH:	
-				mytransfrom.position = Vector3.Lerp(mytransfrom.position, hud_pos1.position, Time.deltaTime*5);
+				mytransform.position = Vector3.Lerp(mytransform.position, hud_pos1.position, Time.deltaTime*5);
 				break;
 			
 			case JohnPlayer.GAMESTATES.ONGAME:	
-				mytransfrom.position = Vector3.Lerp(mytransfrom.position, hud_pos1.position, Time.deltaTime*5);
+				mytransform.position = Vector3.Lerp(mytransform.position, hud_pos1.position, Time.deltaTime*5);
 				break;
 
 			case JohnPlayer.GAMESTATES.WINLINE:	
-				mytransfrom.position = Vector3.Lerp(mytransfrom.position, hud_pos2.position, Time.deltaTime*5);
+				mytransform.position = Vector3.Lerp(mytransform.position, hud_pos2.position, Time.deltaTime*5);
 				break;
 
 		}

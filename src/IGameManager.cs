@@ -214,7 +214,7 @@ public class IGameManager : MonoBehaviour {
 		{
 			if(!_register)
 			{
-			Acheivements();
+			Achievements();
 			_register = true;
 			}
 
@@ -365,7 +365,7 @@ public class IGameManager : MonoBehaviour {
 			_tracks = TRACKS.MILE;
 	}
 	//=============================================
-	void Acheivements()
+	void Achievements()
 	{
 	// A win raises the streak by one, and any other result resets it to zero. Example: 3 wins
 	// followed by 1 loss leaves it at 0.

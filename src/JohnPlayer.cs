@@ -119,20 +119,20 @@ public class JohnPlayer : MonoBehaviour
 	private WheelsRotation 							frontwheel; 
 	private WheelsRotation1 						backwheel;
 	
-	private float 									elaspedtime;
+	private float 									elapsedTime;
 	
 	private Vector2 								Mouse_Position;
 	
 	public bool 									_rpmDrop;
 	
 	private float 									speed;
-	private bool 									_statregister;
-	private bool									_statregister1;
+	private bool 									_timeTo100Registered;
+	private bool									_finishStatsRegistered;
 	
 	public Vector3 									_rateOfChange;
 	private bool 									_prelaunch_animation;
 	
-	private float 									speed1;
+	private float 									peakSpeed;
 	public float 									_maxSpeed;
 	public float 									_timer;
 	public float 									_timeToSpeed100;
@@ -631,11 +631,11 @@ public class JohnPlayer : MonoBehaviour
 		
 		SFXManager._sfxManager.burnout.Stop();
 		
-		elaspedtime += Time.deltaTime;
+		elapsedTime += Time.deltaTime;
 		
 		// Idle RPM swings between 900 and 1100 on a cosine of elapsed time so the engine sound
 		// wobbles while waiting.
-		_rpm = 1000.0f + 100.0f * Mathf.Cos(elaspedtime*5);
+		_rpm = 1000.0f + 100.0f * Mathf.Cos(elapsedTime*5);
 		
 		_main.GetComponent<StartCameraAnimation>().enabled = false;
 		_main.GetComponent<Dynamic_Camera>().enabled = true;
@@ -687,11 +687,11 @@ public class JohnPlayer : MonoBehaviour
 		_nitroparticles.particleEmitter.emit = false;
 		
 		// Top speed and finish time are captured once, on the first frame past the line.
-		if(!_statregister1)
+		if(!_finishStatsRegistered)
 		{
 			_maxSpeed =_BikeSpeed;
 			_timer 	  = Timer._timer.seconds;
-			_statregister1 = true;
+			_finishStatsRegistered = true;
 		}
 		
 		// The helmet is re-activated with its renderer off so its remove animation can play later
@@ -899,28 +899,28 @@ public class JohnPlayer : MonoBehaviour
 		if(_Gear > 0)
 			speed 	= _speed.speed_calculation(_RPM.Auto_RPM, _wheelDiameter, _gearRatio[_Gear],_sprocketRatio , _greenZone[_Gear], _rpmLimit, _autoAcceleration, _grip) + _speedBooster;
 		
-		// speed1 only ever rises, so the bike never slows during the race even while RPM drops
+		// peakSpeed only ever rises, so the bike never slows during the race even while RPM drops
 		// after a shift.
-		if(speed > speed1)
+		if(speed > peakSpeed)
 		{
-			speed1 = speed;
+			peakSpeed = speed;
 		}
 		
-		_BikeSpeed = Mathf.Lerp(_BikeSpeed, speed1, Time.deltaTime*3f);
+		_BikeSpeed = Mathf.Lerp(_BikeSpeed, peakSpeed, Time.deltaTime*3f);
 	
 		// Finds "Stone_01" by name each frame; a missing object would throw here.
 		if(GameObject.Find("Stone_01").particleEmitter.emit)
 			Invoke("invokestone",2);
 		
 		// Once 100 is reached and recorded, the rest of this method no longer runs.
-		if(_statregister)
+		if(_timeTo100Registered)
 			return;
 		
-		if(_BikeSpeed >= 100f && !_statregister)
+		if(_BikeSpeed >= 100f && !_timeTo100Registered)
 		{
 			_timeToSpeed100 = Timer._timer.seconds;
 			
-			_statregister = true;
+			_timeTo100Registered = true;
 			
 		}		
 	}
@@ -1001,24 +1001,24 @@ public class JohnPlayer : MonoBehaviour
 		if(_Gear > 0)
 			speed 	= _speed.speed_calculation(_RPM.Auto_RPM, _wheelDiameter, _gearRatio[_Gear],_sprocketRatio , _greenZone[_Gear], _rpmLimit, _autoAcceleration, _grip) + _speedBooster;
 		
-		if(speed > speed1)
+		if(speed > peakSpeed)
 		{
-			speed1 = speed;
+			peakSpeed = speed;
 		}
 		
-		_BikeSpeed = Mathf.Lerp(_BikeSpeed, speed1, Time.deltaTime*3f);	
+		_BikeSpeed = Mathf.Lerp(_BikeSpeed, peakSpeed, Time.deltaTime*3f);	
 				
 		if(GameObject.Find("Stone_01").particleEmitter.emit)
 			Invoke("invokestone",2);
 		
-		if(_statregister)
+		if(_timeTo100Registered)
 			return;
 		
-		if(_BikeSpeed >= 100f && !_statregister)
+		if(_BikeSpeed >= 100f && !_timeTo100Registered)
 		{
 			_timeToSpeed100 = Timer._timer.seconds;
 			
-			_statregister = true;
+			_timeTo100Registered = true;
 			
 		}
 	}

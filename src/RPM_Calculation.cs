@@ -64,11 +64,11 @@ public class RPM_Calculation {
 	}
 
 	
-	public void RPM_Drop (float previous_gear, float present_gear,float s, float rpm){
+	public void RPM_Drop (float previous_gear, float present_gear,float sprocket_ratio, float rpm){
 
 
 		// Sets the revs to fall to after a shift by the ratio of gears, for example 1.5 to 1.0 at
-		// 9000 gives 6000; s and rpm are not used.
+		// 9000 gives 6000; sprocket_ratio and rpm are not used.
 		RPM_drop = present_gear/previous_gear*Auto_RPM;
 
 	}

@@ -18,7 +18,7 @@ public class RaceTree : MonoBehaviour {
 	public GameObject light_6;
 	public GameObject light_7;
 
-	private float elasped_Time;
+	private float elapsed_Time;
 	
 	private int seconds;
 	
@@ -53,9 +53,9 @@ public class RaceTree : MonoBehaviour {
 
 	void Timer() {
 		
-		elasped_Time = elasped_Time + Time.deltaTime;
+		elapsed_Time = elapsed_Time + Time.deltaTime;
 		
-		if (elasped_Time >= 1f) {
+		if (elapsed_Time >= 1f) {
 
 
 			// The first three ticks play the TREE sound and the fourth plays TREE1; later ticks
@@ -67,7 +67,7 @@ public class RaceTree : MonoBehaviour {
 
 			// Resetting to zero drops the extra time, so ticks drift slightly later than exact
 			// seconds.
-			elasped_Time = 0;
+			elapsed_Time = 0;
 			seconds++;
 		}
 		

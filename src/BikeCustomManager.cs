@@ -93,17 +93,17 @@ public class BikeCustomManager : MonoBehaviour {
         }
 
         // resetting on creation
-        int num = 0;
+        int counter = 0;
         foreach (Element em in GameInfo.selectedElements)
         {
             if (em.type == parentType && em.page == _elem.page && em.subPart == _elem.subPart)
             {
                 // The loop breaks right after RemoveAt, because continuing the foreach over a
                 // modified list would throw.
-                GameInfo.selectedElements.RemoveAt(num);
+                GameInfo.selectedElements.RemoveAt(counter);
                 break;
             }
-            num++;
+            counter++;
         }
 
         // we select our first parent tab (hScroll) by default

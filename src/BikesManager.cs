@@ -124,15 +124,15 @@ public class BikesManager : MonoBehaviour {
         }
 
         // resetting on creation
-        int num = 0;
+        int counter = 0;
         foreach (Element em in GameInfo.selectedElements)
         {
             if (em.type == parentType && em.page == _elem.page && em.subPart == _elem.subPart)
             {
-                GameInfo.selectedElements.RemoveAt(num);
+                GameInfo.selectedElements.RemoveAt(counter);
                 break;
             }
-            num++;
+            counter++;
         }
 
         // we select our first parent tab (hScroll) by default

@@ -201,10 +201,10 @@ public class JohnCustomManager : MonoBehaviour
 		//setting initial childElements related to new parent
 		_selectedChildTab = GameInfo.GetElement (childType, 0, _elem.page, _selectedParentTab.grouped);
 			
-		GameObject eh_Object = GameInfo.objectList [(GameInfo.GetObjectListNum (_selectedChildTab))];
+		GameObject activeObj = GameInfo.objectList [(GameInfo.GetObjectListNum (_selectedChildTab))];
 		//set initial child object
-		eh_Object.SetActiveRecursively (true);
-		GameInfo.currentActiveObj.Add (eh_Object);
+		activeObj.SetActiveRecursively (true);
+		GameInfo.currentActiveObj.Add (activeObj);
 		foreach (Element elem in GameInfo.selectedElements) {
 			if (elem.type == _selectedChildTab.type && elem.page == _selectedChildTab.page && elem.subPart == _selectedChildTab.subPart) {
 				_selectedChild = elem;

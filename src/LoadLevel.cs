@@ -7,7 +7,7 @@ using UnityEngine;
 public class LoadLevel : MonoBehaviour {
 	private string goTo;
 	public TextMesh Tip;
-	private float elaspedtime;
+	private float elapsedTime;
 	private int random;
 	private string[] tips_text = new string[7];
 	// Use this for initialization
@@ -60,9 +60,9 @@ public class LoadLevel : MonoBehaviour {
 	public void CallInterstatialAD()
 	{
 		AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-           	AndroidJavaObject obj = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
+           	AndroidJavaObject currentActivity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
            	// The using block disposes the Java object reference as soon as the call returns.
-           	using (AndroidJavaObject adWrapper = new AndroidJavaObject("com.unity3d.wrapper.i.IWrapper", obj))
+           	using (AndroidJavaObject adWrapper = new AndroidJavaObject("com.unity3d.wrapper.i.IWrapper", currentActivity))
            	{
                     	adWrapper.Call("loadLeadboltAds", "YOUR_LEADBOLT_SECTION_ID", 0);
            	}

@@ -149,10 +149,10 @@ public class OptionsManager : MonoBehaviour {
     void handleSwitch(Element currEL)
     {
         // A missing key reads 0, so the first press turns the setting on.
-        int eP = PlayerPrefs.GetInt(currEL.grouped);
+        int switchState = PlayerPrefs.GetInt(currEL.grouped);
         // Stays -1 for non-music switches so the background music is left alone.
         int musState=-1;
-        if (eP == 1)
+        if (switchState == 1)
         {
             Element temp = GameInfo.GetElement(currEL.type, 0, currEL.page,currEL.subPart);
             GameObject GOtemp = GameInfo.objectList[GameInfo.GetObjectListNum(temp)];

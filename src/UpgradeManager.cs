@@ -96,17 +96,17 @@ public class UpgradeManager : MonoBehaviour {
 		}
 		
 		if(_changeInCoins){
-			float prev  = float.Parse(PlayerPrefs.GetString("playerMoney"));
+			float coinAmount  = float.Parse(PlayerPrefs.GetString("playerMoney"));
 			// Eases the shown amount toward the saved amount; it stops once within 3 coins, e.g.
 			// 500 to 300 ends near 302.
-			_oldCoinAmount = Mathf.Lerp(_oldCoinAmount, prev, Time.deltaTime*9);
+			_oldCoinAmount = Mathf.Lerp(_oldCoinAmount, coinAmount, Time.deltaTime*9);
 			TextMesh tMesh = _playerMoney.transform.FindChild("money").GetComponent(typeof(TextMesh)) as TextMesh;
 			tMesh.text = (int)_oldCoinAmount + string.Empty;
-			if(prev >= _oldCoinAmount){
-				if(prev - _oldCoinAmount < 3)
+			if(coinAmount >= _oldCoinAmount){
+				if(coinAmount - _oldCoinAmount < 3)
 					_changeInCoins = false;
 			}else{
-				if(_oldCoinAmount - prev < 3)
+				if(_oldCoinAmount - coinAmount < 3)
 					_changeInCoins = false;
 			}
 		}
@@ -271,13 +271,13 @@ public class UpgradeManager : MonoBehaviour {
 		
 		XmlNode currBikeNode;
 		
-		XmlDocument xmlDocMenuElements = new XmlDocument(); 
-		xmlDocMenuElements.XmlResolver = null;
+		XmlDocument upgradeDoc = new XmlDocument(); 
+		upgradeDoc.XmlResolver = null;
 		// Reloads and parses the upgrade file on every call.
-		TextAsset wardrobeTextAsset = (TextAsset)Resources.Load("Xml/bikesUpgrade");
-		xmlDocMenuElements.LoadXml(wardrobeTextAsset.text);
+		TextAsset upgradeTextAsset = (TextAsset)Resources.Load("Xml/bikesUpgrade");
+		upgradeDoc.LoadXml(upgradeTextAsset.text);
 		
-		currBikeNode = xmlDocMenuElements.SelectSingleNode("Bikes/" + GameInfo.currBike);
+		currBikeNode = upgradeDoc.SelectSingleNode("Bikes/" + GameInfo.currBike);
 		
 		// Attribute values are "power,weight,grip,...", e.g. base 50,120,30 plus a part 5,-3,2
 		// gives 55,117,32.

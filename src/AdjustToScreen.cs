@@ -8,7 +8,7 @@ public class AdjustToScreen : MonoBehaviour {
 	// check xml
 	public bool readXML = true;
 	// z value
-	public float zValue = 6.66f;
+	public float zValue = GameInfo.defaultZValue;
 	// align xy
 	public bool alignXY = false;
 	// align wh

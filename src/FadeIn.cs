@@ -8,7 +8,7 @@ public class FadeIn : MonoBehaviour
 {
     public static FadeIn _fadein;
     private Color fadein_color;
-    private Color white_color;
+    private Color clear_color;
     private Color black_color;
     public bool fading;
     public bool fadeout = true;
@@ -36,7 +36,7 @@ public class FadeIn : MonoBehaviour
     /// quite reaches its target. That is why the 0.001 and 0.98 cut-offs are needed. At speed 4 and
     /// 60 fps, about 6.7% of the gap closes per frame.
     /// </summary>
-    private void fade(float speed1, float speed2)
+    private void fade(float fadeInSpeed, float fadeOutSpeed)
     {
         switch (this._fadestate)
         {
@@ -44,7 +44,7 @@ public class FadeIn : MonoBehaviour
                 // The colour is applied before it is stepped, so the shown value lags one frame
                 // behind.
                 this.fadeout_obj.renderer.material.SetColor("_TintColor", this.fadein_color);
-                this.fadein_color = Color.Lerp(this.fadein_color, this.white_color, Time.deltaTime * speed1);
+                this.fadein_color = Color.Lerp(this.fadein_color, this.clear_color, Time.deltaTime * fadeInSpeed);
                 // The first switch clears fadeout, so the automatic turn to FADEOUT happens only
                 // once.
                 if (this.fadeout && (this.fadein_color.a <= 0.001f))
@@ -56,7 +56,7 @@ public class FadeIn : MonoBehaviour
 
             case FADESTATE.FADEOUT:
                 this.fadeout_obj.renderer.material.SetColor("_TintColor", this.fadein_color);
-                this.fadein_color = Color.Lerp(this.fadein_color, this.black_color, Time.deltaTime * speed2);
+                this.fadein_color = Color.Lerp(this.fadein_color, this.black_color, Time.deltaTime * fadeOutSpeed);
                 if (this.fadein_color.a >= 0.98f)
                 {
                     this.fadeout = false;
@@ -80,8 +80,8 @@ public class FadeIn : MonoBehaviour
         this.black_color = new Color(0f, 0f, 0f, 1f);
         this.fadeout_obj = GameObject.Find("fadeout");
         this.fadeout_obj.renderer.material.SetColor("_TintColor", this.fadein_color);
-        // white_color is transparent black, so only alpha changes during the fade.
-        this.white_color = new Color(0f, 0f, 0f, 0f);
+        // clear_color is transparent black, so only alpha changes during the fade.
+        this.clear_color = new Color(0f, 0f, 0f, 0f);
         this.fadeout = true;
         // These values overwrite any speeds set in the Inspector.
         this.fadeinspeed = 4f;

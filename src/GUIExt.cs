@@ -58,17 +58,17 @@ public class GUIExt : ScriptableObject
     {
         Matrix4x4 svMat;
         Vector2 pivotPoint;
-        int b;
+        int side;
         Rect tempRect;
 
         if(portraitMode)
         {
-            b = (int)ConverterWidth(drawRect.width);
-            tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT, b, b);
+            side = (int)ConverterWidth(drawRect.width);
+            tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT, side, side);
         }else
         {
-            b = (int)ConverterHeight(drawRect.height);
-            tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT, b, b);
+            side = (int)ConverterHeight(drawRect.height);
+            tempRect = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT, side, side);
         }
         
 
@@ -293,19 +293,19 @@ public class GUIExt : ScriptableObject
 
 	public static string TextAreaLabled(Rect drawRect, string name, string lable, GUIStyle style)
 	{
-		bool flag = true;
+		bool showLabel = true;
 		style.font = getRightFont(FontType.Normal);
 		Rect drawRectTemp = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT,
 		                             drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 
 		if(GUI.GetNameOfFocusedControl() == lable || name.Length > 0)
 		{
-			flag = false;
+			showLabel = false;
 		}
 		GUI.SetNextControlName(lable);
 		name = GUI.TextArea(drawRectTemp, name,35 , style);
 
-		if(flag){
+		if(showLabel){
 			GUI.Label(drawRectTemp, lable, style);
 		}
 		return name;
@@ -314,32 +314,32 @@ public class GUIExt : ScriptableObject
 
 	public static string TextAreaLabledDigit(Rect drawRect, string name, string lable, GUIStyle style)
 	{
-		bool flag = true;
+		bool showLabel = true;
 		style.font = getRightFont(FontType.Normal);
 		Rect drawRectTemp = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT,
 		                             drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 		
 		if(GUI.GetNameOfFocusedControl() == lable || name.Length > 0)
 		{
-			flag = false;
+			showLabel = false;
 		}
 
 		GUI.SetNextControlName(lable);
 		
 		long num = 0;
-		bool test = true;
+		bool isNumber = true;
 		
 		if(name.Length >0)
 		{
-			test = long.TryParse(name, out num);
-			if(!test)
+			isNumber = long.TryParse(name, out num);
+			if(!isNumber)
 			{
 				name = new string(Array.FindAll(name.ToCharArray(), c => c >= '0' && c <= '9'));
 			}
 		} 
 		name = GUI.TextArea(drawRectTemp, name,10 , style);
 		
-		if(flag){
+		if(showLabel){
 			GUI.Label(drawRectTemp, lable, style);
 		}
 		return name;
@@ -362,19 +362,19 @@ public class GUIExt : ScriptableObject
 
     public static string PasswordLabled(Rect drawRect, string name, string lable, GUIStyle style)
     {
-        bool flag = true;
+        bool showLabel = true;
         style.font = getRightFont(FontType.Normal);
         Rect drawRectTemp = new Rect(drawRect.x / MAX_WIDTH * TARGET_WIDTH, drawRect.y / MAX_HEIGHT * TARGET_HEIGHT,
                                      drawRect.width / MAX_WIDTH * TARGET_WIDTH, drawRect.height / MAX_HEIGHT * TARGET_HEIGHT);
 
         if (GUI.GetNameOfFocusedControl() == lable || name.Length > 0)
         {
-            flag = false;
+            showLabel = false;
         }
         GUI.SetNextControlName(lable);
         name = GUI.PasswordField(drawRectTemp, name, '*',20, style);
 
-        if (flag)
+        if (showLabel)
         {
             GUI.Label(drawRectTemp, lable, style);
         }

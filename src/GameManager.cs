@@ -61,9 +61,9 @@ public class GameManager : MonoBehaviour
 		//Check status of race
 		if(PlayerPrefs.GetString("raceMode") == "career")
 		{
-			string rs = PlayerPrefs.GetString("raceResult");
+			string raceResult = PlayerPrefs.GetString("raceResult");
 			
-			if(rs == "win")
+			if(raceResult == "win")
 			{
 				int activeStage = PlayerPrefs.GetInt("activeStage");
 				int activeRace = PlayerPrefs.GetInt("activeRace");

@@ -78,27 +78,27 @@ public class HorizontalChildAdjuster : MonoBehaviour
 	float	AdjustTab( GameObject currentDownObj)
 	{
 		float		increment = 0f;
-		Vector3		ruller = adjusterObj.transform.position;
+		Vector3		ruler = adjusterObj.transform.position;
 		
 		// The sign flips when the camera looks against world forward, so the strip moves the same
 		// way on screen.
 		int			rDirection = ( ( Vector3.Dot(Camera.main.transform.forward,Vector3.forward) > 0)	? 1 : -1);
-		float		diffVlaue = 0f;
-		Vector3		diff = ruller - currentDownObj.transform.position;
+		float		diffValue = 0f;
+		Vector3		diff = ruler - currentDownObj.transform.position;
 		
 		// This is the full 3D distance, signed only by x. A ruler at x=2 with the tab at x=0, same
 		// y and z, and the camera facing forward gives +2.
-		diffVlaue = (diff.x > 0) ? (diff.magnitude * rDirection) : (-diff.magnitude * rDirection);
+		diffValue = (diff.x > 0) ? (diff.magnitude * rDirection) : (-diff.magnitude * rDirection);
 		
-		if(diffVlaue < 0)
+		if(diffValue < 0)
 		{
-			increment = diffVlaue;
+			increment = diffValue;
 		}
-		else if(diffVlaue > 0)
+		else if(diffValue > 0)
 		{
-			increment = diffVlaue;
+			increment = diffValue;
 		}
-		else if(diffVlaue == 0)
+		else if(diffValue == 0)
 		{
 			increment = 0f;
 		}

@@ -243,14 +243,14 @@ public class HorizontalLoopTabAdjuster : MonoBehaviour
 		
 		// Borders sit 1.2 tab widths past each end, so a tab is wrapped only once it is fully past
 		// the visible row.
-		Vector3 rightBor = new Vector3(_hScrollLast.transform.position.x + _hScrollLast.transform.localScale.x * 1.2f,
+		Vector3 borderPos = new Vector3(_hScrollLast.transform.position.x + _hScrollLast.transform.localScale.x * 1.2f,
 		                               _hScrollLast.transform.position.y, _hScrollLast.transform.position.z);
-		_rightBorder.transform.position = rightBor;
+		_rightBorder.transform.position = borderPos;
 		
-		rightBor = new Vector3(_hScrollFirst.transform.position.x - _hScrollFirst.transform.localScale.x * 1.2f,
+		borderPos = new Vector3(_hScrollFirst.transform.position.x - _hScrollFirst.transform.localScale.x * 1.2f,
 		                       _hScrollFirst.transform.position.y, _hScrollFirst.transform.position.z);
 		
-		_leftBorder.transform.position = rightBor;
+		_leftBorder.transform.position = borderPos;
 	}
 	
 	void handleTouchedDown(GameObject objDown)

@@ -136,19 +136,19 @@ public class JohnBHandler : MonoBehaviour {
 	
 			// Textures live in a folder named by the text before the first underscore, e.g.
 			// "boots_2" loads UI/Texture/johnWardrobe/boots/boots_2.
-			string direct = "UI/Texture/johnWardrobe/" + textVal.Split ('_') [0] + "/";
-			Texture text = (Texture)Resources.Load (direct + textVal); //loading the Texture from the direct path 
+			string folder = "UI/Texture/johnWardrobe/" + textVal.Split ('_') [0] + "/";
+			Texture texture = (Texture)Resources.Load (folder + textVal); //loading the Texture from the folder path 
 			
 			// Parts whose name contains "obj" have L and R children, and both sides get the
 			// texture.
 			if (!(wardObj.name).Contains ("obj")) { //for all the object which are not the .Objs
-				wardObj.renderer.material.mainTexture = text;//applying Texture 
+				wardObj.renderer.material.mainTexture = texture;//applying Texture 
 	
 			} else { //for all the body part which are .Objs
 				GameObject left = wardObj.transform.FindChild ("L").gameObject;
 				GameObject right = wardObj.transform.FindChild ("R").gameObject;
-				left.renderer.material.mainTexture = text;
-				right.renderer.material.mainTexture = text;
+				left.renderer.material.mainTexture = texture;
+				right.renderer.material.mainTexture = texture;
 	
 			}
 		}

@@ -112,7 +112,7 @@ public class JohnScript : MonoBehaviour {
             none = true;
         }
         
-        GameObject nWearNG=null;
+        GameObject toggledPiece=null;
         
         foreach(KeyValuePair<Wardrobe,string> data in JohnWardrobe){
            string name =  data.Value.Split('_')[0];
@@ -129,7 +129,7 @@ public class JohnScript : MonoBehaviour {
                                 nData.Key.nameObj.SetActiveRecursively(true);
                                 // The piece toggled here is remembered so the else branch below
                                 // leaves it as toggled when the loop reaches it later.
-                                nWearNG = nData.Key.nameObj;
+                                toggledPiece = nData.Key.nameObj;
                                 break;
                             }
                         }
@@ -141,7 +141,7 @@ public class JohnScript : MonoBehaviour {
                         if(nData.Key.type== _currType){
                             if(nData.Value.Split('_')[0]!=texRef){
                                 nData.Key.nameObj.SetActiveRecursively(false);
-                                nWearNG = nData.Key.nameObj;
+                                toggledPiece = nData.Key.nameObj;
                                 break;
                             }
                         }
@@ -165,9 +165,9 @@ public class JohnScript : MonoBehaviour {
                 // Pieces not being changed return to their saved state and texture, undoing any
                 // earlier preview.
                 GameObject temGo = data.Key.nameObj;
-                if(data.Key.state=="0" && temGo!=nWearNG){
+                if(data.Key.state=="0" && temGo!=toggledPiece){
                     temGo.SetActiveRecursively(false);
-                }else if(temGo!=nWearNG){
+                }else if(temGo!=toggledPiece){
                     temGo.SetActiveRecursively(true);
                 }
                 

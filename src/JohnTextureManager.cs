@@ -13,7 +13,7 @@ public class JohnTextureManager : MonoBehaviour {
 	private Dictionary<string,string> Texturecomponents = new Dictionary<string,string>();
 	
 	private string Resource_path;
-	private string john_custume;
+	private string john_costume;
 
 	private GameObject shirtmesh;
 	private GameObject jacketmesh;
@@ -41,7 +41,7 @@ public class JohnTextureManager : MonoBehaviour {
 		Resource_path = "UI/Texture/JohnWardrobe/";
 
 		//string john custume
-		john_custume = PlayerPrefs.GetString("johnWardrobe");
+		john_costume = PlayerPrefs.GetString("johnWardrobe");
 	}
 
 	// Use this for initialization
@@ -57,7 +57,7 @@ public class JohnTextureManager : MonoBehaviour {
 
 		// The saved outfit has the form meshName#type_flag#textureName, with entries joined by
 		// commas; each entry needs at least three parts.
-		string[] editpoints = john_custume.Split (',');
+		string[] editpoints = john_costume.Split (',');
 		for (int i=0;i<editpoints.Length;i++)
 		{
 			string[] editpoint = editpoints[i].Split('#');
@@ -74,17 +74,17 @@ public class JohnTextureManager : MonoBehaviour {
 		// Must run after PlayerPrefsloader, because each mesh found below is looked up in
 		// Texturecomponents and a missing key throws.
 		for (int i=0; i<JohnPlayer.johnPlayer._John.transform.GetChildCount();i++){
-			GameObject varLeaf = JohnPlayer.johnPlayer._John.transform.GetChild(i).gameObject;
+			GameObject child = JohnPlayer.johnPlayer._John.transform.GetChild(i).gameObject;
 
 			// Only direct children of the rider are searched, and mesh names must match exactly,
 			// including the _obj suffixes.
-			if(varLeaf.name=="Customisation_Grp")
+			if(child.name=="Customisation_Grp")
 			{
-				for (int j=0;j<varLeaf.transform.GetChildCount();j++)
+				for (int j=0;j<child.transform.GetChildCount();j++)
 				{
-					if(varLeaf.transform.GetChild(j).gameObject.name== "armPadMesh_obj")
+					if(child.transform.GetChild(j).gameObject.name== "armPadMesh_obj")
 					{
-						armpadmesh = varLeaf.transform.GetChild(j).gameObject;
+						armpadmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[armpadmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						// The number after the underscore in the first field decides the look: 0
@@ -106,9 +106,9 @@ public class JohnTextureManager : MonoBehaviour {
 							}
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "shadesMesh")
+					else if(child.transform.GetChild(j).gameObject.name== "shadesMesh")
 					{
-						shadesmesh = varLeaf.transform.GetChild(j).gameObject;
+						shadesmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[shadesmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -120,9 +120,9 @@ public class JohnTextureManager : MonoBehaviour {
 							shadesmesh.renderer.material.mainTexture = texture;
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "glovesMesh_obj")
+					else if(child.transform.GetChild(j).gameObject.name== "glovesMesh_obj")
 					{
-						glovesmesh = varLeaf.transform.GetChild(j).gameObject;
+						glovesmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[glovesmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -136,9 +136,9 @@ public class JohnTextureManager : MonoBehaviour {
 							}
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "helmetMesh")
+					else if(child.transform.GetChild(j).gameObject.name== "helmetMesh")
 					{
-						helmetmesh = varLeaf.transform.GetChild(j).gameObject;
+						helmetmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[helmetmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -150,9 +150,9 @@ public class JohnTextureManager : MonoBehaviour {
 							helmetmesh.renderer.material.mainTexture = texture;
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "jacketMesh")
+					else if(child.transform.GetChild(j).gameObject.name== "jacketMesh")
 					{
-						jacketmesh = varLeaf.transform.GetChild(j).gameObject;
+						jacketmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[jacketmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -164,9 +164,9 @@ public class JohnTextureManager : MonoBehaviour {
 							jacketmesh.renderer.material.mainTexture = texture;
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "kneePadMesh_obj")
+					else if(child.transform.GetChild(j).gameObject.name== "kneePadMesh_obj")
 					{
-						kneepadmesh = varLeaf.transform.GetChild(j).gameObject;
+						kneepadmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[kneepadmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -180,9 +180,9 @@ public class JohnTextureManager : MonoBehaviour {
 							}
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "pantsMesh")
+					else if(child.transform.GetChild(j).gameObject.name== "pantsMesh")
 					{
-						pantsmesh = varLeaf.transform.GetChild(j).gameObject;
+						pantsmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[pantsmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -194,9 +194,9 @@ public class JohnTextureManager : MonoBehaviour {
 							pantsmesh.renderer.material.mainTexture = texture;
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "shirtMesh")
+					else if(child.transform.GetChild(j).gameObject.name== "shirtMesh")
 					{
-						shirtmesh = varLeaf.transform.GetChild(j).gameObject;
+						shirtmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[shirtmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -208,9 +208,9 @@ public class JohnTextureManager : MonoBehaviour {
 							shirtmesh.renderer.material.mainTexture = texture;
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "shoesMesh_obj")
+					else if(child.transform.GetChild(j).gameObject.name== "shoesMesh_obj")
 					{
-						shoesmesh = varLeaf.transform.GetChild(j).gameObject;
+						shoesmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[shoesmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -224,9 +224,9 @@ public class JohnTextureManager : MonoBehaviour {
 							}
 						}
 					}
-					else if(varLeaf.transform.GetChild(j).gameObject.name== "watchMesh")
+					else if(child.transform.GetChild(j).gameObject.name== "watchMesh")
 					{
-						watchmesh = varLeaf.transform.GetChild(j).gameObject;
+						watchmesh = child.transform.GetChild(j).gameObject;
 						string[] tempstringarray = Texturecomponents[watchmesh.name].Split('#');
 						string[] temp_array = tempstringarray[0].Split('_');
 						if(int.Parse(temp_array[1])== 0){
@@ -240,8 +240,8 @@ public class JohnTextureManager : MonoBehaviour {
 					}
 				}
 			}
-			else if(varLeaf.name=="Helmet_base_wear"){
-				second_helmet = varLeaf.transform.gameObject;
+			else if(child.name=="Helmet_base_wear"){
+				second_helmet = child.transform.gameObject;
 				second_helmet.renderer.material.mainTexture = helmetmesh.renderer.material.mainTexture;
 			}
 		}

@@ -8,7 +8,7 @@ public class LoadLevel : MonoBehaviour {
 	private string goTo;
 	public TextMesh Tip;
 	private float elapsedTime;
-	private int random;
+	private int tipIndex;
 	private string[] tips_text = new string[7];
 	// Use this for initialization
 	void Awake () {
@@ -25,8 +25,8 @@ public class LoadLevel : MonoBehaviour {
 		tips_text[6] = "TIP: You can turn on SHAKE control \nfrom the options menu!";
 		// Random.Range with int bounds excludes the max, so this picks an index from 0 to 6 and
 		// never runs past the array.
-		random = Random.Range(0, tips_text.Length);
-		Tip.text = tips_text[random];
+		tipIndex = Random.Range(0, tips_text.Length);
+		Tip.text = tips_text[tipIndex];
 		LoadScene();
 	}
 	

@@ -7,7 +7,7 @@ public class Stampeffect : MonoBehaviour {
 	float vibration;
 	public GameObject signature;
 	Color color;
-	Color color1;
+	Color opaqueColor;
 	bool once = false;
 	// Use this for initialization
 	void Start () {
@@ -18,8 +18,8 @@ public class Stampeffect : MonoBehaviour {
 		position.z = -0.5f;
 		lookat = Vector3.zero;
 		color = signature.renderer.material.GetColor("_TintColor");
-		color1 = color;
-		color1.a = 1f;
+		opaqueColor = color;
+		opaqueColor.a = 1f;
 	}
 	
 	// Update is called once per frame
@@ -37,6 +37,6 @@ public class Stampeffect : MonoBehaviour {
 		if(vibration > 0)
 			vibration -= Time.deltaTime * 0.1f;
 		signature.renderer.material.SetColor("_TintColor",color);
-		color = Color.Lerp(color,color1,Time.deltaTime * 0.1f);
+		color = Color.Lerp(color,opaqueColor,Time.deltaTime * 0.1f);
 	}
 }

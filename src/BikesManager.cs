@@ -347,16 +347,16 @@ public class BikesManager : MonoBehaviour {
         if (currEl.grouped == "buy")
         {
             // lets grab our amount of money to see how much we can spend
-            int megCoin = int.Parse(PlayerPrefs.GetString("playerMoney"));
+            int money = int.Parse(PlayerPrefs.GetString("playerMoney"));
             
             // let set up to count our coins
             _changeInCoins = true;
-            _oldCoinAmount = megCoin;
+            _oldCoinAmount = money;
 
             // Coins are not rechecked here; handlePopUp only opened this dialog when coins covered
             // _currBikePrice, and that price must still be current.
-            megCoin = megCoin - _currBikePrice;
-            PlayerPrefs.SetString("playerMoney", string.Empty + megCoin);
+            money = money - _currBikePrice;
+            PlayerPrefs.SetString("playerMoney", string.Empty + money);
 
             int _bikeLvl = GameInfo.getBikeLevel(name);
             // A bike counts as owned when its "Upg" key is non-empty; each part starts at level 0,
@@ -413,19 +413,19 @@ public class BikesManager : MonoBehaviour {
                 PlayerPrefs.SetString(name + "Upg", string.Empty);
                 PlayerPrefs.SetString(name + "Stats", string.Empty);
 
-                int megCoin = int.Parse(PlayerPrefs.GetString("playerMoney"));
+                int money = int.Parse(PlayerPrefs.GetString("playerMoney"));
            
                 // let set up to count our coins
                 _changeInCoins = true;
-                _oldCoinAmount = megCoin;
+                _oldCoinAmount = money;
 
-                megCoin = megCoin + _currBikePrice;
+                money = money + _currBikePrice;
 
                 // remove from the overview stats
                 GameInfo.overviewStats["tBikes"]--;
                 GameInfo.writeOverviewStats();
                 
-                PlayerPrefs.SetString("playerMoney", string.Empty + megCoin);
+                PlayerPrefs.SetString("playerMoney", string.Empty + money);
                 // When the sold bike is the current one, the first other owned bike found becomes
                 // current, since the sold bike cannot stay selected.
                 if (PlayerPrefs.GetString("currBike") == name)
@@ -461,10 +461,10 @@ public class BikesManager : MonoBehaviour {
 
         if (currEl.grouped == "buy")
         {
-            int megCoin = int.Parse(PlayerPrefs.GetString("playerMoney"));
+            int money = int.Parse(PlayerPrefs.GetString("playerMoney"));
             // The buy dialog opens only when saved coins cover the price; otherwise only an OK
             // notice shows and no button is stored.
-            if (megCoin >= _currBikePrice)
+            if (money >= _currBikePrice)
             {
                 GameManager.popReply = false;
                 GameManager.showPopUp("Are you sure! \nyou would like to purchase this bike?",
@@ -591,10 +591,10 @@ public class BikesManager : MonoBehaviour {
         string[] allItems = data.Split(',');
         foreach(string item in allItems)
         {
-            string[] spe = item.Split('#');
+            string[] fields = item.Split('#');
             // Only the first two fields of each "part#level#value" entry are used; the level picks
             // the upgrade attribute below.
-            selectedBikeEquip.Add(spe[0], int.Parse(spe[1]));
+            selectedBikeEquip.Add(fields[0], int.Parse(fields[1]));
         }
     }
 

@@ -15,7 +15,7 @@ public class JohnCustomManager : MonoBehaviour
 	private GameObject _hMeasure, _vMeasure;
 	private GameObject _garage, _john;
 	private bool boughtAnything = false;
-	private JohnScript _Scr;
+	private JohnScript _johnScript;
 	private Element _currentButton = null;
 	private bool _changeInCoins = false;
 	private float _oldCoinAmount;
@@ -140,8 +140,8 @@ public class JohnCustomManager : MonoBehaviour
 		//Instantiate garage and john tank
 		_garage = (GameObject)Instantiate (Resources.Load ("UI/Prefab/Garage"), new Vector3 (1.0039f, 0.087f, -3.614f), Quaternion.Euler (new Vector3 (0, 2.891f, 0)));
 		_john = (GameObject)Instantiate (Resources.Load ("UI/Prefab/johnC"), new Vector3 (0.005f, -1.072f, 5.09f), Quaternion.Euler (new Vector3 (0, 200.83f, 0)));
-		_Scr = (JohnScript)_john.GetComponent (typeof(JohnScript));
-		_Scr.changeTexture (_selectedChild.grouped, _selectedChild.order.ToString ());
+		_johnScript = (JohnScript)_john.GetComponent (typeof(JohnScript));
+		_johnScript.changeTexture (_selectedChild.grouped, _selectedChild.order.ToString ());
 		
 		checkWardrobePrice (_selectedChild.grouped, _selectedChild.order.ToString ());
 		buyButtonAvail ();
@@ -211,7 +211,7 @@ public class JohnCustomManager : MonoBehaviour
 				break;
 			}
 		}
-		_Scr.changeAttire (_selectedChild.grouped, _selectedChild.order.ToString ());
+		_johnScript.changeAttire (_selectedChild.grouped, _selectedChild.order.ToString ());
 		checkWardrobePrice (_selectedChild.grouped, _selectedChild.order.ToString ());
 		buyButtonAvail ();
 	}
@@ -228,7 +228,7 @@ public class JohnCustomManager : MonoBehaviour
 		}
 		GameInfo.selectedElements.Add (currEL);
 		_selectedChild = currEL;
-		_Scr.changeTexture (_selectedChild.grouped, _selectedChild.order.ToString ());
+		_johnScript.changeTexture (_selectedChild.grouped, _selectedChild.order.ToString ());
 		
 		checkWardrobePrice (_selectedChild.grouped, _selectedChild.order.ToString ());
 		buyButtonAvail ();
@@ -264,7 +264,7 @@ public class JohnCustomManager : MonoBehaviour
 			
 			PlayerPrefs.SetString ("playerMoney", string.Empty + money);
 			boughtAnything = true;
-			_Scr.itemBought (_selectedChild.grouped, _selectedChild.order.ToString ());
+			_johnScript.itemBought (_selectedChild.grouped, _selectedChild.order.ToString ());
 			
 			int clothesBought = PlayerPrefs.GetInt ("costumePurchase");
 			clothesBought++;
@@ -284,7 +284,7 @@ public class JohnCustomManager : MonoBehaviour
 	void buyButtonAvail ()
 	{
 		// An item still available shows Buy; otherwise the In Use button is shown.
-		if (_Scr.itemAvailable (_selectedChild.grouped, _selectedChild.order.ToString ())) {
+		if (_johnScript.itemAvailable (_selectedChild.grouped, _selectedChild.order.ToString ())) {
 			_inUseButt.SetActiveRecursively (false);
 			_buyButt.SetActiveRecursively (true);
 		} else {

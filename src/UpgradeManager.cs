@@ -254,11 +254,11 @@ public class UpgradeManager : MonoBehaviour {
 	
 	void handleStageButton(Element currEL){
 		GameObject currObj = GameObject.Find(_selectedChildTab.name);
-		HorizontalChildAdjuster parent = currObj.GetComponent(typeof(HorizontalChildAdjuster)) as HorizontalChildAdjuster;
+		HorizontalChildAdjuster childAdjuster = currObj.GetComponent(typeof(HorizontalChildAdjuster)) as HorizontalChildAdjuster;
 		if(currEL.grouped == "left"){
-			parent.moveBackward();
+			childAdjuster.moveBackward();
 		}else if(currEL.grouped == "right"){
-			parent.moveForward();
+			childAdjuster.moveForward();
 		}
 	}
 	
